@@ -1,0 +1,10 @@
+namespace GeneratedCommon
+{
+    /// <summary>
+    /// Implemented by responses that carry a base URL.
+    /// </summary>
+    public interface IBaseUrlResponse
+    {
+        string BaseUrl { get; }
+    }
+}

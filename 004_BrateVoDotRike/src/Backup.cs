@@ -1,0 +1,23 @@
+using Common.DotRike;
+using BrateVo.Logging;
+using WelneLio.Inventories.ItemOwners;
+using WelneLio.Settings;
+using GeneratedCommon.Reflection;
+using GeneratedCommon.Serialization;
+using BrateVo.Bcl.DateTimes;
+
+namespace BrateVo.DotRike
+{
+    public partial class Backup
+    {
+        /// <summary>
+        /// Filled in by SetRepository; until then it is null.
+        /// </summary>
+        protected MasterRepository _masters;
+
+        /// <summary>
+        /// Exposes the repository handed in through SetRepository.
+        /// </summary>
+        MasterRepository MasterRepository { get { return _masters; } }
+}
+}

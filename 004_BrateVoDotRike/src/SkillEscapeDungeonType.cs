@@ -1,0 +1,12 @@
+namespace BrateVo.DotRike
+{
+    /// <summary>
+    /// Zero is AllItems, the widest choice, and is the default.
+    /// </summary>
+    public enum SkillEscapeDungeonType
+    {
+        AllItems = 0,
+        OnlyEquipments = 1,
+        OnlyWeaponAndShield = 2,
+    }
+}

@@ -1,0 +1,13 @@
+namespace BrateVo.DotRike.Pages.Dungeon
+{
+    /// <summary>
+    /// Sound is zero, the default.
+    /// </summary>
+    public enum DungeonSettingType
+    {
+        Sound,
+        KeyPad,
+        Dash,
+        DefaultDashType,
+    }
+}

@@ -1,0 +1,11 @@
+namespace InGame
+{
+    /// <summary>
+    /// Chooses where an enemy transformation is shown.
+    /// </summary>
+    public enum EnemyTransformationType
+    {
+        Dungeon,
+        FloorPopupOnly,
+    }
+}

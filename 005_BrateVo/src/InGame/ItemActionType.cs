@@ -1,0 +1,13 @@
+namespace InGame
+{
+    public enum ItemActionType
+    {
+        Close,
+        Use,
+        Throw,
+        Put,
+        Take,
+        Exchange,
+        Identify,
+    }
+}

@@ -1,0 +1,11 @@
+namespace InGame
+{
+    /// <summary>
+    /// None is the zero default.
+    /// </summary>
+    public enum KeyPadInputType
+    {
+        None,
+        Move,
+    }
+}

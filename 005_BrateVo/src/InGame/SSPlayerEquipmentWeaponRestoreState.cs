@@ -1,0 +1,12 @@
+namespace InGame
+{
+    /// <summary>
+    /// None is zero, the default.
+    /// </summary>
+    public enum SSPlayerEquipmentWeaponRestoreState
+    {
+        None,
+        Visible,
+        VisibleAndImage,
+    }
+}

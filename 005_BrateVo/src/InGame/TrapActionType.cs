@@ -1,0 +1,11 @@
+namespace InGame
+{
+    /// <summary>
+    /// Close is zero, the default.
+    /// </summary>
+    public enum TrapActionType
+    {
+        Close,
+        Fire,
+    }
+}
