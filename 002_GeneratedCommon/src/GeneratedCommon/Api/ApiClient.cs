@@ -220,10 +220,10 @@ namespace GeneratedCommon.Api
                     {
                         // if failure, confirm retry
                         var retry = await ErrorHandler.ConfirmRetryAsync(new ConfirmRetryArg(
-                            err: ex,
+                            exception: ex,
                             url: relativeUrl,
                             methodName: methodName,
-                            retried: ++retried));
+                            retryCount: ++retried));
                         // cancel
                         if (!retry) throw new AggregateException(err);
                     }else

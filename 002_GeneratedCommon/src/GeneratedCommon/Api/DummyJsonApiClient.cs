@@ -249,7 +249,7 @@ namespace GeneratedCommon.Api
                     if (info == null)
                         return Task.FromException<object>(new NotSupportedException());
 
-                    var task = Task.Run(() => json.DeserializeFromString(serializer, info.Type));
+                    var task = Task.Run(() => serializer.DeserializeFromString(json, info.Type));
                     // Because this is a struct, the cached task is stored in this copy only; the
                     // copy in the dictionary keeps the string.
                     _cache = task;

@@ -194,7 +194,7 @@ namespace GeneratedCommon.Collections
             return true;
         }
 
-        public static void Copy(char[] source, char[] destination)
+        public static void Copy(this char[] source, char[] destination)
         {
             Copy(source, destination, source.Length);
         }
@@ -302,5 +302,27 @@ namespace GeneratedCommon.Collections
                 d++;
             }
         }
+
+        /// <summary>
+        /// Compares length UTF-8 bytes from offset with the UTF-8 form of utf16.
+        /// </summary>
+        public static bool SequenceEqual(byte[] utf8, int offset, int length, string utf16)
+        {
+            var bytes = System.Text.Encoding.UTF8.GetBytes(utf16);
+            if (bytes.Length != length) return false;
+            return SequenceEqual(utf8, offset, bytes, 0, length);
+        }
+
+        /// <summary>
+        /// The readers below take the bytes at offset in network (big-endian) order.
+        /// </summary>
+        public static ushort ReadUInt16(this byte[] array, int offset) => System.Buffers.Binary.BinaryPrimitives.ReadUInt16BigEndian(new ReadOnlySpan<byte>(array, offset, 2));
+        public static uint ReadUInt32(this byte[] array, int offset) => System.Buffers.Binary.BinaryPrimitives.ReadUInt32BigEndian(new ReadOnlySpan<byte>(array, offset, 4));
+        public static ulong ReadUInt64(this byte[] array, int offset) => System.Buffers.Binary.BinaryPrimitives.ReadUInt64BigEndian(new ReadOnlySpan<byte>(array, offset, 8));
+        public static short ReadInt16(this byte[] array, int offset) => (short)ReadUInt16(array, offset);
+        public static int ReadInt32(this byte[] array, int offset) => (int)ReadUInt32(array, offset);
+        public static long ReadInt64(this byte[] array, int offset) => (long)ReadUInt64(array, offset);
+        public static float ReadSingle(this byte[] array, int offset) => BitConverter.Int32BitsToSingle(ReadInt32(array, offset));
+        public static double ReadDouble(this byte[] array, int offset) => BitConverter.Int64BitsToDouble(ReadInt64(array, offset));
     }
 }

@@ -145,4 +145,30 @@ namespace GeneratedCommon.Collections
         public ArraySegment<T> Full => new ArraySegment<T>(_array, 0, _count);
         public ArraySegment<T> Free => new ArraySegment<T>(_array, _count, _array.Length-_count);
     }
+
+    /// <summary>
+    /// A growable byte buffer; a class, so copies of a struct that holds it share it.
+    /// </summary>
+    public class ResizableArray
+    {
+        ResizableArray<byte> _array;
+
+        public ResizableArray(int capacity)
+        {
+            _array = new ResizableArray<byte>(capacity);
+        }
+
+        public ArraySegment<byte> Full => _array.Full;
+
+        public void Add(byte item) => _array.Add(item);
+
+        public void AddAll(byte[] items) => _array.AddAll(items);
+
+        public unsafe void AddAll(byte* p, int length)
+        {
+            _array.Reserve(length);
+            ArraySegmentExtensions.Copy(p, length, _array.Items, _array.Count, length);
+            _array.Count += length;
+        }
+    }
 }

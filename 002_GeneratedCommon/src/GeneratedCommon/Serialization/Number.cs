@@ -126,11 +126,11 @@ namespace GeneratedCommon.Serialization {
 			_type = NumberType._ulong;
 		}
 
-		public static explicit operator Number(bool n) { return new Number(n); }
+		public static implicit operator Number(bool n) { return new Number(n); }
 		/// <summary>
 		/// A null nullable becomes a Number with the default type tag.
 		/// </summary>
-		public static explicit operator Number(bool? n) { return n.HasValue ? new Number(n.Value) : new Number(); }
+		public static implicit operator Number(bool? n) { return n.HasValue ? new Number(n.Value) : new Number(); }
 		/// <summary>
 		/// Returns false only for the null tag. For a non-null value of another kind the cast below
 		/// throws InvalidCastException instead of returning false.
@@ -145,8 +145,8 @@ namespace GeneratedCommon.Serialization {
 			n = (bool)this;
 			return true;
 		}
-		public static explicit operator Number(byte n) { return new Number(n); }
-		public static explicit operator Number(byte? n) { return n.HasValue ? new Number(n.Value) : new Number(); }
+		public static implicit operator Number(byte n) { return new Number(n); }
+		public static implicit operator Number(byte? n) { return n.HasValue ? new Number(n.Value) : new Number(); }
 		public bool TryGet(out byte n) {
 			if (IsNull) { n = 0; return false; }
 			n = (byte)this;
@@ -157,8 +157,8 @@ namespace GeneratedCommon.Serialization {
 			n = (byte)this;
 			return true;
 		}
-		public static explicit operator Number(sbyte n) { return new Number(n); }
-		public static explicit operator Number(sbyte? n) { return n.HasValue ? new Number(n.Value) : new Number(); }
+		public static implicit operator Number(sbyte n) { return new Number(n); }
+		public static implicit operator Number(sbyte? n) { return n.HasValue ? new Number(n.Value) : new Number(); }
 		public bool TryGet(out sbyte n) {
 			if (IsNull) { n = 0; return false; }
 			n = (sbyte)this;
@@ -169,8 +169,8 @@ namespace GeneratedCommon.Serialization {
 			n = (sbyte)this;
 			return true;
 		}
-		public static explicit operator Number(short n) { return new Number(n); }
-		public static explicit operator Number(short? n) { return n.HasValue ? new Number(n.Value) : new Number(); }
+		public static implicit operator Number(short n) { return new Number(n); }
+		public static implicit operator Number(short? n) { return n.HasValue ? new Number(n.Value) : new Number(); }
 		public bool TryGet(out short n) {
 			if (IsNull) { n = 0; return false; }
 			n = (short)this;
@@ -181,8 +181,8 @@ namespace GeneratedCommon.Serialization {
 			n = (short)this;
 			return true;
 		}
-		public static explicit operator Number(ushort n) { return new Number(n); }
-		public static explicit operator Number(ushort? n) { return n.HasValue ? new Number(n.Value) : new Number(); }
+		public static implicit operator Number(ushort n) { return new Number(n); }
+		public static implicit operator Number(ushort? n) { return n.HasValue ? new Number(n.Value) : new Number(); }
 		public bool TryGet(out ushort n) {
 			if (IsNull) { n = 0; return false; }
 			n = (ushort)this;
@@ -193,8 +193,8 @@ namespace GeneratedCommon.Serialization {
 			n = (ushort)this;
 			return true;
 		}
-		public static explicit operator Number(int n) { return new Number(n); }
-		public static explicit operator Number(int? n) { return n.HasValue ? new Number(n.Value) : new Number(); }
+		public static implicit operator Number(int n) { return new Number(n); }
+		public static implicit operator Number(int? n) { return n.HasValue ? new Number(n.Value) : new Number(); }
 		public bool TryGet(out int n) {
 			if (IsNull) { n = 0; return false; }
 			n = (int)this;
@@ -205,8 +205,8 @@ namespace GeneratedCommon.Serialization {
 			n = (int)this;
 			return true;
 		}
-		public static explicit operator Number(uint n) { return new Number(n); }
-		public static explicit operator Number(uint? n) { return n.HasValue ? new Number(n.Value) : new Number(); }
+		public static implicit operator Number(uint n) { return new Number(n); }
+		public static implicit operator Number(uint? n) { return n.HasValue ? new Number(n.Value) : new Number(); }
 		public bool TryGet(out uint n) {
 			if (IsNull) { n = 0; return false; }
 			n = (uint)this;
@@ -217,8 +217,8 @@ namespace GeneratedCommon.Serialization {
 			n = (uint)this;
 			return true;
 		}
-		public static explicit operator Number(long n) { return new Number(n); }
-		public static explicit operator Number(long? n) { return n.HasValue ? new Number(n.Value) : new Number(); }
+		public static implicit operator Number(long n) { return new Number(n); }
+		public static implicit operator Number(long? n) { return n.HasValue ? new Number(n.Value) : new Number(); }
 		public bool TryGet(out long n) {
 			if (IsNull) { n = 0; return false; }
 			n = (long)this;
@@ -229,8 +229,8 @@ namespace GeneratedCommon.Serialization {
 			n = (long)this;
 			return true;
 		}
-		public static explicit operator Number(ulong n) { return new Number(n); }
-		public static explicit operator Number(ulong? n) { return n.HasValue ? new Number(n.Value) : new Number(); }
+		public static implicit operator Number(ulong n) { return new Number(n); }
+		public static implicit operator Number(ulong? n) { return n.HasValue ? new Number(n.Value) : new Number(); }
 		public bool TryGet(out ulong n) {
 			if (IsNull) { n = 0; return false; }
 			n = (ulong)this;
@@ -241,8 +241,8 @@ namespace GeneratedCommon.Serialization {
 			n = (ulong)this;
 			return true;
 		}
-		public static explicit operator Number(float n) { return new Number(n); }
-		public static explicit operator Number(float? n) { return n.HasValue ? new Number(n.Value) : new Number(); }
+		public static implicit operator Number(float n) { return new Number(n); }
+		public static implicit operator Number(float? n) { return n.HasValue ? new Number(n.Value) : new Number(); }
 		public bool TryGet(out float n) {
 			if (IsNull) { n = 0; return false; }
 			n = (float)this;
@@ -253,8 +253,8 @@ namespace GeneratedCommon.Serialization {
 			n = (float)this;
 			return true;
 		}
-		public static explicit operator Number(double n) { return new Number(n); }
-		public static explicit operator Number(double? n) { return n.HasValue ? new Number(n.Value) : new Number(); }
+		public static implicit operator Number(double n) { return new Number(n); }
+		public static implicit operator Number(double? n) { return n.HasValue ? new Number(n.Value) : new Number(); }
 		public bool TryGet(out double n) {
 			if (IsNull) { n = 0; return false; }
 			n = (double)this;
@@ -265,8 +265,8 @@ namespace GeneratedCommon.Serialization {
 			n = (double)this;
 			return true;
 		}
-		public static explicit operator Number(DateTime n) { return new Number(n); }
-		public static explicit operator Number(DateTime? n) { return n.HasValue ? new Number(n.Value) : new Number(); }
+		public static implicit operator Number(DateTime n) { return new Number(n); }
+		public static implicit operator Number(DateTime? n) { return n.HasValue ? new Number(n.Value) : new Number(); }
 		public bool TryGet(out DateTime n) {
 			if (IsNull) { n = default(DateTime); return false; }
 			n = (DateTime)this;
@@ -277,8 +277,8 @@ namespace GeneratedCommon.Serialization {
 			n = (DateTime)this;
 			return true;
 		}
-		public static explicit operator Number(DateTimeOffset n) { return new Number(n); }
-		public static explicit operator Number(DateTimeOffset? n) { return n.HasValue ? new Number(n.Value) : new Number(); }
+		public static implicit operator Number(DateTimeOffset n) { return new Number(n); }
+		public static implicit operator Number(DateTimeOffset? n) { return n.HasValue ? new Number(n.Value) : new Number(); }
 		public bool TryGet(out DateTimeOffset n) {
 			if (IsNull) { n = default(DateTimeOffset); return false; }
 			n = (DateTimeOffset)this;
@@ -289,8 +289,8 @@ namespace GeneratedCommon.Serialization {
 			n = (DateTimeOffset)this;
 			return true;
 		}
-		public static explicit operator Number(TimeSpan n) { return new Number(n); }
-		public static explicit operator Number(TimeSpan? n) { return n.HasValue ? new Number(n.Value) : new Number(); }
+		public static implicit operator Number(TimeSpan n) { return new Number(n); }
+		public static implicit operator Number(TimeSpan? n) { return n.HasValue ? new Number(n.Value) : new Number(); }
 		public bool TryGet(out TimeSpan n) {
 			if (IsNull) { n = default(TimeSpan); return false; }
 			n = (TimeSpan)this;

@@ -26,6 +26,11 @@ namespace GeneratedCommon.Serialization
 			_buffer.AddAll(bytes);
 		}
 
+		public void Write(string value, System.Text.Encoding encoding)
+		{
+			_buffer.AddAll(encoding.GetBytes(value));
+		}
+
 		public void Write(byte * p, int length)
 		{
 			_buffer.AddAll(p, length);

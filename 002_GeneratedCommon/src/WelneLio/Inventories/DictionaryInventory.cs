@@ -4,7 +4,6 @@ using System.Linq;
 using System.Reactive.Subjects;
 using System.Threading;
 using GeneratedCommon.Common;
-using OcRx;
 
 namespace WelneLio.Inventories
 {

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Reactive.Linq;
 using WelneLio.Inventories;
-using OcRx;
 
 namespace WelneLio.Inventories
 {

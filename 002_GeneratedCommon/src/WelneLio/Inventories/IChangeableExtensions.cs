@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reactive.Disposables;
 using GeneratedCommon.Common;
-using OcRx;
 
 namespace WelneLio.Inventories
 {

@@ -40,6 +40,29 @@ namespace WelneLio.Inventories
         }
 
 
+        /// <summary>
+        /// Holds the changed item (nothing after a remove). An update equal to the held item, by
+        /// the update checker, is dropped. With deferred set, nothing is raised until the returned
+        /// disposable is disposed.
+        /// </summary>
+        public GeneratedCommon.Common.ActionDisposable Change(IInventoryItemChangedArg<T> arg, bool deferred)
+        {
+            if (arg.Action == InventoryItemChangedAction.Update)
+            {
+                if (_updateChecker != null && _updateChecker.Equals(arg.Item, Item)) return GeneratedCommon.Common.ActionDisposable.Null;
+                arg = InventoryItemChangedArg.Update(arg.Item, Item);
+            }
+            Item = arg.Action == InventoryItemChangedAction.Remove ? default(T) : arg.Item;
+
+            if (!deferred)
+            {
+                OnChanged(arg);
+                return GeneratedCommon.Common.ActionDisposable.Null;
+            }
+
+            return new GeneratedCommon.Common.ActionDisposable(() => OnChanged(arg));
+        }
+
         IEqualityComparer<T> _updateChecker;
 
         public void SetUpdateChecker(IEqualityComparer<T> comparer)

@@ -1,6 +1,5 @@
 using System;
 using WelneLio.Inventories;
-using OcRx;
 
 namespace WelneLio.Inventories
 {

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using WelneLio.Inventories;
-using OcRx;
 
 namespace WelneLio.Inventories
 {

@@ -18,7 +18,7 @@ namespace WelneLio.Inventories
             _changed = changed;
         }
 
-        public IObservable<IInventoryItemChangedArg<T>> Changed => _changed.Select(_ => InventoryItemChangedArg.Update(Item));
+        public IObservable<IInventoryItemChangedArg<T>> Changed => _changed.Select(_ => (IInventoryItemChangedArg<T>)InventoryItemChangedArg.Update(Item));
 
         public T Item => _getValue();
     }

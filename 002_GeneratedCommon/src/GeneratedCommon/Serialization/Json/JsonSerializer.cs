@@ -263,6 +263,46 @@ namespace GeneratedCommon.Serialization.Json {
             _buffer.Write(s, Encoding.UTF8);
         }
 
+        /// <summary>
+        /// Writes exactly len digits, with leading zeros: (5, 2) gives 05.
+        /// </summary>
+        private void WriteInt(ulong value, int len) {
+            for(var i = len - 1; i >= 0; i--) {
+                var digit = value;
+                for(var j = 0; j < i; j++) digit /= 10;
+                _buffer.Write((byte)('0' + (int)(digit % 10)));
+            }
+        }
+
+        /// <summary>
+        /// Shortest text that reads back as the same value, in the invariant culture.
+        /// </summary>
+        private void WriteFloat(double value) {
+            WriteRawString(value.ToString("R", System.Globalization.CultureInfo.InvariantCulture));
+        }
+        private void WriteFloat(float value) {
+            WriteRawString(value.ToString("R", System.Globalization.CultureInfo.InvariantCulture));
+        }
+
+        /// <summary>
+        /// The characters in ESCAPE_NEEDED get a backslash escape and other control characters a
+        /// \u escape; the rest goes out as UTF-8.
+        /// </summary>
+        private void WriteEscapedString(string s) {
+            var sb = new StringBuilder(s.Length);
+            foreach(var c in s) {
+                if(c < 0x80 && ESCAPE_NEEDED.Contains((byte)c)) {
+                    sb.Append('\\');
+                    sb.Append(c == '\r' ? 'r' : c == '\n' ? 'n' : c == '\t' ? 't' : c);
+                } else if(c < 0x20) {
+                    sb.Append("\\u").Append(((int)c).ToString("x4"));
+                } else {
+                    sb.Append(c);
+                }
+            }
+            WriteRawString(sb.ToString());
+        }
+
         static readonly byte[] nullBytes = { (byte)'n', (byte)'u', (byte)'l', (byte)'l' };
         static readonly byte[] trueBytes = { (byte)'t', (byte)'r', (byte)'u', (byte)'e', };
         static readonly byte[] falseBytes = { (byte)'f', (byte)'a', (byte)'l', (byte)'s', (byte)'e', };

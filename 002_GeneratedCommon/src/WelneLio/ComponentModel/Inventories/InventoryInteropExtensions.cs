@@ -1,8 +1,6 @@
 using GeneratedCommon;
 using WelneLio.Collections;
 using WelneLio.ComponentModel.Inventories.Binders;
-using WelneLio.Disposables;
-using WelneLio.Functional;
 using WelneLio.Inventories;
 using System;
 using System.Collections.Generic;

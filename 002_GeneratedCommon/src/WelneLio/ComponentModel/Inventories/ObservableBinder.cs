@@ -1,10 +1,8 @@
 using GeneratedCommon;
-using WelneLio.Functional;
 using WelneLio.Inventories;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using WelneLio.Disposables;
 
 namespace WelneLio.ComponentModel.Inventories {
     /// <summary>

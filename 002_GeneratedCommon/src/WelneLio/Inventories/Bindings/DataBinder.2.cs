@@ -1,5 +1,4 @@
 using WelneLio.Inventories;
-using WelneLio.Inventories.Data;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -59,8 +58,8 @@ namespace WelneLio.Inventories.Bindings
                     break;
                 case InventoryItemChangedAction.Remove:
                     // A remove event may carry only an id, so the id field wins and the item is
-                    // only consulted when the id is null.
-                    Remove(args.Id ?? args.Item.Id);
+                    // only consulted when the id holds no value.
+                    Remove(args.Id.HasValue ? args.Id : args.Item.Id);
                     break;
                 case InventoryItemChangedAction.Update:
                     // A null property name means the whole item changed; the container must

@@ -1,4 +1,3 @@
-using WelneLio.Functional;
 using WelneLio.Inventories;
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using WelneLio.Functional;
 using System.Collections.Generic;
 
 namespace WelneLio.ComponentModel.Inventories.Binders {

@@ -1,0 +1,9 @@
+using System.Threading.Tasks;
+
+namespace SystemAsync
+{
+	public interface IAsyncDisposable
+	{
+		Task DisposeAsync();
+	}
+}
