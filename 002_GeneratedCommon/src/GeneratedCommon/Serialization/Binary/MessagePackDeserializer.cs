@@ -122,7 +122,7 @@ namespace GeneratedCommon.Serialization.Binary
 				}
 				else if (t == typeof(TimeSpan))
 				{
-					return (TimeSpan)n;
+					return TimeSpan.FromTicks((long)n);
 				}
 				else if (t == typeof(DateTime) || t == typeof(DateTimeOffset))
 				{

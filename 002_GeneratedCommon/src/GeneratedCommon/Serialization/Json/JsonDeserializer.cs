@@ -77,7 +77,7 @@ namespace GeneratedCommon.Serialization.Json
 			RecordTypeInfo info;
 
 			nextToken = nextToken ?? NextToken;
-			if (t.IsPrimitive)
+			if (t.IsPrimitive || t == typeof(TimeSpan))
 			{
 				switch (nextToken)
 				{
@@ -194,7 +194,7 @@ namespace GeneratedCommon.Serialization.Json
 			IRecordAccessor accessor;
 
 			nextToken = nextToken ?? NextToken;
-			if (t.IsPrimitive)
+			if (t.IsPrimitive || t == typeof(TimeSpan))
 			{
 				switch (nextToken)
 				{
