@@ -139,7 +139,7 @@ namespace WelneLio.Inventories
                     if (!TryAdd(arg.Item)) return ActionDisposable.Null;
                     break;
                 case InventoryItemChangedAction.Remove:
-                    if (arg.Id != null)
+                    if (arg.Id.HasValue)
                     {
                         T removed;
                         if (!TryRemove(arg.Id, out removed)) return ActionDisposable.Null;

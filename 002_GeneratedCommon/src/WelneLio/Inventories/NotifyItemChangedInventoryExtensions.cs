@@ -109,7 +109,7 @@ namespace WelneLio.Inventories
                     {
                         // Removals by id carry only the id, so it is wrapped in an Identifiable;
                         // otherwise the removed item itself is emitted.
-                        var r = arg.Id == null ? (IIdentifiable)arg.Item : new Identifiable(arg.Id);
+                        var r = !arg.Id.HasValue ? (IIdentifiable)arg.Item : new Identifiable(arg.Id);
                         e.OnNext(r);
                     }
                 });
