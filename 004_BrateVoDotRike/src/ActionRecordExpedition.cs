@@ -1,6 +1,5 @@
 using GeneratedCommon.Reflection;
 using GeneratedCommon.Serialization;
-using BrateVo.Bcl.DateTimes;
 
 namespace BrateVo.DotRike
 {

@@ -1,7 +1,6 @@
 using WelneLio.Inventories;
 using GeneratedCommon.Reflection;
 using GeneratedCommon.Serialization;
-using BrateVo.Bcl.DateTimes;
 
 namespace BrateVo.DotRike
 {

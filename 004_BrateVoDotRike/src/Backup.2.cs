@@ -2,7 +2,6 @@ using GeneratedCommon;
 using GeneratedCommon.Dependency;
 using GeneratedCommon.Reflection;
 using GeneratedCommon.Serialization;
-using BrateVo.Bcl.DateTimes;
 using GeneratedCommon.Repository;
 namespace BrateVo.DotRike
 {

@@ -1,10 +1,5 @@
-using Common.DotRike;
-using BrateVo.Logging;
-using WelneLio.Inventories.ItemOwners;
-using WelneLio.Settings;
 using GeneratedCommon.Reflection;
 using GeneratedCommon.Serialization;
-using BrateVo.Bcl.DateTimes;
 
 namespace BrateVo.DotRike
 {

@@ -1,8 +1,5 @@
-using WelneLio.Settings;
-using WelneLio.Inventories.ItemOwners;
 using GeneratedCommon.Reflection;
 using GeneratedCommon.Serialization;
-using BrateVo.Bcl.DateTimes;
 
 namespace BrateVo.DotRike
 {

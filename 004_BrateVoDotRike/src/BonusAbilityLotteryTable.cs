@@ -1,7 +1,6 @@
 using GeneratedCommon.Dependency;
 using GeneratedCommon.Reflection;
 using GeneratedCommon.Serialization;
-using BrateVo.Bcl.DateTimes;
 
 namespace BrateVo.DotRike
 {

@@ -1,15 +1,9 @@
-using WelneLio.Algorithms;
-using WelneLio.Coordinates;
-using WelneLio.Geometries;
 using WelneLio.Inventories;
-using OcRx;
 using System;
 using System.Reactive;
 using System.Reactive.Concurrency;
 using System.Reactive.Linq;
-using WelneLio.Extensions;
 using System.Collections.Concurrent;
-using WelneLio.Utilities;
 
 namespace BrateVo.DotRike
 {
@@ -129,9 +123,9 @@ namespace BrateVo.DotRike
                     return new EnemyInterruptionData(default(System.Int32), default(Dir), default(System.Int32), default(System.Int32), default(System.Int32[]), default(System.Int32), default(System.Int32), default(System.Int32), default(StrategyType), default(System.String), default(System.Boolean), default(System.Int32));
                 default:
                     // Default branch: all arguments are default values, so the returned record has
-                    // zero numbers, null arrays and lists, and null nullable fields until
+                    // zero numbers, null arrays and null nullable fields until
                     // deserialization fills them in.
-                    return new PlayerInterruptionData(default(System.Int32), default(Dir), default(System.Int32), default(System.Int32), default(System.Int32[]), default(System.Int32), default(System.Int32), default(System.Int32), default(System.Int32), default(System.Int32), default(System.Int32), default(System.Int32), default(System.Boolean), default(System.Collections.Generic.List<Exp>), default(System.Collections.Generic.List<Exp>), default(System.Collections.Generic.List<System.Int32>), default(System.Int32), default(System.Nullable<System.Int32>), default(System.Boolean), default(System.Nullable<System.Boolean>), default(System.Nullable<System.Int32>), default(System.Nullable<SealType>));
+                    return new PlayerInterruptionData(default(System.Int32), default(Dir), default(System.Int32), default(System.Int32), default(System.Int32[]), default(System.Int32), default(System.Int32), default(System.Int32), default(System.Int32), default(System.Int32), default(System.Int32), default(System.Int32), default(System.Boolean), default(ItemInterruptionData[]), default(System.Int32[]), default(System.Int32[]), default(System.Int32), default(System.Nullable<System.Int32>), default(System.Boolean), default(System.Nullable<System.Boolean>), default(System.Nullable<System.Int32>), default(System.Nullable<SealType>));
             }
         }
 

@@ -3,9 +3,8 @@ using GeneratedCommon.Serialization;
 using System.Collections.Generic;
 using System.Linq;
 using BrateVo.DotRike;
-using WelneLio.Itemset;
-using WelneLio.Rankings.Platforms;
 using WelneLio.Inventories;
+using GeneratedCommon;
 using GeneratedCommon.Dependency;
 namespace BrateVo.DotRike
 {

@@ -1,9 +1,7 @@
 using BrateVo.DotRike;
-using BrateVo.DotRike.Drama;
 
 using System.Linq;
 
-using BrateVo.Bcl;
 
 using GeneratedCommon;
 

@@ -7,5 +7,12 @@ namespace BrateVo.DotRike
     {
         Baggage,
         Storehouse,
+
+        // The names the home pages use for the same two places.
+        MyBag = Baggage,
+        Bag = Baggage,
+        Equipment = Baggage,
+        Storage = Storehouse,
+        WareHouse = Storehouse,
     }
 }

@@ -9,5 +9,9 @@ namespace BrateVo.DotRike
         Ja          = 1, // 日本語
         En          = 2, // 英語
         Zht         = 3, // 繁体字中国語
+
+        // The names LocalizationManager uses for the same values.
+        Unknown     = Undefined,
+        Japanese    = Ja,
     }
 }

@@ -18,5 +18,6 @@ namespace BrateVo.DotRike
         Everyplay = 11,
         OpenUrl = 12,
         HowToPlay = 13,
+        PrivacyPolicy = 14,
     }
 }

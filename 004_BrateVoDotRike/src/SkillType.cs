@@ -9,6 +9,10 @@ namespace BrateVo.DotRike
         /// <summary>
         /// Zero is None, so an unset skill id matches no effect.
         /// </summary>
+        /// <summary>
+        /// What a trap without a skill reports (TrapMaster.SkillId).
+        /// </summary>
+        Invalid = -1,
         None = 0,
 
         // 1100～ 回復

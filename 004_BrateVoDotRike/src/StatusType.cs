@@ -18,6 +18,7 @@ namespace BrateVo.DotRike
         LightSleep               = 0x2,    // 軽眠り
         DeepSleep                = 0x4,    // 爆睡
         Sleep                    = 0x8,    // 眠り
+        Nemuri                   = Sleep,
         Blindness                = 0x10,    // 盲目
         /// <summary>
         /// 0x20 is skipped, so the next flag jumps from 0x10 to 0x40.

@@ -1,8 +1,6 @@
 using System;
 using System.Xml.Serialization;
-using BrateVo.Bcl.Linq;
 using BrateVo.Drama;
-using BrateVo.Drama.Dependency;
 using BrateVo.Drama.Reflection;
 using GeneratedCommon;
 using GeneratedCommon.Dependency;

@@ -1,11 +1,7 @@
 using System.Xml.Serialization;
 using BrateVo.Drama;
 using BrateVo.Drama.Reflection;
-using BrateVo.Bcl.Linq;
-using WelneLio.Units;
-using WelneLio.Geometry;
 using WelneLio.Inventories;
-using BrateVo.Drama.Dependency;
 using GeneratedCommon.Reflection;
 using GeneratedCommon.Serialization;
 

@@ -1,5 +1,4 @@
 using BrateVo.Drama;
-using BrateVo.Drama.Dependency;
 using BrateVo.Drama.Reflection;
 using GeneratedCommon;
 using GeneratedCommon.Reflection;

@@ -1,7 +1,5 @@
 using System.Xml.Serialization;
-using BrateVo.Bcl.Linq;
 using BrateVo.Drama;
-using BrateVo.Drama.Dependency;
 using BrateVo.Drama.Reflection;
 using GeneratedCommon.Reflection;
 using GeneratedCommon.Serialization;

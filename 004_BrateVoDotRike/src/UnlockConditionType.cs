@@ -8,5 +8,7 @@ namespace BrateVo.DotRike
         Dungeon = 1,
         Expedition = 2,
         Paid = 3,
+        Unimplemented = 4,
+        UnlockByScenario = 5,
     }
 }

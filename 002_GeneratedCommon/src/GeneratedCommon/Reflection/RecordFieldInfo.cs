@@ -10,12 +10,12 @@ namespace GeneratedCommon.Reflection
 	{
 		private readonly Type _type;
 
-		public RecordFieldInfo(Type type, string key, int index, bool isNumber = false)
+		public RecordFieldInfo(Type type, string name, int index, bool isNumberType = false)
 		{
 			_type = type;
-			Key = key;
+			Key = name;
 			Index = index;
-			IsNumber = isNumber;
+			IsNumber = isNumberType;
 		}
 
 		public string Key { get; }

@@ -439,7 +439,7 @@ namespace GeneratedCommon.Serialization {
 					throw new InvalidCastException();
 			}
 		}
-		public static explicit operator int(Number n) {
+		public static implicit operator int(Number n) {
 			switch (n._type) {
 				case NumberType._byte:
 				case NumberType._sbyte:
@@ -454,7 +454,7 @@ namespace GeneratedCommon.Serialization {
 					throw new InvalidCastException();
 			}
 		}
-		public static explicit operator int?(Number n) {
+		public static implicit operator int?(Number n) {
 			switch (n._type) {
 				case NumberType._null:
 					return null;
@@ -605,11 +605,11 @@ namespace GeneratedCommon.Serialization {
 		/// Bool is kept apart from the integer kinds, even though _bool overlaps _byte, so 1 stored
 		/// as a byte does not convert to true.
 		/// </summary>
-		public static explicit operator bool(Number n) {
+		public static implicit operator bool(Number n) {
 			if (n._type != NumberType._bool) throw new InvalidCastException();
 			return n._bool;
 		}
-		public static explicit operator bool?(Number n) {
+		public static implicit operator bool?(Number n) {
 			if (n._type == NumberType._null) return null;
 			if (n._type != NumberType._bool) throw new InvalidCastException();
 			return n._bool;

@@ -1,0 +1,83 @@
+using System;
+
+using GeneratedCommon.Serialization;
+using GeneratedCommon.Reflection;
+
+namespace BrateVo.DotRike
+{
+	/// <summary>
+	/// Response holding the floor trap masters. Its single field at index 0 is an array and may be null.
+	/// </summary>
+	public class GetFloorTrapMastersResponse : IRecordAccessor, IRecordNumberAccessor
+	{
+		public FloorTrapMaster[] Masters { get; set; }
+
+		public GetFloorTrapMastersResponse(FloorTrapMaster[] masters = null)
+		{
+			Masters = masters;
+		}
+
+		/// <summary>
+		/// Registered as a complex type with no subtype key. The field index 0 must match the cases
+		/// in Get and Set.
+		/// </summary>
+		static GetFloorTrapMastersResponse()
+		{
+			TypeRepository.Register(
+				typeof(GetFloorTrapMastersResponse),
+				new ComplexTypeInfo(
+					typeof(GetFloorTrapMastersResponse),
+					new[]
+					{
+						new RecordFieldInfo(typeof(FloorTrapMaster[]), "masters", 0, false),
+					},
+					44651439,
+					() => new GetFloorTrapMastersResponse(),
+					null));
+		}
+
+		Object IRecordAccessor.Get(Int32 index)
+		{
+			switch (index)
+			{
+				case 0:
+					return Masters;
+
+				default:
+					return null;
+			}
+		}
+
+		/// <summary>
+		/// Always returns default(Number), since the only field is an array.
+		/// </summary>
+		Number IRecordNumberAccessor.GetNumber(Int32 index)
+		{
+			switch (index)
+			{
+				default:
+					return default(Number);
+			}
+		}
+
+		void IRecordAccessor.Set(Int32 index, Object value)
+		{
+			switch (index)
+			{
+				case 0:
+					Masters = (DotRike.FloorTrapMaster[])value;
+					break;
+			}
+		}
+
+		/// <summary>
+		/// Intentionally empty: no index maps to a numeric field.
+		/// </summary>
+		void IRecordNumberAccessor.SetNumber(Int32 index, Number value)
+		{
+			switch (index)
+			{
+			}
+		}
+	}
+}
