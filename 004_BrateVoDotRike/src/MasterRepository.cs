@@ -59,38 +59,38 @@ namespace BrateVo.DotRike
         /// <summary>
         /// Asks the API for every master kind in turn (one call at a time, so a client that
         /// answers from a shared cache is never asked twice at once) and builds the repository.
-        /// A response without masters leaves its table empty.
+        /// A kind the API does not answer, or answers without masters, leaves its table empty.
         /// </summary>
         public static async Task<MasterRepository> LoadAsync(IMasterApi api, GetMastersOption option = null, CancellationToken ct = default(CancellationToken))
         {
             var repository = new MasterRepository();
-            repository._aliases.Reset((await api.GetAliasMastersAsync(option, ct)).Masters.EmptyIfNull());
-            repository._bonusAbilityLotteries.Reset((await api.GetBonusAbilityLotteryMastersAsync(option, ct)).Masters.EmptyIfNull());
-            repository._characters.Reset((await api.GetCharacterMastersAsync(option, ct)).Masters.EmptyIfNull());
-            repository._dramas.Reset((await api.GetDramaMastersAsync(option, ct)).Masters.EmptyIfNull());
-            repository._dungeons.Reset((await api.GetDungeonMastersAsync(option, ct)).Masters.EmptyIfNull());
-            repository._enemyDropItems.Reset((await api.GetEnemyDropItemMastersAsync(option, ct)).Masters.EmptyIfNull());
-            repository._enemies.Reset((await api.GetEnemyMastersAsync(option, ct)).Masters.EmptyIfNull());
-            repository._expeditions.Reset((await api.GetExpeditionMastersAsync(option, ct)).Masters.EmptyIfNull());
-            repository._fixedFloors.Reset((await api.GetFixedFloorMastersAsync(option, ct)).Masters.EmptyIfNull());
-            repository._floorEnemies.Reset((await api.GetFloorEnemyMastersAsync(option, ct)).Masters.EmptyIfNull());
-            repository._floorItems.Reset((await api.GetFloorItemMastersAsync(option, ct)).Masters.EmptyIfNull());
-            repository._floors.Reset((await api.GetFloorMastersAsync(option, ct)).Masters.EmptyIfNull());
-            repository._floorSettings.Reset((await api.GetFloorSettingMastersAsync(option, ct)).Masters.EmptyIfNull());
-            repository._floorTraps.Reset((await api.GetFloorTrapMastersAsync(option, ct)).Masters.EmptyIfNull());
-            repository._galleries.Reset((await api.GetGalleryMastersAsync(option, ct)).Masters.EmptyIfNull());
-            repository._gameSettings.Reset((await api.GetGameSettingMastersAsync(option, ct)).Masters.EmptyIfNull());
-            repository._gifts.Reset((await api.GetGiftMastersAsync(option, ct)).Masters.EmptyIfNull());
-            repository._helps.Reset((await api.GetHelpMastersAsync(option, ct)).Masters.EmptyIfNull());
-            repository._itemGuides.Reset((await api.GetItemGuideMastersAsync(option, ct)).Masters.EmptyIfNull());
-            repository._items.Reset((await api.GetItemMastersAsync(option, ct)).Masters.EmptyIfNull());
-            repository._languages.Reset((await api.GetLanguageMastersAsync(option, ct)).Masters.EmptyIfNull());
-            repository._playerExps.Reset((await api.GetPlayerExpMastersAsync(option, ct)).Masters.EmptyIfNull());
-            repository._products.Reset((await api.GetProductMastersAsync(option, ct)).Masters.EmptyIfNull());
-            repository._shops.Reset((await api.GetShopMastersAsync(option, ct)).Masters.EmptyIfNull());
-            repository._termDefinitions.Reset((await api.GetTermDefinitionMastersAsync(option, ct)).Masters.EmptyIfNull());
-            repository._tips.Reset((await api.GetTipsMastersAsync(option, ct)).Masters.EmptyIfNull());
-            repository._traps.Reset((await api.GetTrapMastersAsync(option, ct)).Masters.EmptyIfNull());
+            repository._aliases.Reset((await api.GetAliasMastersAsync(option, ct))?.Masters.EmptyIfNull());
+            repository._bonusAbilityLotteries.Reset((await api.GetBonusAbilityLotteryMastersAsync(option, ct))?.Masters.EmptyIfNull());
+            repository._characters.Reset((await api.GetCharacterMastersAsync(option, ct))?.Masters.EmptyIfNull());
+            repository._dramas.Reset((await api.GetDramaMastersAsync(option, ct))?.Masters.EmptyIfNull());
+            repository._dungeons.Reset((await api.GetDungeonMastersAsync(option, ct))?.Masters.EmptyIfNull());
+            repository._enemyDropItems.Reset((await api.GetEnemyDropItemMastersAsync(option, ct))?.Masters.EmptyIfNull());
+            repository._enemies.Reset((await api.GetEnemyMastersAsync(option, ct))?.Masters.EmptyIfNull());
+            repository._expeditions.Reset((await api.GetExpeditionMastersAsync(option, ct))?.Masters.EmptyIfNull());
+            repository._fixedFloors.Reset((await api.GetFixedFloorMastersAsync(option, ct))?.Masters.EmptyIfNull());
+            repository._floorEnemies.Reset((await api.GetFloorEnemyMastersAsync(option, ct))?.Masters.EmptyIfNull());
+            repository._floorItems.Reset((await api.GetFloorItemMastersAsync(option, ct))?.Masters.EmptyIfNull());
+            repository._floors.Reset((await api.GetFloorMastersAsync(option, ct))?.Masters.EmptyIfNull());
+            repository._floorSettings.Reset((await api.GetFloorSettingMastersAsync(option, ct))?.Masters.EmptyIfNull());
+            repository._floorTraps.Reset((await api.GetFloorTrapMastersAsync(option, ct))?.Masters.EmptyIfNull());
+            repository._galleries.Reset((await api.GetGalleryMastersAsync(option, ct))?.Masters.EmptyIfNull());
+            repository._gameSettings.Reset((await api.GetGameSettingMastersAsync(option, ct))?.Masters.EmptyIfNull());
+            repository._gifts.Reset((await api.GetGiftMastersAsync(option, ct))?.Masters.EmptyIfNull());
+            repository._helps.Reset((await api.GetHelpMastersAsync(option, ct))?.Masters.EmptyIfNull());
+            repository._itemGuides.Reset((await api.GetItemGuideMastersAsync(option, ct))?.Masters.EmptyIfNull());
+            repository._items.Reset((await api.GetItemMastersAsync(option, ct))?.Masters.EmptyIfNull());
+            repository._languages.Reset((await api.GetLanguageMastersAsync(option, ct))?.Masters.EmptyIfNull());
+            repository._playerExps.Reset((await api.GetPlayerExpMastersAsync(option, ct))?.Masters.EmptyIfNull());
+            repository._products.Reset((await api.GetProductMastersAsync(option, ct))?.Masters.EmptyIfNull());
+            repository._shops.Reset((await api.GetShopMastersAsync(option, ct))?.Masters.EmptyIfNull());
+            repository._termDefinitions.Reset((await api.GetTermDefinitionMastersAsync(option, ct))?.Masters.EmptyIfNull());
+            repository._tips.Reset((await api.GetTipsMastersAsync(option, ct))?.Masters.EmptyIfNull());
+            repository._traps.Reset((await api.GetTrapMastersAsync(option, ct))?.Masters.EmptyIfNull());
             repository.Connect();
             return repository;
         }
