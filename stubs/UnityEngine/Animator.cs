@@ -1,0 +1,173 @@
+// Stand-in for the Unity engine (UnityEngine.Animator and animation assets): a trigger or Play enters the state of that name and finishes at once, on the next frame.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public struct AnimatorStateInfo
+    {
+        internal string m_Name;
+        internal float m_Length;
+        internal float m_NormalizedTime;
+
+        public bool IsName(string name) { return m_Name == name; }
+        public float length { get { return m_Length; } }
+        public float normalizedTime { get { return m_NormalizedTime; } }
+    }
+
+    public enum AnimatorControllerParameterType
+    {
+        Float = 1,
+        Int = 3,
+        Bool = 4,
+        Trigger = 9,
+    }
+
+    public class AnimatorControllerParameter
+    {
+        public string name { get; set; }
+        public AnimatorControllerParameterType type { get; set; }
+    }
+
+    public class RuntimeAnimatorController : Object
+    {
+        public AnimationClip[] animationClips { get { return new AnimationClip[0]; } }
+    }
+
+    public sealed class AnimationClip : Object
+    {
+        public float length { get { return 0f; } }
+    }
+
+    public class AnimationClipPair
+    {
+        public AnimationClip originalClip;
+        public AnimationClip overrideClip;
+    }
+
+    public class AnimatorOverrideController : RuntimeAnimatorController
+    {
+        private AnimationClipPair[] m_Clips = new AnimationClipPair[0];
+
+        public AnimatorOverrideController() { }
+
+        public AnimatorOverrideController(RuntimeAnimatorController controller) { runtimeAnimatorController = controller; }
+
+        public RuntimeAnimatorController runtimeAnimatorController { get; set; }
+
+        [Obsolete("AnimatorOverrideController.clips property is deprecated. Use GetOverrides and ApplyOverrides instead.")]
+        public AnimationClipPair[] clips
+        {
+            get { return m_Clips.Select(c => new AnimationClipPair { originalClip = c.originalClip, overrideClip = c.overrideClip }).ToArray(); }
+            set { m_Clips = value ?? new AnimationClipPair[0]; }
+        }
+    }
+
+    public class ScriptableObject : Object
+    {
+        public static ScriptableObject CreateInstance(Type type)
+        {
+            var o = (ScriptableObject)Activator.CreateInstance(type, true);
+            o.name = "";
+            return o;
+        }
+
+        public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
+    }
+
+    public abstract class StateMachineBehaviour : ScriptableObject
+    {
+        public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
+        public virtual void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
+        public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
+        public virtual void OnStateMachineEnter(Animator animator, int stateMachinePathHash) { }
+        public virtual void OnStateMachineExit(Animator animator, int stateMachinePathHash) { }
+    }
+
+    public class Animator : Behaviour
+    {
+        private static readonly List<Animator> s_Pending = new List<Animator>();
+
+        private readonly List<string> m_Queued = new List<string>();
+        private readonly List<StateMachineBehaviour> m_Behaviours = new List<StateMachineBehaviour>();
+        private readonly Dictionary<string, object> m_Parameters = new Dictionary<string, object>();
+        private AnimatorStateInfo m_Current = new AnimatorStateInfo { m_Name = "", m_NormalizedTime = 1f };
+
+        public RuntimeAnimatorController runtimeAnimatorController { get; set; }
+        public float speed { get; set; } = 1f;
+
+        public AnimatorControllerParameter[] parameters
+        {
+            get { return new AnimatorControllerParameter[0]; }
+        }
+
+        /// <summary>Behaviours of the (absent) controller: one instance of each requested type, made on first request.</summary>
+        public T GetBehaviour<T>() where T : StateMachineBehaviour
+        {
+            var found = m_Behaviours.OfType<T>().FirstOrDefault();
+            if (found != null) return found;
+            if (typeof(T).IsAbstract) return null;
+            found = ScriptableObject.CreateInstance<T>();
+            m_Behaviours.Add(found);
+            return found;
+        }
+
+        public void SetTrigger(string name)
+        {
+            m_Parameters[name] = true;
+            Queue(name);
+        }
+
+        public void ResetTrigger(string name) { m_Parameters.Remove(name); }
+
+        public void SetBool(string name, bool value) { m_Parameters[name] = value; }
+        public bool GetBool(string name) { return m_Parameters.TryGetValue(name, out var v) && v is bool b && b; }
+        public void SetFloat(string name, float value) { m_Parameters[name] = value; }
+        public float GetFloat(string name) { return m_Parameters.TryGetValue(name, out var v) && v is float f ? f : 0f; }
+        public void SetInteger(string name, int value) { m_Parameters[name] = value; }
+        public int GetInteger(string name) { return m_Parameters.TryGetValue(name, out var v) && v is int i ? i : 0; }
+
+        public void Play(string stateName) { Queue(stateName); }
+        public void Play(string stateName, int layer) { Queue(stateName); }
+        public void Play(string stateName, int layer, float normalizedTime) { Queue(stateName); }
+
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return m_Current; }
+
+        private void Queue(string state)
+        {
+            m_Queued.Add(state);
+            if (!s_Pending.Contains(this)) s_Pending.Add(this);
+        }
+
+        /// <summary>Called by the frame loop after Update: each queued state is entered and, having no length, exited.</summary>
+        internal static void UpdateAll()
+        {
+            foreach (var a in s_Pending.ToArray())
+            {
+                if (!a) { s_Pending.Remove(a); continue; }
+                if (!a.isActiveAndEnabled || !a.gameObject.m_IsLive) continue;
+                s_Pending.Remove(a);
+                var states = a.m_Queued.ToArray();
+                a.m_Queued.Clear();
+                foreach (var state in states)
+                {
+                    a.m_Parameters.Remove(state);
+                    var info = new AnimatorStateInfo { m_Name = state, m_Length = 0f, m_NormalizedTime = 0f };
+                    a.m_Current = info;
+                    foreach (var b in a.m_Behaviours.ToArray()) Safe(() => b.OnStateEnter(a, info, 0));
+                    info.m_NormalizedTime = 1f;
+                    a.m_Current = info;
+                    foreach (var b in a.m_Behaviours.ToArray()) Safe(() => b.OnStateExit(a, info, 0));
+                }
+            }
+        }
+
+        internal static void Clear() { s_Pending.Clear(); }
+
+        private static void Safe(Action action)
+        {
+            try { action(); } catch (Exception e) { EngineLoop.LogException(e); }
+        }
+    }
+}

@@ -1,0 +1,364 @@
+// Stand-in for the Unity engine's asset system (UnityEngine.Resources, prefab instantiation): blank placeholder assets and Instantiate copies.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    public static class Resources
+    {
+        public static T Load<T>(string path) where T : Object
+        {
+            return (T)AssetStore.Load(path, typeof(T));
+        }
+
+        public static Object Load(string path) { return AssetStore.Load(path, typeof(Object)); }
+
+        public static Object Load(string path, Type systemTypeInstance) { return AssetStore.Load(path, systemTypeInstance); }
+
+        public static ResourceRequest LoadAsync<T>(string path) where T : Object { return LoadAsync(path, typeof(T)); }
+
+        public static ResourceRequest LoadAsync(string path) { return LoadAsync(path, typeof(Object)); }
+
+        public static ResourceRequest LoadAsync(string path, Type type)
+        {
+            var request = new ResourceRequest();
+            request.CompleteNextFrame(() => request.m_Asset = AssetStore.Load(path, type));
+            return request;
+        }
+
+        public static AsyncOperation UnloadUnusedAssets()
+        {
+            var op = new AsyncOperation();
+            op.CompleteNextFrame(null);
+            return op;
+        }
+
+        internal static void ResetCache() { AssetStore.Clear(); }
+    }
+
+    /// <summary>
+    /// Every asset "exists" as a blank placeholder. A GameObject asset named X carries the project's
+    /// MonoBehaviour whose class is named X (if any), with its null serialized GameObject/Component
+    /// fields filled by blank child placeholders. Placeholders are assets: not live, no messages.
+    /// </summary>
+    internal static class AssetStore
+    {
+        private const int MaxDepth = 4;
+        private static readonly Dictionary<string, Object> s_Cache = new Dictionary<string, Object>();
+        private static Dictionary<string, Type> s_BehaviourTypes;
+
+        internal static void Clear() { s_Cache.Clear(); }
+
+        internal static string AssetName(string path)
+        {
+            if (path == null) return "";
+            var name = path.Replace('\\', '/');
+            var slash = name.LastIndexOf('/');
+            if (slash >= 0) name = name.Substring(slash + 1);
+            var dot = name.LastIndexOf('.');
+            if (dot > 0) name = name.Substring(0, dot);
+            return name;
+        }
+
+        internal static Object Load(string path, Type type)
+        {
+            if (type == null) type = typeof(Object);
+            var name = AssetName(path);
+            var isObject = type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type) || type == typeof(Object);
+            var key = (isObject ? "GameObject" : type.FullName) + "|" + path;
+            if (!s_Cache.TryGetValue(key, out var asset) || asset == null)
+            {
+                asset = isObject ? BuildPrefab(name) : CreateAsset(type, name);
+                s_Cache[key] = asset;
+            }
+            if (asset is GameObject go && typeof(Component).IsAssignableFrom(type)) return go.GetComponent(type);
+            return asset;
+        }
+
+        internal static Object CreateAsset(Type type, string name)
+        {
+            if (type.IsAbstract || !typeof(Object).IsAssignableFrom(type)) return null;
+            Object asset;
+            if (typeof(ScriptableObject).IsAssignableFrom(type)) asset = ScriptableObject.CreateInstance(type);
+            else asset = (Object)Activator.CreateInstance(type, true);
+            asset.name = name;
+            return asset;
+        }
+
+        internal static Type FindBehaviourType(string name)
+        {
+            if (s_BehaviourTypes == null)
+            {
+                var map = new Dictionary<string, Type>();
+                foreach (var asm in AppDomain.CurrentDomain.GetAssemblies().OrderBy(a => a.FullName, StringComparer.Ordinal))
+                {
+                    Type[] types;
+                    try { types = asm.GetTypes(); }
+                    catch (ReflectionTypeLoadException e) { types = e.Types.Where(t => t != null).ToArray(); }
+                    foreach (var t in types.OrderBy(t => t.FullName, StringComparer.Ordinal))
+                    {
+                        if (t.IsAbstract || t.IsGenericTypeDefinition || !typeof(MonoBehaviour).IsAssignableFrom(t)) continue;
+                        if (!map.ContainsKey(t.Name)) map[t.Name] = t;
+                    }
+                }
+                s_BehaviourTypes = map;
+            }
+            // Assemblies loaded later (e.g. tests) are looked at again when a name is missing.
+            if (!s_BehaviourTypes.TryGetValue(name, out var found))
+            {
+                if (AppDomain.CurrentDomain.GetAssemblies().Length != s_LastAssemblyCount)
+                {
+                    s_LastAssemblyCount = AppDomain.CurrentDomain.GetAssemblies().Length;
+                    s_BehaviourTypes = null;
+                    return FindBehaviourType(name);
+                }
+            }
+            return found;
+        }
+
+        private static int s_LastAssemblyCount;
+
+        /// <summary>A blank prefab asset named after the asset, carrying the MonoBehaviour of that class name if there is one.</summary>
+        internal static GameObject BuildPrefab(string name)
+        {
+            var go = new GameObject(name, false, true);
+            var type = FindBehaviourType(name);
+            if (type != null) EngineLoop.AddComponent(go, type, false);
+            var chain = new HashSet<Type>();
+            if (type != null) chain.Add(type);
+            FillObject(go, 0, chain);
+            return go;
+        }
+
+        /// <summary>A live root (scene content) built the same way as a prefab.</summary>
+        internal static GameObject BuildSceneRoot(string name, Type type)
+        {
+            var go = new GameObject(name, false, true);
+            EngineLoop.AddComponent(go, type, false);
+            FillObject(go, 0, new HashSet<Type> { type });
+            return go;
+        }
+
+        private static void FillObject(GameObject go, int depth, HashSet<Type> chain)
+        {
+            foreach (var c in go.m_Components.ToArray())
+                if (!(c is Transform)) Fill(c, go, depth, chain);
+        }
+
+        private static void Fill(object target, GameObject owner, int depth, HashSet<Type> chain)
+        {
+            foreach (var f in Serialization.SerializedFields(target.GetType()))
+            {
+                var value = f.GetValue(target);
+                if (value != null && !(value is Object o && !o)) continue;
+                var ft = f.FieldType;
+                if (ft == typeof(string)) { f.SetValue(target, ""); continue; }
+                if (ft.IsArray) { f.SetValue(target, Array.CreateInstance(ft.GetElementType(), 0)); continue; }
+                if (Serialization.IsList(ft)) { f.SetValue(target, Activator.CreateInstance(ft)); continue; }
+                if (ft == typeof(GameObject))
+                {
+                    f.SetValue(target, NewChild(owner, f.Name));
+                    continue;
+                }
+                if (typeof(Component).IsAssignableFrom(ft))
+                {
+                    if (ft.IsAbstract || depth >= MaxDepth || chain.Contains(ft)) continue;
+                    var child = NewChild(owner, f.Name);
+                    var comp = ft == typeof(Transform) || ft == typeof(RectTransform)
+                        ? child.m_Transform
+                        : EngineLoop.AddComponent(child, ft, false);
+                    f.SetValue(target, comp);
+                    var inner = new HashSet<Type>(chain) { ft };
+                    FillObject(child, depth + 1, inner);
+                    continue;
+                }
+                if (typeof(Object).IsAssignableFrom(ft)) continue;
+                if (depth < MaxDepth && !ft.IsValueType)
+                {
+                    var instance = Serialization.CreatePlain(ft);
+                    if (instance == null) continue;
+                    f.SetValue(target, instance);
+                    Fill(instance, owner, depth + 1, chain);
+                }
+            }
+        }
+
+        private static GameObject NewChild(GameObject parent, string name)
+        {
+            var child = new GameObject(name, false, true);
+            child.m_Transform.m_Parent = parent.m_Transform;
+            parent.m_Transform.m_Children.Add(child.m_Transform);
+            return child;
+        }
+    }
+
+    /// <summary>Which fields Unity would serialize, and how Instantiate copies them.</summary>
+    internal static class Serialization
+    {
+        private static readonly Dictionary<Type, FieldInfo[]> s_Fields = new Dictionary<Type, FieldInfo[]>();
+
+        internal static bool IsList(Type t)
+        {
+            return t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>);
+        }
+
+        private static bool IsSystemType(Type t)
+        {
+            var ns = t.Namespace ?? "";
+            return t.Assembly == typeof(object).Assembly || ns == "System" || ns.StartsWith("System.", StringComparison.Ordinal);
+        }
+
+        internal static bool IsSerializableType(Type t, bool allowCollections = true)
+        {
+            if (t.IsPrimitive || t.IsEnum || t == typeof(string)) return true;
+            if (typeof(Object).IsAssignableFrom(t)) return true;
+            if (typeof(Delegate).IsAssignableFrom(t) || t.IsInterface || t.IsPointer) return false;
+            if (t.IsArray) return allowCollections && t.GetArrayRank() == 1 && IsSerializableType(t.GetElementType(), false);
+            if (IsList(t)) return allowCollections && IsSerializableType(t.GetGenericArguments()[0], false);
+            if (t.IsAbstract || t.IsGenericTypeDefinition || IsSystemType(t)) return false;
+            return t.IsDefined(typeof(SerializableAttribute), false) || typeof(Events.UnityEventBase).IsAssignableFrom(t);
+        }
+
+        internal static FieldInfo[] SerializedFields(Type type)
+        {
+            if (s_Fields.TryGetValue(type, out var cached)) return cached;
+            var list = new List<FieldInfo>();
+            for (var t = type; t != null && t != typeof(Object) && t != typeof(object); t = t.BaseType)
+            {
+                foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (f.IsInitOnly || f.IsLiteral || f.IsNotSerialized) continue;
+                    if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), false)) continue;
+                    if (!IsSerializableType(f.FieldType)) continue;
+                    list.Add(f);
+                }
+            }
+            var result = list.ToArray();
+            s_Fields[type] = result;
+            return result;
+        }
+
+        internal static object CreatePlain(Type t)
+        {
+            if (t.IsAbstract || t.IsInterface) return null;
+            try { return Activator.CreateInstance(t, true); }
+            catch (MissingMethodException) { return System.Runtime.Serialization.FormatterServices.GetUninitializedObject(t); }
+        }
+
+        internal static void CopyFields(object src, object dst, Dictionary<Object, Object> map, int depth)
+        {
+            foreach (var f in SerializedFields(src.GetType()))
+                f.SetValue(dst, CopyValue(f.GetValue(src), map, depth));
+        }
+
+        private static object CopyValue(object value, Dictionary<Object, Object> map, int depth)
+        {
+            switch (value)
+            {
+                case null:
+                    return null;
+                case Object o:
+                    return map.TryGetValue(o, out var mapped) ? mapped : o;
+                case string _:
+                    return value;
+                case Array a:
+                {
+                    var copy = Array.CreateInstance(a.GetType().GetElementType(), a.Length);
+                    for (int i = 0; i < a.Length; i++) copy.SetValue(CopyValue(a.GetValue(i), map, depth), i);
+                    return copy;
+                }
+                case Events.UnityEventBase _:
+                    return CreatePlain(value.GetType());
+            }
+            var type = value.GetType();
+            if (type.IsValueType) return value;
+            if (IsList(type))
+            {
+                var list = (IList)Activator.CreateInstance(type);
+                foreach (var item in (IList)value) list.Add(CopyValue(item, map, depth));
+                return list;
+            }
+            if (depth > 10) return null;
+            var plain = CreatePlain(type);
+            if (plain != null) CopyFields(value, plain, map, depth + 1);
+            return plain;
+        }
+    }
+
+    /// <summary>Object.Instantiate: a live copy of the same hierarchy with the same component types and serialized values.</summary>
+    internal static class Cloner
+    {
+        internal static Object Instantiate(Object original, Transform parent, bool worldPositionStays, Vector3? position = null, Quaternion? rotation = null)
+        {
+            if ((object)original == null || original.m_Destroyed)
+                throw new ArgumentException("The Object you want to instantiate is null.");
+            EngineLoop.EnsureMainThread();
+
+            GameObject sourceRoot;
+            if (original is GameObject g) sourceRoot = g;
+            else if (original is Component c) sourceRoot = c.gameObject;
+            else
+            {
+                var copy = original.CloneAsNew();
+                copy.name = original.name + "(Clone)";
+                return copy;
+            }
+
+            var map = new Dictionary<Object, Object>();
+            var root = CloneTree(sourceRoot, map);
+            root.name = sourceRoot.name + "(Clone)";
+            foreach (var pair in map.ToArray())
+                if (pair.Key is Component sc && !(sc is Transform))
+                    Serialization.CopyFields(sc, pair.Value, map, 0);
+
+            var t = root.m_Transform;
+            if (parent != null)
+            {
+                var worldPos = sourceRoot.m_Transform.position;
+                var worldRot = sourceRoot.m_Transform.rotation;
+                t.m_Parent = parent;
+                parent.m_Children.Add(t);
+                if (worldPositionStays)
+                {
+                    t.position = worldPos;
+                    t.rotation = worldRot;
+                }
+            }
+            if (position.HasValue) t.position = position.Value;
+            if (rotation.HasValue) t.rotation = rotation.Value;
+
+            if (parent == null || parent.m_GameObject.m_IsLive) EngineLoop.MakeLive(root);
+            return map[original];
+        }
+
+        private static GameObject CloneTree(GameObject src, Dictionary<Object, Object> map)
+        {
+            var dst = new GameObject(src.name, false, src.m_Transform is RectTransform);
+            dst.m_ActiveSelf = src.m_ActiveSelf;
+            dst.layer = src.layer;
+            dst.tag = src.tag;
+            dst.m_Transform.CopyLocalValues(src.m_Transform);
+            map[src] = dst;
+            map[src.m_Transform] = dst.m_Transform;
+            foreach (var comp in src.m_Components)
+            {
+                if (comp is Transform || comp.m_Destroyed) continue;
+                var c = (Component)Activator.CreateInstance(comp.GetType(), true);
+                c.m_GameObject = dst;
+                dst.m_Components.Add(c);
+                map[comp] = c;
+            }
+            foreach (var child in src.m_Transform.m_Children)
+            {
+                if (child.m_GameObject.m_Destroyed) continue;
+                var d = CloneTree(child.m_GameObject, map);
+                d.m_Transform.m_Parent = dst.m_Transform;
+                dst.m_Transform.m_Children.Add(d.m_Transform);
+            }
+            return dst;
+        }
+    }
+}
