@@ -150,14 +150,14 @@ namespace UnityEngine
 
         private static void Fill(object target, GameObject owner, int depth, HashSet<Type> chain)
         {
-            foreach (var f in Serialization.SerializedFields(target.GetType()))
+            foreach (var f in SerializationRules.SerializedFields(target.GetType()))
             {
                 var value = f.GetValue(target);
                 if (value != null && !(value is Object o && !o)) continue;
                 var ft = f.FieldType;
                 if (ft == typeof(string)) { f.SetValue(target, ""); continue; }
                 if (ft.IsArray) { f.SetValue(target, Array.CreateInstance(ft.GetElementType(), 0)); continue; }
-                if (Serialization.IsList(ft)) { f.SetValue(target, Activator.CreateInstance(ft)); continue; }
+                if (SerializationRules.IsList(ft)) { f.SetValue(target, Activator.CreateInstance(ft)); continue; }
                 if (ft == typeof(GameObject))
                 {
                     f.SetValue(target, NewChild(owner, f.Name));
@@ -178,7 +178,7 @@ namespace UnityEngine
                 if (typeof(Object).IsAssignableFrom(ft)) continue;
                 if (depth < MaxDepth && !ft.IsValueType)
                 {
-                    var instance = Serialization.CreatePlain(ft);
+                    var instance = SerializationRules.CreatePlain(ft);
                     if (instance == null) continue;
                     f.SetValue(target, instance);
                     Fill(instance, owner, depth + 1, chain);
@@ -196,7 +196,7 @@ namespace UnityEngine
     }
 
     /// <summary>Which fields Unity would serialize, and how Instantiate copies them.</summary>
-    internal static class Serialization
+    internal static class SerializationRules
     {
         private static readonly Dictionary<Type, FieldInfo[]> s_Fields = new Dictionary<Type, FieldInfo[]>();
 
@@ -312,7 +312,7 @@ namespace UnityEngine
             root.name = sourceRoot.name + "(Clone)";
             foreach (var pair in map.ToArray())
                 if (pair.Key is Component sc && !(sc is Transform))
-                    Serialization.CopyFields(sc, pair.Value, map, 0);
+                    SerializationRules.CopyFields(sc, pair.Value, map, 0);
 
             var t = root.m_Transform;
             if (parent != null)
