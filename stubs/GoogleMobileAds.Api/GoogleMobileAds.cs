@@ -17,24 +17,16 @@ namespace GoogleMobileAds.Api
 
     public class AdSize
     {
-        public static readonly AdSize Banner = new AdSize(320, 50);
-        public static readonly AdSize SmartBanner = new AdSize(-1, -2);
+        public static readonly AdSize SmartBanner = new AdSize();
 
-        public AdSize(int width, int height)
-        {
-            Width = width;
-            Height = height;
-        }
-
-        public int Width { get; private set; }
-        public int Height { get; private set; }
+        private AdSize() { }
     }
 
     public class AdRequest
     {
-        private AdRequest(Builder builder) { TestDevices = new List<string>(builder.m_TestDevices); }
+        private readonly List<string> m_TestDevices;
 
-        public List<string> TestDevices { get; private set; }
+        private AdRequest(Builder builder) { m_TestDevices = new List<string>(builder.m_TestDevices); }
 
         public class Builder
         {
@@ -59,26 +51,26 @@ namespace GoogleMobileAds.Api
     {
         public BannerView(string adUnitId, AdSize adSize, AdPosition position) { }
 
+#pragma warning disable CS0067 // no ad is ever served, so it is never raised
         public event EventHandler<EventArgs> OnAdLoaded;
-        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
+#pragma warning restore CS0067
 
-        /// <summary>No ad is ever served, so neither OnAdLoaded nor OnAdFailedToLoad is raised.</summary>
+        /// <summary>No ad is ever served, so OnAdLoaded is never raised.</summary>
         public void LoadAd(AdRequest request) { }
 
         public void Show() { }
 
         public void Hide() { }
-
-        public void Destroy() { }
     }
 
     public class InterstitialAd
     {
         public InterstitialAd(string adUnitId) { }
 
-        public event EventHandler<EventArgs> OnAdLoaded;
+#pragma warning disable CS0067 // no ad is ever served, so they are never raised
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
         public event EventHandler<EventArgs> OnAdClosed;
+#pragma warning restore CS0067
 
         /// <summary>No ad is ever served; the request stays pending and IsLoaded stays false.</summary>
         public void LoadAd(AdRequest request) { }

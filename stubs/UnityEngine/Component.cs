@@ -17,10 +17,10 @@ namespace UnityEngine
             set { m_GameObject.tag = value; }
         }
 
-        internal override string GetNameInternal() { return m_GameObject != null ? m_GameObject.name : base.GetNameInternal(); }
+        internal override string GetNameInternal() { return (object)m_GameObject != null ? m_GameObject.name : base.GetNameInternal(); }
         internal override void SetNameInternal(string value)
         {
-            if (m_GameObject != null) m_GameObject.name = value; else base.SetNameInternal(value);
+            if ((object)m_GameObject != null) m_GameObject.name = value; else base.SetNameInternal(value);
         }
 
         public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
