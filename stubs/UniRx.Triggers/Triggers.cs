@@ -10,36 +10,20 @@ namespace UniRx.Triggers
     {
     }
 
-    public class ObservableEventTrigger : ObservableTriggerBase, IPointerClickHandler, IPointerDownHandler, IPointerUpHandler
+    public class ObservableEventTrigger : ObservableTriggerBase, IPointerClickHandler
     {
         private Subject<PointerEventData> m_OnPointerClick;
-        private Subject<PointerEventData> m_OnPointerDown;
-        private Subject<PointerEventData> m_OnPointerUp;
 
         void IPointerClickHandler.OnPointerClick(PointerEventData eventData) { m_OnPointerClick?.OnNext(eventData); }
-        void IPointerDownHandler.OnPointerDown(PointerEventData eventData) { m_OnPointerDown?.OnNext(eventData); }
-        void IPointerUpHandler.OnPointerUp(PointerEventData eventData) { m_OnPointerUp?.OnNext(eventData); }
 
         public IObservable<PointerEventData> OnPointerClickAsObservable()
         {
             return m_OnPointerClick ?? (m_OnPointerClick = new Subject<PointerEventData>());
         }
 
-        public IObservable<PointerEventData> OnPointerDownAsObservable()
-        {
-            return m_OnPointerDown ?? (m_OnPointerDown = new Subject<PointerEventData>());
-        }
-
-        public IObservable<PointerEventData> OnPointerUpAsObservable()
-        {
-            return m_OnPointerUp ?? (m_OnPointerUp = new Subject<PointerEventData>());
-        }
-
         private void OnDestroy()
         {
             m_OnPointerClick?.OnCompleted();
-            m_OnPointerDown?.OnCompleted();
-            m_OnPointerUp?.OnCompleted();
         }
     }
 

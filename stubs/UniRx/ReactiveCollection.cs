@@ -21,30 +21,10 @@ namespace UniRx
         public override string ToString() { return string.Format("Index:{0} Value:{1}", Index, Value); }
     }
 
-    public struct CollectionRemoveEvent<T>
-    {
-        public CollectionRemoveEvent(int index, T value)
-        {
-            Index = index;
-            Value = value;
-        }
-
-        public int Index { get; private set; }
-        public T Value { get; private set; }
-    }
-
     public class ReactiveCollection<T> : Collection<T>, IDisposable
     {
         private Subject<CollectionAddEvent<T>> m_Add;
-        private Subject<CollectionRemoveEvent<T>> m_Remove;
         private Subject<int> m_CountChanged;
-
-        public ReactiveCollection() { }
-
-        public ReactiveCollection(IEnumerable<T> collection)
-        {
-            foreach (var item in collection) Items.Add(item);
-        }
 
         protected override void InsertItem(int index, T item)
         {
@@ -55,9 +35,7 @@ namespace UniRx
 
         protected override void RemoveItem(int index)
         {
-            var old = this[index];
             base.RemoveItem(index);
-            m_Remove?.OnNext(new CollectionRemoveEvent<T>(index, old));
             m_CountChanged?.OnNext(Count);
         }
 
@@ -71,11 +49,6 @@ namespace UniRx
         public IObservable<CollectionAddEvent<T>> ObserveAdd()
         {
             return m_Add ?? (m_Add = new Subject<CollectionAddEvent<T>>());
-        }
-
-        public IObservable<CollectionRemoveEvent<T>> ObserveRemove()
-        {
-            return m_Remove ?? (m_Remove = new Subject<CollectionRemoveEvent<T>>());
         }
 
         /// <summary>Count after each add or remove; with notifyCurrentCount the current count comes first.</summary>
@@ -93,7 +66,6 @@ namespace UniRx
         public void Dispose()
         {
             m_Add?.OnCompleted();
-            m_Remove?.OnCompleted();
             m_CountChanged?.OnCompleted();
         }
     }

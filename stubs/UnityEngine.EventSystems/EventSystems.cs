@@ -45,17 +45,14 @@ namespace UnityEngine.EventSystems
 
         public Vector2 position { get; set; }
         public Vector2 pressPosition { get; set; }
-        public Vector2 delta { get; set; }
         public int clickCount { get; set; }
         public InputButton button { get; set; }
         public GameObject pointerPress { get; set; }
-        public GameObject pointerDrag { get; set; }
     }
 
     public struct RaycastResult
     {
         public GameObject gameObject { get; set; }
-        public float distance;
         public int depth;
         public Vector2 screenPosition;
     }
@@ -92,8 +89,6 @@ namespace UnityEngine.EventSystems
         }
 
         public GameObject currentSelectedGameObject { get { return m_Selected; } }
-        public GameObject firstSelectedGameObject { get; set; }
-        public bool sendNavigationEvents { get; set; } = true;
 
         protected override void OnEnable()
         {
@@ -109,11 +104,6 @@ namespace UnityEngine.EventSystems
         }
 
         public void SetSelectedGameObject(GameObject selected)
-        {
-            m_Selected = selected;
-        }
-
-        public void SetSelectedGameObject(GameObject selected, BaseEventData pointer)
         {
             m_Selected = selected;
         }

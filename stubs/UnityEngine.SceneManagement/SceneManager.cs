@@ -144,7 +144,7 @@ namespace UnityEngine.SceneManagement
             if (mode == LoadSceneMode.Single)
             {
                 foreach (var root in EngineLoop.GetRootGameObjects())
-                    if (!root.m_DontDestroyOnLoad) EngineLoop.DestroyNow(root);
+                    EngineLoop.DestroyNow(root);
                 s_Scenes.RemoveAll(s => true);
             }
             var data = new SceneData { Handle = s_NextHandle++, Name = name, BuildIndex = buildIndex, Loaded = true };

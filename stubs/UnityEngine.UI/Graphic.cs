@@ -51,7 +51,6 @@ namespace UnityEngine.UI
         [SerializeField] private float m_LineSpacing = 1f;
         [SerializeField] private TextAnchor m_Alignment = TextAnchor.UpperLeft;
         [SerializeField] private Font m_Font;
-        [SerializeField] private FontStyle m_FontStyle;
         [SerializeField] private bool m_RichText = true;
         [SerializeField] private HorizontalWrapMode m_HorizontalOverflow;
         [SerializeField] private VerticalWrapMode m_VerticalOverflow;
@@ -74,8 +73,6 @@ namespace UnityEngine.UI
         public float lineSpacing { get { return m_LineSpacing; } set { m_LineSpacing = value; } }
         public TextAnchor alignment { get { return m_Alignment; } set { m_Alignment = value; } }
         public Font font { get { return m_Font; } set { m_Font = value; } }
-        public FontStyle fontStyle { get { return m_FontStyle; } set { m_FontStyle = value; } }
-        public bool supportRichText { get { return m_RichText; } set { m_RichText = value; } }
         public HorizontalWrapMode horizontalOverflow { get { return m_HorizontalOverflow; } set { m_HorizontalOverflow = value; } }
         public VerticalWrapMode verticalOverflow { get { return m_VerticalOverflow; } set { m_VerticalOverflow = value; } }
 
@@ -92,7 +89,6 @@ namespace UnityEngine.UI
                 lineSpacing = m_LineSpacing,
                 richText = m_RichText,
                 scaleFactor = 1f,
-                fontStyle = m_FontStyle,
                 textAnchor = m_Alignment,
                 horizontalOverflow = m_HorizontalOverflow,
                 verticalOverflow = m_VerticalOverflow,
@@ -123,12 +119,7 @@ namespace UnityEngine.UI
 
     public class Image : MaskableGraphic, ILayoutElement
     {
-        public enum Type { Simple = 0, Sliced = 1, Tiled = 2, Filled = 3 }
-
         [SerializeField] private Sprite m_Sprite;
-        [SerializeField] private Type m_Type;
-        [SerializeField] private bool m_PreserveAspect;
-        [SerializeField] private float m_FillAmount = 1f;
 
         public Sprite sprite
         {
@@ -139,18 +130,6 @@ namespace UnityEngine.UI
                 m_Sprite = value;
                 SetLayoutDirty();
             }
-        }
-
-        public Sprite overrideSprite { get { return m_Sprite; } set { sprite = value; } }
-        public Type type { get { return m_Type; } set { m_Type = value; } }
-        public bool preserveAspect { get { return m_PreserveAspect; } set { m_PreserveAspect = value; } }
-        public float fillAmount { get { return m_FillAmount; } set { m_FillAmount = Mathf.Clamp01(value); } }
-
-        public void SetNativeSize()
-        {
-            if (m_Sprite == null || rectTransform == null) return;
-            rectTransform.anchorMax = rectTransform.anchorMin;
-            rectTransform.sizeDelta = m_Sprite.rect.size;
         }
 
         public virtual float minWidth { get { return 0f; } }
@@ -167,9 +146,7 @@ namespace UnityEngine.UI
     public class RawImage : MaskableGraphic
     {
         [SerializeField] private Texture m_Texture;
-        [SerializeField] private Rect m_UVRect = new Rect(0f, 0f, 1f, 1f);
 
         public Texture texture { get { return m_Texture; } set { m_Texture = value; } }
-        public Rect uvRect { get { return m_UVRect; } set { m_UVRect = value; } }
     }
 }

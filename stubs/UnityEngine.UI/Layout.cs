@@ -56,11 +56,6 @@ namespace UnityEngine.UI
                              GetValue(rect, axis == 0 ? (Func<ILayoutElement, float>)(e => e.preferredWidth) : e => e.preferredHeight));
         }
 
-        public static float GetMinSize(RectTransform rect, int axis)
-        {
-            return GetValue(rect, axis == 0 ? (Func<ILayoutElement, float>)(e => e.minWidth) : e => e.minHeight);
-        }
-
         private static float GetValue(RectTransform rect, Func<ILayoutElement, float> get)
         {
             if (rect == null) return 0f;

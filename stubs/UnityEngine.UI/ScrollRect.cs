@@ -13,20 +13,12 @@ namespace UnityEngine.UI
         }
 
         [SerializeField] private RectTransform m_Content;
-        [SerializeField] private RectTransform m_Viewport;
         [SerializeField] private Scrollbar m_VerticalScrollbar;
-        [SerializeField] private Scrollbar m_HorizontalScrollbar;
-        [SerializeField] private bool m_Horizontal = true;
-        [SerializeField] private bool m_Vertical = true;
         [NonSerialized] private ScrollRectEvent m_OnValueChanged = new ScrollRectEvent();
         private Vector2 m_NormalizedPosition = new Vector2(0f, 1f);
 
         public RectTransform content { get { return m_Content; } set { m_Content = value; } }
-        public RectTransform viewport { get { return m_Viewport; } set { m_Viewport = value; } }
         public Scrollbar verticalScrollbar { get { return m_VerticalScrollbar; } set { m_VerticalScrollbar = value; } }
-        public Scrollbar horizontalScrollbar { get { return m_HorizontalScrollbar; } set { m_HorizontalScrollbar = value; } }
-        public bool horizontal { get { return m_Horizontal; } set { m_Horizontal = value; } }
-        public bool vertical { get { return m_Vertical; } set { m_Vertical = value; } }
         public ScrollRectEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
         public Vector2 velocity { get; set; }
 
@@ -38,15 +30,8 @@ namespace UnityEngine.UI
                 if (m_NormalizedPosition == value) return;
                 m_NormalizedPosition = value;
                 if (m_VerticalScrollbar != null) m_VerticalScrollbar.value = value.y;
-                if (m_HorizontalScrollbar != null) m_HorizontalScrollbar.value = value.x;
                 m_OnValueChanged.Invoke(value);
             }
-        }
-
-        public float horizontalNormalizedPosition
-        {
-            get { return m_NormalizedPosition.x; }
-            set { normalizedPosition = new Vector2(value, m_NormalizedPosition.y); }
         }
 
         public float verticalNormalizedPosition

@@ -205,16 +205,6 @@ namespace UnityEngine.UI
         public void UnregisterToggle(Toggle toggle) { m_Toggles.Remove(toggle); }
 
         public bool AnyTogglesOn() { return m_Toggles.Any(t => t.isOn); }
-
-        public IEnumerable<Toggle> ActiveToggles() { return m_Toggles.Where(t => t.isOn); }
-
-        public void SetAllTogglesOff()
-        {
-            var old = m_AllowSwitchOff;
-            m_AllowSwitchOff = true;
-            foreach (var t in m_Toggles.ToArray()) t.isOn = false;
-            m_AllowSwitchOff = old;
-        }
     }
 
     public class Slider : Selectable
@@ -225,38 +215,25 @@ namespace UnityEngine.UI
         }
 
         [SerializeField] private RectTransform m_FillRect;
-        [SerializeField] private RectTransform m_HandleRect;
         [SerializeField] private float m_MinValue;
         [SerializeField] private float m_MaxValue = 1f;
-        [SerializeField] private bool m_WholeNumbers;
         [SerializeField] protected float m_Value;
         [NonSerialized] private SliderEvent m_OnValueChanged = new SliderEvent();
 
         public RectTransform fillRect { get { return m_FillRect; } set { m_FillRect = value; } }
-        public RectTransform handleRect { get { return m_HandleRect; } set { m_HandleRect = value; } }
         public float minValue { get { return m_MinValue; } set { m_MinValue = value; Set(m_Value, true); } }
         public float maxValue { get { return m_MaxValue; } set { m_MaxValue = value; Set(m_Value, true); } }
-        public bool wholeNumbers { get { return m_WholeNumbers; } set { m_WholeNumbers = value; Set(m_Value, true); } }
         public SliderEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
 
         public virtual float value
         {
-            get { return m_WholeNumbers ? Mathf.Round(m_Value) : m_Value; }
+            get { return m_Value; }
             set { Set(value, true); }
         }
-
-        public float normalizedValue
-        {
-            get { return Mathf.Approximately(m_MinValue, m_MaxValue) ? 0f : Mathf.InverseLerp(m_MinValue, m_MaxValue, value); }
-            set { this.value = Mathf.Lerp(m_MinValue, m_MaxValue, value); }
-        }
-
-        public virtual void SetValueWithoutNotify(float input) { Set(input, false); }
 
         protected virtual void Set(float input, bool sendCallback)
         {
             var v = Mathf.Clamp(input, Mathf.Min(m_MinValue, m_MaxValue), Mathf.Max(m_MinValue, m_MaxValue));
-            if (m_WholeNumbers) v = Mathf.Round(v);
             if (m_Value == v) return;
             m_Value = v;
             if (sendCallback) m_OnValueChanged.Invoke(v);

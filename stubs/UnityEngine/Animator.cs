@@ -16,28 +16,17 @@ namespace UnityEngine
         public float normalizedTime { get { return m_NormalizedTime; } }
     }
 
-    public enum AnimatorControllerParameterType
-    {
-        Float = 1,
-        Int = 3,
-        Bool = 4,
-        Trigger = 9,
-    }
-
     public class AnimatorControllerParameter
     {
         public string name { get; set; }
-        public AnimatorControllerParameterType type { get; set; }
     }
 
     public class RuntimeAnimatorController : Object
     {
-        public AnimationClip[] animationClips { get { return new AnimationClip[0]; } }
     }
 
     public sealed class AnimationClip : Object
     {
-        public float length { get { return 0f; } }
     }
 
     public class AnimationClipPair
@@ -49,10 +38,6 @@ namespace UnityEngine
     public class AnimatorOverrideController : RuntimeAnimatorController
     {
         private AnimationClipPair[] m_Clips = new AnimationClipPair[0];
-
-        public AnimatorOverrideController() { }
-
-        public AnimatorOverrideController(RuntimeAnimatorController controller) { runtimeAnimatorController = controller; }
 
         public RuntimeAnimatorController runtimeAnimatorController { get; set; }
 
@@ -79,10 +64,8 @@ namespace UnityEngine
     public abstract class StateMachineBehaviour : ScriptableObject
     {
         public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
-        public virtual void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
         public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
         public virtual void OnStateMachineEnter(Animator animator, int stateMachinePathHash) { }
-        public virtual void OnStateMachineExit(Animator animator, int stateMachinePathHash) { }
     }
 
     public class Animator : Behaviour
@@ -95,7 +78,6 @@ namespace UnityEngine
         private AnimatorStateInfo m_Current = new AnimatorStateInfo { m_Name = "", m_NormalizedTime = 1f };
 
         public RuntimeAnimatorController runtimeAnimatorController { get; set; }
-        public float speed { get; set; } = 1f;
 
         public AnimatorControllerParameter[] parameters
         {
@@ -119,18 +101,11 @@ namespace UnityEngine
             Queue(name);
         }
 
-        public void ResetTrigger(string name) { m_Parameters.Remove(name); }
-
         public void SetBool(string name, bool value) { m_Parameters[name] = value; }
-        public bool GetBool(string name) { return m_Parameters.TryGetValue(name, out var v) && v is bool b && b; }
         public void SetFloat(string name, float value) { m_Parameters[name] = value; }
-        public float GetFloat(string name) { return m_Parameters.TryGetValue(name, out var v) && v is float f ? f : 0f; }
         public void SetInteger(string name, int value) { m_Parameters[name] = value; }
-        public int GetInteger(string name) { return m_Parameters.TryGetValue(name, out var v) && v is int i ? i : 0; }
 
         public void Play(string stateName) { Queue(stateName); }
-        public void Play(string stateName, int layer) { Queue(stateName); }
-        public void Play(string stateName, int layer, float normalizedTime) { Queue(stateName); }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return m_Current; }
 

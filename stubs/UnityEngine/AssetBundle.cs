@@ -13,8 +13,6 @@ namespace UnityEngine
             return AssetStore.Load(name, type);
         }
 
-        public T LoadAsset<T>(string name) where T : Object { return (T)LoadAsset(name, typeof(T)); }
-
         public AssetBundleRequest LoadAssetAsync(string name, Type type)
         {
             var request = new AssetBundleRequest();
@@ -31,8 +29,6 @@ namespace UnityEngine
             var asset = LoadAsset(name, type);
             return asset != null ? new[] { asset } : new Object[0];
         }
-
-        public void Unload(bool unloadAllLoadedObjects) { m_Destroyed = true; }
     }
 
     public class AssetBundleManifest : Object
@@ -41,7 +37,7 @@ namespace UnityEngine
     }
 
     [Obsolete("Use UnityWebRequest instead.")]
-    public class WWW : CustomYieldInstruction, IDisposable
+    public class WWW : CustomYieldInstruction
     {
         private readonly string m_Url;
         private readonly int m_StartFrame;
@@ -51,8 +47,6 @@ namespace UnityEngine
             m_Url = url;
             m_StartFrame = Time.frameCount;
         }
-
-        public string url { get { return m_Url; } }
 
         /// <summary>Done from the frame after it was made.</summary>
         public bool isDone { get { return Time.frameCount > m_StartFrame; } }
@@ -65,7 +59,5 @@ namespace UnityEngine
         }
 
         public override bool keepWaiting { get { return !isDone; } }
-
-        public void Dispose() { }
     }
 }

@@ -14,16 +14,9 @@ namespace UnityEngine
             return (T)AssetStore.Load(path, typeof(T));
         }
 
-        public static Object Load(string path) { return AssetStore.Load(path, typeof(Object)); }
-
-        public static Object Load(string path, Type systemTypeInstance) { return AssetStore.Load(path, systemTypeInstance); }
-
-        public static ResourceRequest LoadAsync<T>(string path) where T : Object { return LoadAsync(path, typeof(T)); }
-
-        public static ResourceRequest LoadAsync(string path) { return LoadAsync(path, typeof(Object)); }
-
-        public static ResourceRequest LoadAsync(string path, Type type)
+        public static ResourceRequest LoadAsync<T>(string path) where T : Object
         {
+            var type = typeof(T);
             var request = new ResourceRequest();
             request.CompleteNextFrame(() => request.m_Asset = AssetStore.Load(path, type));
             return request;

@@ -8,35 +8,19 @@ namespace UnityEngine
         /// <summary>When false (env GAME_LOG=0), Log and LogWarning are quiet; errors and exceptions are always written.</summary>
         private static readonly bool s_Verbose = Environment.GetEnvironmentVariable("GAME_LOG") != "0";
 
-        public static bool isDebugBuild { get { return true; } }
-
         public static void Log(object message)
         {
             if (s_Verbose) Console.Error.WriteLine("[Log] " + message);
         }
-
-        public static void Log(object message, Object context) { Log(message); }
-
-        public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
 
         public static void LogWarning(object message)
         {
             if (s_Verbose) Console.Error.WriteLine("[Warning] " + message);
         }
 
-        public static void LogWarning(object message, Object context) { LogWarning(message); }
-
-        public static void LogWarningFormat(string format, params object[] args) { LogWarning(string.Format(format, args)); }
-
         public static void LogError(object message) { Console.Error.WriteLine("[Error] " + message); }
 
-        public static void LogError(object message, Object context) { LogError(message); }
-
-        public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }
-
         public static void LogException(Exception exception) { Console.Error.WriteLine("[Exception] " + exception); }
-
-        public static void LogException(Exception exception, Object context) { LogException(exception); }
 
         public static void Assert(bool condition)
         {

@@ -6,13 +6,7 @@ namespace UnityEngine
     public enum EventType
     {
         MouseDown = 0,
-        MouseUp = 1,
-        MouseDrag = 3,
         KeyDown = 4,
-        KeyUp = 5,
-        Repaint = 7,
-        Layout = 8,
-        Used = 12,
         ValidateCommand = 13,
         ExecuteCommand = 14,
     }
@@ -21,15 +15,9 @@ namespace UnityEngine
     {
         None = 0,
         Backspace = 8,
-        Tab = 9,
         Return = 13,
         Escape = 27,
-        Space = 32,
         KeypadEnter = 271,
-        UpArrow = 273,
-        DownArrow = 274,
-        RightArrow = 275,
-        LeftArrow = 276,
     }
 
     public sealed class Event
@@ -39,8 +27,6 @@ namespace UnityEngine
         public KeyCode keyCode { get; set; }
         public char character { get; set; }
         public string commandName { get; set; } = "";
-
-        public void Use() { type = EventType.Used; }
 
         internal static readonly Queue<Event> s_Queue = new Queue<Event>();
 

@@ -13,7 +13,6 @@ namespace UnityEngine
         /// <summary>True for objects in a scene; false for prefab assets (no messages run on them).</summary>
         internal bool m_IsLive;
         internal int m_SceneHandle;
-        internal bool m_DontDestroyOnLoad;
         internal bool m_DestroyPending;
 
         public int layer { get; set; }
@@ -59,10 +58,6 @@ namespace UnityEngine
             }
         }
 
-        public bool isStatic { get; set; }
-
-        public Scene scene { get { return new Scene(m_SceneHandle); } }
-
         public void SetActive(bool value)
         {
             if (m_ActiveSelf == value) return;
@@ -95,31 +90,11 @@ namespace UnityEngine
             return null;
         }
 
-        public bool TryGetComponent<T>(out T component)
-        {
-            component = GetComponent<T>();
-            return component != null;
-        }
-
         public T[] GetComponents<T>()
         {
             var list = new List<T>();
-            GetComponents(list);
-            return list.ToArray();
-        }
-
-        public void GetComponents<T>(List<T> results)
-        {
-            results.Clear();
             foreach (var c in m_Components)
-                if (c is T t) results.Add(t);
-        }
-
-        public Component[] GetComponents(Type type)
-        {
-            var list = new List<Component>();
-            foreach (var c in m_Components)
-                if (type.IsInstanceOfType(c)) list.Add(c);
+                if (c is T t) list.Add(t);
             return list.ToArray();
         }
 
@@ -135,16 +110,6 @@ namespace UnityEngine
             return default(T);
         }
 
-        public Component GetComponentInChildren(Type type, bool includeInactive = false)
-        {
-            foreach (var go in EngineLoop.Walk(this, includeInactive))
-            {
-                var c = go.GetComponent(type);
-                if (c != null) return c;
-            }
-            return null;
-        }
-
         public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
 
         public T[] GetComponentsInChildren<T>(bool includeInactive)
@@ -154,7 +119,7 @@ namespace UnityEngine
             return list.ToArray();
         }
 
-        public void GetComponentsInChildren<T>(bool includeInactive, List<T> results)
+        private void GetComponentsInChildren<T>(bool includeInactive, List<T> results)
         {
             results.Clear();
             foreach (var go in EngineLoop.Walk(this, includeInactive))
@@ -162,29 +127,15 @@ namespace UnityEngine
                     if (c is T t) results.Add(t);
         }
 
-        public T GetComponentInParent<T>() { return GetComponentInParent<T>(false); }
-
-        public T GetComponentInParent<T>(bool includeInactive)
+        public T GetComponentInParent<T>()
         {
             for (var t = m_Transform; t != null; t = t.m_Parent)
             {
-                if (!includeInactive && !t.m_GameObject.activeInHierarchy) continue;
+                if (!t.m_GameObject.activeInHierarchy) continue;
                 var c = t.m_GameObject.GetComponent<T>();
                 if (c != null) return c;
             }
             return default(T);
-        }
-
-        public T[] GetComponentsInParent<T>(bool includeInactive = false)
-        {
-            var list = new List<T>();
-            for (var t = m_Transform; t != null; t = t.m_Parent)
-            {
-                if (!includeInactive && !t.m_GameObject.activeInHierarchy) continue;
-                foreach (var c in t.m_GameObject.m_Components)
-                    if (c is T x) list.Add(x);
-            }
-            return list.ToArray();
         }
 
         public bool CompareTag(string tag) { return this.tag == tag; }

@@ -14,8 +14,6 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId { get; set; }
-        public Vector2 position { get; set; }
         public TouchPhase phase { get; set; }
     }
 

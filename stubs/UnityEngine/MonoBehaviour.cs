@@ -9,8 +9,6 @@ namespace UnityEngine
         internal bool m_Started;
         internal bool m_OnEnableCalled;
 
-        public bool useGUILayout { get; set; } = true;
-
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             return EngineLoop.Coroutines.Start(this, routine);
@@ -30,7 +28,5 @@ namespace UnityEngine
         {
             EngineLoop.Coroutines.StopAll(this);
         }
-
-        public static void print(object message) { Debug.Log(message); }
     }
 }

@@ -84,12 +84,6 @@ namespace UnityEngine
             EngineLoop.DestroyNow(obj);
         }
 
-        public static void DontDestroyOnLoad(Object target)
-        {
-            var go = target as GameObject ?? (target as Component)?.gameObject;
-            if (go != null) go.transform.root.gameObject.m_DontDestroyOnLoad = true;
-        }
-
         // --- instantiation -----------------------------------------------------------------
 
         public static Object Instantiate(Object original)
@@ -154,13 +148,6 @@ namespace UnityEngine
         {
             foreach (var o in EngineLoop.EnumerateLiveObjects(type, false)) return o;
             return null;
-        }
-
-        public static T[] FindObjectsOfType<T>() where T : Object
-        {
-            var list = new List<T>();
-            foreach (var o in EngineLoop.EnumerateLiveObjects(typeof(T), false)) list.Add((T)o);
-            return list.ToArray();
         }
     }
 }

@@ -63,12 +63,6 @@ namespace UnityEngine
             set { m_AnchoredPosition = value; }
         }
 
-        public Vector3 anchoredPosition3D
-        {
-            get { return new Vector3(m_AnchoredPosition.x, m_AnchoredPosition.y, m_LocalPosition.z); }
-            set { m_AnchoredPosition = value; m_LocalPosition.z = value.z; }
-        }
-
         public Vector2 anchorMin
         {
             get { return m_AnchorMin; }
@@ -93,34 +87,6 @@ namespace UnityEngine
             set { m_Pivot = value; }
         }
 
-        public Vector2 offsetMin
-        {
-            get { return m_AnchoredPosition - Vector2.Scale(m_SizeDelta, m_Pivot); }
-            set
-            {
-                var offset = value - offsetMin;
-                ChangeSize(() =>
-                {
-                    m_SizeDelta -= offset;
-                    m_AnchoredPosition += Vector2.Scale(offset, Vector2.one - m_Pivot);
-                });
-            }
-        }
-
-        public Vector2 offsetMax
-        {
-            get { return m_AnchoredPosition + Vector2.Scale(m_SizeDelta, Vector2.one - m_Pivot); }
-            set
-            {
-                var offset = value - offsetMax;
-                ChangeSize(() =>
-                {
-                    m_SizeDelta += offset;
-                    m_AnchoredPosition += Vector2.Scale(offset, m_Pivot);
-                });
-            }
-        }
-
         public Rect rect
         {
             get
@@ -131,20 +97,7 @@ namespace UnityEngine
             }
         }
 
-        public enum Axis { Horizontal = 0, Vertical = 1 }
-
-        public enum Edge { Left = 0, Right = 1, Top = 2, Bottom = 3 }
-
-        public void SetSizeWithCurrentAnchors(Axis axis, float size)
-        {
-            var i = (int)axis;
-            var ps = ParentSize;
-            var d = m_SizeDelta;
-            d[i] = size - ps[i] * (m_AnchorMax[i] - m_AnchorMin[i]);
-            sizeDelta = d;
-        }
-
-        public void GetLocalCorners(Vector3[] fourCornersArray)
+        private void GetLocalCorners(Vector3[] fourCornersArray)
         {
             var r = rect;
             fourCornersArray[0] = new Vector3(r.xMin, r.yMin, 0f);

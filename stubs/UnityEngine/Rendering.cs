@@ -5,11 +5,7 @@ namespace UnityEngine
 {
     public enum MeshTopology
     {
-        Triangles = 0,
         Quads = 2,
-        Lines = 3,
-        LineStrip = 4,
-        Points = 5,
     }
 
     public class Texture : Object
@@ -20,13 +16,6 @@ namespace UnityEngine
 
     public sealed class Texture2D : Texture
     {
-        public Texture2D() { }
-
-        public Texture2D(int width, int height)
-        {
-            this.width = width;
-            this.height = height;
-        }
     }
 
     public sealed class Sprite : Object
@@ -42,14 +31,7 @@ namespace UnityEngine
     {
         public Material() { }
 
-        public Material(Material source)
-        {
-            mainTexture = source.mainTexture;
-            color = source.color;
-        }
-
         public Texture mainTexture { get; set; }
-        public Color color { get; set; } = Color.white;
     }
 
     public sealed class Mesh : Object
@@ -85,19 +67,11 @@ namespace UnityEngine
             m_Indices = (int[])indices.Clone();
             m_Topology = topology;
         }
-
-        public int[] GetIndices(int submesh) { return (int[])m_Indices.Clone(); }
     }
 
     public sealed class MeshFilter : Component
     {
         public Mesh sharedMesh { get; set; }
-
-        public Mesh mesh
-        {
-            get { return sharedMesh ?? (sharedMesh = new Mesh()); }
-            set { sharedMesh = value; }
-        }
     }
 
     public class Renderer : Component
@@ -113,12 +87,6 @@ namespace UnityEngine
             get { return m_Material ?? (m_Material = new Material()); }
             set { m_Material = value; }
         }
-
-        public Material sharedMaterial
-        {
-            get { return material; }
-            set { m_Material = value; }
-        }
     }
 
     public class MeshRenderer : Renderer
@@ -128,7 +96,6 @@ namespace UnityEngine
     public sealed class SpriteRenderer : Renderer
     {
         public Sprite sprite { get; set; }
-        public Color color { get; set; } = Color.white;
     }
 
     public class Collider : Component
@@ -152,30 +119,13 @@ namespace UnityEngine
             }
         }
 
-        public float orthographicSize { get; set; } = 5f;
-        public bool orthographic { get; set; }
-        public Color backgroundColor { get; set; }
-
         public Vector3 WorldToScreenPoint(Vector3 position) { return position; }
-        public Vector3 ScreenToWorldPoint(Vector3 position) { return position; }
-    }
-
-    public enum RenderMode
-    {
-        ScreenSpaceOverlay = 0,
-        ScreenSpaceCamera = 1,
-        WorldSpace = 2,
     }
 
     [RequireComponent(typeof(RectTransform))]
     public sealed class Canvas : Behaviour
     {
         public Camera worldCamera { get; set; }
-        public RenderMode renderMode { get; set; }
-        public int sortingOrder { get; set; }
-        public string sortingLayerName { get; set; } = "Default";
-        public bool overrideSorting { get; set; }
-        public float scaleFactor { get; set; } = 1f;
     }
 
     public sealed class CanvasGroup : Behaviour
@@ -194,7 +144,6 @@ namespace UnityEngine
     public sealed class AudioListener : Behaviour
     {
         public static float volume { get; set; } = 1f;
-        public static bool pause { get; set; }
     }
 
     public static class RectTransformUtility
