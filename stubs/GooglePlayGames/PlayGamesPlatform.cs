@@ -37,6 +37,8 @@ namespace GooglePlayGames
             return Instance;
         }
 
+        internal static void ResetInstance() { s_Instance = null; }
+
         public ISavedGameClient SavedGame { get { return m_SavedGames; } }
 
         public ILocalUser localUser { get { return m_Local.localUser; } }

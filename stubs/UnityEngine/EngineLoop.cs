@@ -109,7 +109,7 @@ namespace UnityEngine
             return RunUntil(() => IsIdle, maxFrames);
         }
 
-        /// <summary>Destroys every live object and clears time, input, coroutines and the main-thread queue; the calling thread becomes the main thread.</summary>
+        /// <summary>Destroys every live object and clears time, input, coroutines, the main-thread queue and the stand-ins' state (sign-in, purchases, caches); the calling thread becomes the main thread.</summary>
         public static void Reset()
         {
             s_MainThread = Thread.CurrentThread;
@@ -133,6 +133,8 @@ namespace UnityEngine
             Animator.Clear();
             EventSystems.EventSystem.ClearAll();
             Purchasing.UnityPurchasing.StandInPaysPurchases = false;
+            Social.Active = null;
+            GooglePlayGames.PlayGamesPlatform.ResetInstance();
             SceneManager.ResetScenes();
             Resources.ResetCache();
             UI.LayoutPass.Clear();
