@@ -14,7 +14,7 @@ namespace WelneLio.UI.Cache
     /// Caches one load task per key, so concurrent requests for the same key share a single prefab
     /// load. After DisposeAsync the map is null and lookups throw.
     /// </summary>
-    public class ContentCacheMap<TKey, TContentType> : IAsyncDisposable
+    public class ContentCacheMap<TKey, TContentType> : SystemAsync.IAsyncDisposable
         where TContentType : Component
     {
         private AsyncFunc<TKey, TContentType> _prefabLoader;

@@ -1,5 +1,3 @@
-using BrateVo.Threading;
-using BrateVo.Unity.Attributes;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -9,7 +7,6 @@ using UnityEngine;
 using System.Reflection;
 using System.Linq;
 using WelneLio.Support.Unity;
-using BrateVo.MVVM;
 using WelneLio.Inventories;
 using SystemAsync;
 

@@ -1,4 +1,3 @@
-using BrateVo.Unity.Attributes;
 using UnityEngine;
 using System.Reactive.Linq;
 

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Reactive.Subjects;
 using GeneratedCommon.Data;
 using WelneLio.Inventories;
-using BrateVo.Unity.Attributes;
 using UnityEngine;
 
 namespace WelneLio.UI.Controls

@@ -1,6 +1,4 @@
 using GeneratedCommon.Common;
-using WelneLio.Unity;
-using WelneLio.Unity.UI;
 using System.Runtime.CompilerServices;
 using UniRx;
 using UnityEngine;
@@ -37,6 +35,11 @@ namespace WelneLio.UI.Controls
         protected virtual bool CanUpdate { get { return this != null && gameObject.activeInHierarchy; } }
 
         public Vector2 ScrollRectNormalized { get { return ScrollRect.normalizedPosition; } }
+        /// <summary>
+        /// The scroll rect set in the inspector, or else the one around the list.
+        /// </summary>
+        public override ScrollRect ScrollRect { get { return _scrollRect != null ? _scrollRect : base.ScrollRect; } }
+        public RectTransform RectTransform { get { return (RectTransform)transform; } }
         public float DefaultContentSize { get { return _defaultContentSize; } }
         #endregion
     }

@@ -111,5 +111,41 @@ namespace WelneLio.UI.Controls
                 startOffset += preferredSize + spacing;
             }
         }
+
+        /// <summary>
+        /// Places each newly shown row next to the shown row it follows or precedes; a row with
+        /// no shown neighbour starts at the top padding.
+        /// </summary>
+        protected IEnumerable<IndexedItem<float>> UpdateListItemsVertical(VirtualizingItemInfo[] updateItems)
+        {
+            if (updateItems == null) yield break;
+
+            foreach (var info in updateItems)
+            {
+                var item = info.Item;
+                if (!item.View.activeInHierarchy) continue;
+
+                var preferredSize = item.PreferredHeight;
+                float offset = padding.top;
+                if (info.IsFrontIndex == true)
+                {
+                    var next = _visibleItems.FirstOrDefault(x => x.Index == item.Index + 1);
+                    if (!next.IsNull) offset = TopOffset(next.RectTransform) - spacing - preferredSize;
+                }
+                else
+                {
+                    var previous = _visibleItems.FirstOrDefault(x => x.Index == item.Index - 1);
+                    if (!previous.IsNull) offset = TopOffset(previous.RectTransform) + previous.RectTransform.sizeDelta.y + spacing;
+                }
+
+                SetChildAlongAxis(item.RectTransform, 1, offset, preferredSize);
+                yield return new IndexedItem<float>(preferredSize, item.Index);
+            }
+        }
+
+        /// <summary>
+        /// How far below the top of the group a row placed by SetChildAlongAxis starts.
+        /// </summary>
+        private static float TopOffset(RectTransform rect) => -rect.anchoredPosition.y - rect.sizeDelta.y * (1 - rect.pivot.y);
     }
 }

@@ -1,0 +1,7 @@
+namespace WelneLio.Timeline
+{
+    public class QuadraticEase : EasingFunctionBase
+    {
+        protected override double EaseInCore(double t) => t * t;
+    }
+}

@@ -1,0 +1,45 @@
+using System;
+using System.Reactive.Disposables;
+using System.Reactive.Subjects;
+using UnityEngine;
+
+namespace WelneLio.UI.Controls
+{
+    /// <summary>
+    /// A component that holds a data context and tells of its changes. Views that show one type of
+    /// data context also implement IDataContextType, so item views can be reused by type.
+    /// </summary>
+    public class BindingTarget : MonoBehaviour, IBindingTarget
+    {
+        private object _dataContext;
+        private readonly Subject<object> _dataContextChanged = new Subject<object>();
+
+        /// <summary>
+        /// Setting a new value first disposes what was bound to the old one (DataContextDisposables).
+        /// </summary>
+        public virtual object DataContext
+        {
+            get { return _dataContext; }
+            set
+            {
+                if (ReferenceEquals(_dataContext, value)) return;
+                (this as IBindingTargetInternal)?.OnDataContextChanging();
+                DataContextDisposables.Clear();
+                _dataContext = value;
+                OnDataContextChanged();
+                _dataContextChanged.OnNext(value);
+            }
+        }
+
+        public IObservable<object> DataContextChanged => _dataContextChanged;
+
+        protected virtual void OnDataContextChanged()
+        {
+        }
+
+        /// <summary>
+        /// Disposed each time the data context is replaced.
+        /// </summary>
+        public CompositeDisposable DataContextDisposables { get; } = new CompositeDisposable();
+    }
+}

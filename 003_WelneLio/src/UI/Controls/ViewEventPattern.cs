@@ -1,0 +1,15 @@
+namespace WelneLio.UI.Controls
+{
+    /// <summary>
+    /// The view that raised the event.
+    /// </summary>
+    public struct ViewEventPattern
+    {
+        public object Sender { get; }
+
+        public ViewEventPattern(object sender)
+        {
+            this.Sender = sender;
+        }
+    }
+}
