@@ -16,7 +16,11 @@ namespace UnityEngine
 
         public static ResourceRequest LoadAsync<T>(string path) where T : Object
         {
-            var type = typeof(T);
+            return LoadAsync(path, typeof(T));
+        }
+
+        public static ResourceRequest LoadAsync(string path, Type type)
+        {
             var request = new ResourceRequest();
             request.CompleteNextFrame(() => request.m_Asset = AssetStore.Load(path, type));
             return request;

@@ -9,7 +9,6 @@ using WelneLio.Diagnostics;
 using WelneLio.Resource;
 using WelneLio.Support.Unity;
 using WelneLio.UI.Controls;
-using WelneLio.Unity.UI;
 using TaskNavigation.Navigation;
 using UnityEngine;
 using UnityEngine.SceneManagement;

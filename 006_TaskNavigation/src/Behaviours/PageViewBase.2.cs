@@ -1,9 +1,6 @@
 using System;
 using System.Threading;
 using System.Threading.Tasks;
-using WelneLio.Async;
-using WelneLio.Extention;
-using OcRx;
 using TaskNavigation.GroupNavigation;
 using UnityEngine;
 using UnityEngine.SceneManagement;

@@ -7,7 +7,6 @@ using System.Threading.Tasks;
 using GeneratedCommon.Tasks;
 using WelneLio;
 using WelneLio.UI.Controls;
-using WelneLio.Unity.UI;
 using TaskNavigation.Navigatables;
 using TaskStateMachine;
 using UnityEngine;

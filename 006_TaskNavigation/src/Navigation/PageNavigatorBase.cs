@@ -80,7 +80,7 @@ namespace TaskNavigation.Navigation
             try
             {
                 (page as IDisposable)?.Dispose();
-                if (page is IAsyncDisposable asyncDisp)
+                if (page is SystemAsync.IAsyncDisposable asyncDisp)
                 {
                     await asyncDisp.DisposeAsync();
                 }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using WelneLio;
 using WelneLio.UI.Controls;
-using OcRx;
 using UnityEngine;
 using UnityEngine.UI;
 using UniRx;

@@ -1,5 +1,3 @@
-using WelneLio.Unity.Resource.Prefab;
-using WelneLio.Unity.UI;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -12,9 +10,7 @@ using System.Threading.Tasks;
 using GeneratedCommon.Common;
 using GeneratedCommon.Tasks;
 using WelneLio.Resource;
-using WelneLio.Threading;
 using UnityEngine;
-using WelneLio.Unity;
 
 namespace TaskNavigation.Navigatables.Dialogs
 {
@@ -105,11 +101,11 @@ namespace TaskNavigation.Navigatables.Dialogs
 
 			var go = await DialogBase.CreateAsync<DialogBase>(
 				parent: parent,
-				dialogPredefinedName: dialogName,
+				prefabName: dialogName,
 				canCloseExternally: canCloseExternally,
 				provider: _resourceProvider,
 				dialogName: dialogCustomName,
-				animationPatternId: patternId
+				patternId: patternId
 			);
 
 			// A null result means no dialog matched the derived name, so a generic message dialog
