@@ -3,6 +3,8 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using GeneratedCommon.Dependency;
+using GeneratedCommon.Serialization;
+using WelneLio.Resource;
 using WelneLio.Inventories;
 
 namespace BrateVo.DotRike
@@ -91,6 +93,52 @@ namespace BrateVo.DotRike
             repository._termDefinitions.Reset((await api.GetTermDefinitionMastersAsync(option, ct))?.Masters.EmptyIfNull());
             repository._tips.Reset((await api.GetTipsMastersAsync(option, ct))?.Masters.EmptyIfNull());
             repository._traps.Reset((await api.GetTrapMastersAsync(option, ct))?.Masters.EmptyIfNull());
+            repository.Connect();
+            return repository;
+        }
+
+        /// <summary>
+        /// Reads every master kind from the raw data of a resource provider: one table an kind,
+        /// named after its master type ("ItemMaster"), holding an array of masters. A table the
+        /// provider does not have leaves its kind empty.
+        /// </summary>
+        public static async Task<MasterRepository> LoadAsync(IResourceProvider resourceProvider, ISerializerFactory serializer, CancellationToken ct = default(CancellationToken))
+        {
+            var repository = new MasterRepository();
+            async Task<T[]> Load<T>()
+            {
+                ct.ThrowIfCancellationRequested();
+                var task = resourceProvider.LoadAsync<byte[]>(typeof(T).Name);
+                var data = task == null ? null : await task;
+                return data == null || data.Length == 0 ? new T[0] : serializer.Deserialize<T[]>(data);
+            }
+            repository._aliases.Reset(await Load<AliasMaster>());
+            repository._bonusAbilityLotteries.Reset(await Load<BonusAbilityLotteryMaster>());
+            repository._characters.Reset(await Load<CharacterMaster>());
+            repository._dramas.Reset(await Load<DramaMaster>());
+            repository._dungeons.Reset(await Load<DungeonMaster>());
+            repository._enemyDropItems.Reset(await Load<EnemyDropItemMaster>());
+            repository._enemies.Reset(await Load<EnemyMaster>());
+            repository._expeditions.Reset(await Load<ExpeditionMaster>());
+            repository._fixedFloors.Reset(await Load<FixedFloorMaster>());
+            repository._floorEnemies.Reset(await Load<FloorEnemyMaster>());
+            repository._floorItems.Reset(await Load<FloorItemMaster>());
+            repository._floors.Reset(await Load<FloorMaster>());
+            repository._floorSettings.Reset(await Load<FloorSettingMaster>());
+            repository._floorTraps.Reset(await Load<FloorTrapMaster>());
+            repository._galleries.Reset(await Load<GalleryMaster>());
+            repository._gameSettings.Reset(await Load<GameSettingMaster>());
+            repository._gifts.Reset(await Load<GiftMaster>());
+            repository._helps.Reset(await Load<HelpMaster>());
+            repository._itemGuides.Reset(await Load<ItemGuideMaster>());
+            repository._items.Reset(await Load<ItemMaster>());
+            repository._languages.Reset(await Load<LanguageMaster>());
+            repository._playerExps.Reset(await Load<PlayerExpMaster>());
+            repository._products.Reset(await Load<ProductMaster>());
+            repository._shops.Reset(await Load<ShopMaster>());
+            repository._termDefinitions.Reset(await Load<TermDefinitionMaster>());
+            repository._tips.Reset(await Load<TipsMaster>());
+            repository._traps.Reset(await Load<TrapMaster>());
             repository.Connect();
             return repository;
         }

@@ -7,13 +7,20 @@ namespace TaskNavigation.Behaviours
 {
     /// <summary>
     /// The element at the root of the scene: the views below it find its data bag, and the
-    /// exceptions reported to the application are logged while it lives.
+    /// exceptions reported to the application are logged while it is enabled.
     /// </summary>
     public abstract class FrameworkRootElement : AsyncFrameworkElement
     {
-        protected FrameworkRootElement()
+        private IDisposable _logging;
+
+        protected override void OnEnableInternal()
         {
-            Disposables.Add(Application.Current.UnhandledException.Subscribe(Debug.LogException));
+            _logging = Application.Current.UnhandledException.Subscribe(Debug.LogException);
+        }
+
+        protected override void OnDisableInternal()
+        {
+            _logging?.Dispose();
         }
     }
 }

@@ -5,11 +5,13 @@ using System.Threading.Tasks;
 using System.Collections;
 using GeneratedCommon.Api;
 using GeneratedCommon.Serialization;
+using GeneratedCommon.Tasks;
 using WelneLio;
 using WelneLio.Inventories;
 using WelneLio.Resource;
 using WelneLio.Resource.Unity;
 using BrateVo.DotRike.Game;
+using BrateVo.DotRike.Game.Children;
 using TaskNavigation.Navigatables.Dialogs;
 using UnityEngine;
 
