@@ -1,5 +1,7 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reactive.Disposables;
 using UnityEngine;
 
 namespace WelneLio.UI.Controls
@@ -20,10 +22,18 @@ namespace WelneLio.UI.Controls
             return default(T);
         }
 
-        public static void SetDataBagValue(this IComposite composite, string key, object value)
+        /// <summary>
+        /// Disposing the result takes the value out of the bag again.
+        /// </summary>
+        public static IDisposable SetDataBagValue(this IComposite composite, string key, object value)
         {
             var bag = Bags(composite).FirstOrDefault();
-            if (bag != null) bag[key] = value;
+            if (bag == null) return Disposable.Empty;
+            bag[key] = value;
+            return Disposable.Create(() =>
+            {
+                if (bag.TryGetValue(key, out var current) && Equals(current, value)) bag.Remove(key);
+            });
         }
 
         /// <summary>
@@ -31,7 +41,7 @@ namespace WelneLio.UI.Controls
         /// </summary>
         public static T GetDataBagValue<T>(this IComposite composite) => composite.GetDataBagValue<T>(typeof(T).FullName);
 
-        public static void SetDataBagValue<T>(this IComposite composite, T value) => composite.SetDataBagValue(typeof(T).FullName, value);
+        public static IDisposable SetDataBagValue<T>(this IComposite composite, T value) => composite.SetDataBagValue(typeof(T).FullName, value);
 
         static IEnumerable<Dictionary<string, object>> Bags(IComposite composite)
         {
