@@ -7,12 +7,12 @@ namespace BrateVo.DotRike
     public enum SkillType
     {
         /// <summary>
-        /// Zero is None, so an unset skill id matches no effect.
-        /// </summary>
-        /// <summary>
         /// What a trap without a skill reports (TrapMaster.SkillId).
         /// </summary>
         Invalid = -1,
+        /// <summary>
+        /// Zero is None, so an unset skill id matches no effect.
+        /// </summary>
         None = 0,
 
         // 1100～ 回復
