@@ -30,7 +30,7 @@ namespace WelneLio.Timeline
 
         IEnumerator Run(Action onTick)
         {
-            for (var i = 0; RepeatBehavior.Count == 0 || i < RepeatBehavior.Count; i++)
+            for (var i = 0; i < RepeatBehavior.Count; i++)
             {
                 yield return Pass(From, To, onTick);
                 if (AutoReverse) yield return Pass(To, From, onTick);

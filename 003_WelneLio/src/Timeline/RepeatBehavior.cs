@@ -1,7 +1,7 @@
 namespace WelneLio.Timeline
 {
     /// <summary>
-    /// How many times an animation runs; Forever runs it until it is cancelled.
+    /// How many times an animation runs.
     /// </summary>
     public struct RepeatBehavior
     {
@@ -10,13 +10,8 @@ namespace WelneLio.Timeline
             Count = count;
         }
 
-        /// <summary>
-        /// 0 means forever.
-        /// </summary>
         public int Count { get; }
 
         public static RepeatBehavior Once => new RepeatBehavior(1);
-
-        public static RepeatBehavior Forever => new RepeatBehavior(0);
     }
 }
