@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Reactive.Disposables;
 using System.Threading;
 using System.Threading.Tasks;
 using UnityEngine;
@@ -51,6 +52,27 @@ namespace WelneLio
             {
                 if (context != null) action(t);
             }, SynchronizationContext.Current != null ? TaskScheduler.FromCurrentSynchronizationContext() : TaskScheduler.Current);
+
+        /// <summary>
+        /// Runs the action (at once, if asked) and then once each interval of game time, until
+        /// disposed.
+        /// </summary>
+        internal static IDisposable StartInterval(Action action, TimeSpan interval, bool immediately = true)
+        {
+            var cts = new CancellationTokenSource();
+            StartCoroutine(Every(action, (float)interval.TotalSeconds, immediately), cts.Token);
+            return Disposable.Create(cts.Cancel);
+        }
+
+        static IEnumerator Every(Action action, float seconds, bool immediately)
+        {
+            if (!immediately) yield return new WaitForSeconds(seconds);
+            while (true)
+            {
+                action();
+                yield return new WaitForSeconds(seconds);
+            }
+        }
 
         static IEnumerator Wait(object instruction)
         {

@@ -13,6 +13,11 @@ namespace BrateVo.DotRike
         public global::BrateVo.DotRike.AbilityType Id { get; set; }
         public global::System.Int32 Value { get; set; }
         #endregion
+
+        /// <summary>
+        /// The ability's type (its Id), as the dungeon's player reads it.
+        /// </summary>
+        public global::BrateVo.DotRike.AbilityType AbilityType { get { return this.Id; } }
         /** コンストラクタ */
         public Ability (global::BrateVo.DotRike.AbilityType id = global::BrateVo.DotRike.AbilityType.None, global::System.Int32 value = 0)
         {

@@ -4,12 +4,19 @@ using GeneratedCommon.Serialization;
 namespace BrateVo.DotRike
 {
     /// <summary>
-    /// A saved replay of a dungeon run.
+    /// A saved replay of a dungeon run: the state it starts from and the player's acts from there
+    /// (InGame.ReplayBuffer's records, in base 64).
     /// </summary>
     public class DungeonReplayData : IRecordAccessor, IRecordNumberAccessor
     {
-        public DungeonReplayData()
+        public DungeonInterruptionData Snapshot { get; set; }
+
+        public string Records { get; set; }
+
+        public DungeonReplayData(DungeonInterruptionData snapshot = null, string records = null)
         {
+            this.Snapshot = snapshot;
+            this.Records = records;
         }
 
         static DungeonReplayData()
@@ -18,7 +25,11 @@ namespace BrateVo.DotRike
                 typeof(DungeonReplayData),
                 new ComplexTypeInfo(
                     typeof(DungeonReplayData),
-                    new RecordFieldInfo[0],
+                    new RecordFieldInfo[]
+                    {
+                        new RecordFieldInfo(typeof(DungeonInterruptionData), "snapshot", 0, false),
+                        new RecordFieldInfo(typeof(string), "records", 1, false),
+                    },
                     818231671,
                     () => new DungeonReplayData(),
                     null));
@@ -28,6 +39,8 @@ namespace BrateVo.DotRike
         {
             switch (index)
             {
+                case 0: return this.Snapshot;
+                case 1: return this.Records;
                 default: return null;
             }
         }
@@ -44,6 +57,8 @@ namespace BrateVo.DotRike
         {
             switch (index)
             {
+                case 0: this.Snapshot = (DungeonInterruptionData)value; break;
+                case 1: this.Records = (string)value; break;
             }
         }
 

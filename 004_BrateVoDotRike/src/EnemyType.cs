@@ -13,5 +13,7 @@ namespace BrateVo.DotRike
         Slime = 5,
         Plant = 6,
         Devil = 7,
+        NonAttribute = 8,
+        Try = 9,
     }
 }

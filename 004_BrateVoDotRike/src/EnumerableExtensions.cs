@@ -12,5 +12,13 @@ namespace BrateVo.DotRike
         {
             return source ?? Enumerable.Empty<T>();
         }
+
+        /// <summary>
+        /// A sequence of the one item.
+        /// </summary>
+        public static IEnumerable<T> Singleton<T>(this T item)
+        {
+            yield return item;
+        }
     }
 }

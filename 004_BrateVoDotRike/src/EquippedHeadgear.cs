@@ -1,13 +1,16 @@
 using GeneratedCommon.Reflection;
 using GeneratedCommon.Serialization;
+using WelneLio.Inventories;
 
 namespace BrateVo.DotRike
 {
     /// <summary>
-    /// The headgear a character wears.
+    /// The headgear a character wears; a character wears one, so the character is its identity.
     /// </summary>
-    public class EquippedHeadgear : IRecordAccessor, IRecordNumberAccessor
+    public class EquippedHeadgear : IRecordAccessor, IRecordNumberAccessor, IIdentifiable
     {
+        Identity IIdentifiable.Id => this.CharacterMasterId.ToIdentity();
+
         public int CharacterMasterId { get; set; }
 
         public int ItemMasterId { get; set; }

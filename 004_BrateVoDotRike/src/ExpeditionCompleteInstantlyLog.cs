@@ -1,15 +1,19 @@
+using System;
 using GeneratedCommon.Reflection;
 using GeneratedCommon.Serialization;
 
 namespace BrateVo.DotRike
 {
     /// <summary>
-    /// The log of expeditions completed at once.
+    /// The log of expeditions completed at once: when each was.
     /// </summary>
     public class ExpeditionCompleteInstantlyLog : IRecordAccessor, IRecordNumberAccessor
     {
-        public ExpeditionCompleteInstantlyLog()
+        public DateTimeOffset[] CompletedDateTimes { get; set; }
+
+        public ExpeditionCompleteInstantlyLog(DateTimeOffset[] completedDateTimes = null)
         {
+            CompletedDateTimes = completedDateTimes;
         }
 
         static ExpeditionCompleteInstantlyLog()
@@ -18,7 +22,7 @@ namespace BrateVo.DotRike
                 typeof(ExpeditionCompleteInstantlyLog),
                 new ComplexTypeInfo(
                     typeof(ExpeditionCompleteInstantlyLog),
-                    new RecordFieldInfo[0],
+                    new[] { new RecordFieldInfo(typeof(DateTimeOffset[]), "completed_date_times", 0, false) },
                     159824632,
                     () => new ExpeditionCompleteInstantlyLog(),
                     null));
@@ -28,6 +32,7 @@ namespace BrateVo.DotRike
         {
             switch (index)
             {
+                case 0: return CompletedDateTimes;
                 default: return null;
             }
         }
@@ -44,6 +49,7 @@ namespace BrateVo.DotRike
         {
             switch (index)
             {
+                case 0: CompletedDateTimes = (DateTimeOffset[])value; break;
             }
         }
 

@@ -1,3 +1,4 @@
+using System.Linq;
 using GeneratedCommon;
 using GeneratedCommon.Dependency;
 using GeneratedCommon.Reflection;
@@ -257,6 +258,14 @@ namespace BrateVo.DotRike
         public FixedFloorMaster FixedFloorMaster
         {
             get { return this.MasterRepository.GetFixedFloor(this.FixedFloorMasterId); }
+        }
+
+        /// <summary>
+        /// The item masters of PrearrangedItemMasterIds, in order; null for an unknown id.
+        /// </summary>
+        public ItemMaster[] PrearrangedItemMasters
+        {
+            get { return this.PrearrangedItemMasterIds.EmptyIfNull().Select(e => this.MasterRepository.GetItem(e)).ToArray(); }
         }
     }
 }

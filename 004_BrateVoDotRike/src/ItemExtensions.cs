@@ -1,6 +1,6 @@
 namespace BrateVo.DotRike
 {
-    public static class ItemExtensions {
+    public static partial class ItemExtensions {
         /// <summary>
         /// The display name depends on the bonus value, so identical masters with different values
         /// show differently.

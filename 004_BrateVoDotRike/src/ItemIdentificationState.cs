@@ -8,5 +8,8 @@ namespace BrateVo.DotRike
         IdentifiedDirectly,
         IdentifiedIndirectly,
         Unidentified,
+
+        Identified = IdentifiedDirectly,
+        Unknown = Unidentified,
     }
 }

@@ -146,6 +146,14 @@ namespace BrateVo.DotRike
         }
 
         /// <summary>
+        /// An item whose skill takes the player out of the dungeon.
+        /// </summary>
+        public bool IsDungeonEscape
+        {
+            get { return this.SkillId == SkillType.EscapeDungeon || this.SkillId == SkillType.AutoEscapeDungeon; }
+        }
+
+        /// <summary>
         /// The name shown for an item of this kind with the given value: weapons and shields add
         /// their signed bonus (Sword+2, Shield-1), wands and arrows their count (Wand[5]); a value
         /// of zero, or any other category, shows the name alone.

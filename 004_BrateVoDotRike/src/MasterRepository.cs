@@ -207,6 +207,10 @@ namespace BrateVo.DotRike
             {
                 if (x.ProductMaster != null) x.ProductMaster.ShopMaster = x;
             }
+            foreach (var x in _shops.Items.OfType<ShopMasterMedal>())
+            {
+                if (x.ProductMaster != null) x.ProductMaster.ShopMaster = x;
+            }
             foreach (var x in settings.OfType<GameSettingMasterStorehouse>())
             {
                 if (x.ExtendStorehouseCapacityProductMasterIds == null) continue;
@@ -231,6 +235,14 @@ namespace BrateVo.DotRike
         public IEnumerable<LanguageMaster> Languages => _languages.Items;
         public IEnumerable<PlayerExpMaster> PlayerExps => _playerExps.Items;
         public IEnumerable<ProductMaster> Products => _products.Items;
+        public IEnumerable<GalleryMaster> Galleries => _galleries.Items;
+        public IEnumerable<ItemGuideMaster> ItemGuides => _itemGuides.Items;
+        public IEnumerable<ShopMaster> Shops => _shops.Items;
+        public IEnumerable<TipsMaster> Tips => _tips.Items;
+        public IEnumerable<EnemyDropItemMaster> EnemyDropItems => _enemyDropItems.Items;
+        public IEnumerable<FloorEnemyMaster> FloorEnemies => _floorEnemies.Items;
+        public IEnumerable<FloorItemMaster> FloorItems => _floorItems.Items;
+        public IEnumerable<FloorTrapMaster> FloorTraps => _floorTraps.Items;
 
         public GameSettingMasterDungeon DungeonSettingMaster => _dungeonSettingMaster;
         public GameSettingMasterDrama DramaSettingMaster => _dramaSettingMaster;
@@ -241,6 +253,8 @@ namespace BrateVo.DotRike
         public GameSettingMasterDungeonShop DungeonShopSettingMaster => _dungeonShopSettingMaster;
         public GameSettingMasterGallery GallerySettingMaster => _gallerySettingMaster;
         public GameSettingMasterGalleryReward GalleryRewardSettingMaster => _galleryRewardSettingMaster;
+        public GameSettingMasterGifts GiftsSettingMaster => _gameSettings.Items.OfType<GameSettingMasterGifts>().FirstOrDefault();
+        public GameSettingMasterStorehouse StorehouseSettingMaster => _gameSettings.Items.OfType<GameSettingMasterStorehouse>().FirstOrDefault();
 
         /// <summary>
         /// Each look-up gives null for a null or unknown id.
@@ -252,6 +266,7 @@ namespace BrateVo.DotRike
         public ExpeditionMaster GetExpedition(int? id) => _expeditions.GetItem(id.ToIdentity());
         public FixedFloorMaster GetFixedFloor(int? id) => _fixedFloors.GetItem(id.ToIdentity());
         public FloorMaster GetFloor(int? id) => _floors.GetItem(id.ToIdentity());
+        public FloorSettingMaster GetFloorSetting(int? id) => _floorSettings.GetItem(id.ToIdentity());
         public GalleryMaster GetGallery(int? id) => _galleries.GetItem(id.ToIdentity());
         public GiftMaster GetGift(int? id) => _gifts.GetItem(id.ToIdentity());
         public HelpMaster GetHelp(int? id) => _helps.GetItem(id.ToIdentity());
@@ -259,6 +274,7 @@ namespace BrateVo.DotRike
         public ProductMaster GetProduct(int? id) => _products.GetItem(id.ToIdentity());
         public ShopMaster GetShop(int? id) => _shops.GetItem(id.ToIdentity());
         public TrapMaster GetTrap(int? id) => _traps.GetItem(id.ToIdentity());
+        public TipsMaster GetTips(int? id) => _tips.GetItem(id.ToIdentity());
 
         /// <summary>
         /// The bonus-ability table of an item category; null when the category has none.

@@ -8,7 +8,29 @@ namespace BrateVo.DotRike
     /// </summary>
     public abstract class OptionMenu : IRecordAccessor, IRecordNumberAccessor
     {
-        public abstract OptionMenuType Discriminator { get; }
+        /// <summary>
+        /// The names the option menu gives the kinds of row: aliases of the data's OptionMenuType
+        /// (which the records here name in full, as this class's name hides it).
+        /// </summary>
+        public static class OptionMenuType
+        {
+            public const BrateVo.DotRike.OptionMenuType Advantage = BrateVo.DotRike.OptionMenuType.HideAdBanner;
+            public const BrateVo.DotRike.OptionMenuType Sound = BrateVo.DotRike.OptionMenuType.SoundSetting;
+            public const BrateVo.DotRike.OptionMenuType SignInToSocial = BrateVo.DotRike.OptionMenuType.SocialSignin;
+            public const BrateVo.DotRike.OptionMenuType PushNotification = BrateVo.DotRike.OptionMenuType.PushNotification;
+            public const BrateVo.DotRike.OptionMenuType Support = BrateVo.DotRike.OptionMenuType.Support;
+            public const BrateVo.DotRike.OptionMenuType Credit = BrateVo.DotRike.OptionMenuType.Credit;
+            public const BrateVo.DotRike.OptionMenuType OpeningMovie = BrateVo.DotRike.OptionMenuType.Opening;
+            public const BrateVo.DotRike.OptionMenuType EndingMovie = BrateVo.DotRike.OptionMenuType.Ending;
+            public const BrateVo.DotRike.OptionMenuType Restore = BrateVo.DotRike.OptionMenuType.Restore;
+            public const BrateVo.DotRike.OptionMenuType Everyplay = BrateVo.DotRike.OptionMenuType.Everyplay;
+            public const BrateVo.DotRike.OptionMenuType OpeningUrl = BrateVo.DotRike.OptionMenuType.OpenUrl;
+            public const BrateVo.DotRike.OptionMenuType OpenUrl = BrateVo.DotRike.OptionMenuType.OpenUrl;
+            public const BrateVo.DotRike.OptionMenuType HowToPlay = BrateVo.DotRike.OptionMenuType.HowToPlay;
+            public const BrateVo.DotRike.OptionMenuType PrivacyPolicy = BrateVo.DotRike.OptionMenuType.PrivacyPolicy;
+        }
+
+        public abstract BrateVo.DotRike.OptionMenuType Discriminator { get; }
 
         public string Title { get; set; }
 

@@ -8,7 +8,7 @@ namespace BrateVo.DotRike
     /// </summary>
     public class OptionMenuHowToPlay : OptionMenu, IRecordAccessor, IRecordNumberAccessor
     {
-        public override OptionMenuType Discriminator => OptionMenuType.HowToPlay;
+        public override BrateVo.DotRike.OptionMenuType Discriminator => OptionMenuType.HowToPlay;
 
         public DocumentItem[] Items { get; set; }
 

@@ -8,7 +8,7 @@ namespace BrateVo.DotRike
     /// </summary>
     public class OptionMenuOpenUrl : OptionMenu, IRecordAccessor, IRecordNumberAccessor
     {
-        public override OptionMenuType Discriminator => OptionMenuType.OpenUrl;
+        public override BrateVo.DotRike.OptionMenuType Discriminator => OptionMenuType.OpenUrl;
 
         public string Url { get; set; }
 

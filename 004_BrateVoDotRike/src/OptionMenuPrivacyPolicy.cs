@@ -8,7 +8,7 @@ namespace BrateVo.DotRike
     /// </summary>
     public class OptionMenuPrivacyPolicy : OptionMenu, IRecordAccessor, IRecordNumberAccessor
     {
-        public override OptionMenuType Discriminator => OptionMenuType.PrivacyPolicy;
+        public override BrateVo.DotRike.OptionMenuType Discriminator => OptionMenuType.PrivacyPolicy;
 
         public string Url { get; set; }
 

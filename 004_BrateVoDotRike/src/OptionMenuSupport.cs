@@ -8,7 +8,7 @@ namespace BrateVo.DotRike
     /// </summary>
     public class OptionMenuSupport : OptionMenu, IRecordAccessor, IRecordNumberAccessor
     {
-        public override OptionMenuType Discriminator => OptionMenuType.Support;
+        public override BrateVo.DotRike.OptionMenuType Discriminator => OptionMenuType.Support;
 
         public DocumentItem[] FaqItems { get; set; }
 

@@ -17,5 +17,16 @@ namespace BrateVo.DotRike
         Crystal	= 0x20,
         Food	= 0x40,
         All     = 0x7F,
+
+        // Names the result and dungeon dialogs use: every seal kept, and each seal's trophy icon
+        // in the order above.
+        Full            = All,
+        LongFloors      = Potion,
+        ManyInhabitants = Magic,
+        ManyTresures    = Wand,
+        WeakLevel       = Weapon,
+        WeakPower       = Shield,
+        SmallBag        = Crystal,
+        NoBackPack      = Food,
     }
 }

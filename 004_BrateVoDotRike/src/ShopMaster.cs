@@ -12,7 +12,7 @@ namespace BrateVo.DotRike
 
     /// <summary>
     /// Shop entry base whose concrete kind is picked by Discriminator; its fields register once for
-    /// both derived kinds.
+    /// every derived kind.
     /// </summary>
     public abstract class ShopMaster : IRecordAccessor, IRecordNumberAccessor, IIdentifiable, IDependent<Repository>
     {
@@ -78,6 +78,7 @@ namespace BrateVo.DotRike
             {
                 case ShopMasterType.Gold: return new ShopMasterGold();
                 case ShopMasterType.Charge: return new ShopMasterCharge();
+                case ShopMasterType.Medal: return new ShopMasterMedal();
             }
             return new ShopMasterGold();
         }
@@ -99,7 +100,7 @@ namespace BrateVo.DotRike
                         new RecordFieldInfo(typeof(string), "memo", 4, false),
                     },
                     399061691,
-                    new[] { typeof(ShopMasterGold), typeof(ShopMasterCharge) },
+                    new[] { typeof(ShopMasterGold), typeof(ShopMasterCharge), typeof(ShopMasterMedal) },
                     null));
         }
 

@@ -7,5 +7,11 @@ namespace BrateVo.DotRike
         /// </summary>
         Gold = 0,
         Charge = 1,
+        Medal = 2,
+
+        /// <summary>
+        /// The name the shop dialog gives a one-time item entry; no record is of this kind.
+        /// </summary>
+        Item = 3,
     }
 }

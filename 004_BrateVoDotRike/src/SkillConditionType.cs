@@ -21,5 +21,19 @@ namespace BrateVo.DotRike
         CanDirectAttackAndTargetStatusIsDoubleSpeed = 10,
         BreadPursuerAndTargetStatusIsInvincible = 11,
         BreadPursuerAndTargetStatusIsDoubleSpeed = 12,
+
+        // Names the dungeon's enemy logic uses, in the same order.
+        IsNeighborEnemyAndCanDirectAttack = CanDirectAttack,
+        IsNeighborEnemy = Neighbor,
+        IsNeighborEnemyOrExistInSameRoom = NeighborOrSameRoom,
+        PositionRelationStraightLine = StraightLine,
+        Always = Any,
+        IsInMySight = SameRoomInRange,
+        IsStraightLineInRoom = ForSatanDragon,
+        IsNeighborEnemyOrExistInMySight = NeighborOrSameRoomInRange,
+        IsNeighborAndCanDirectAttackAndPlayerConfusion = CanDirectAttackAndTargetStatusIsInvincible,
+        IsNeighborAndCanDirectAttackAndPlayerPoison = CanDirectAttackAndTargetStatusIsDoubleSpeed,
+        IsInMissionInSameRoom = BreadPursuerAndTargetStatusIsInvincible,
+        IsInMissionInMySight = BreadPursuerAndTargetStatusIsDoubleSpeed,
     }
 }

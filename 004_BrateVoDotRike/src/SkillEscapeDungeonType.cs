@@ -8,5 +8,11 @@ namespace BrateVo.DotRike
         AllItems = 0,
         OnlyEquipments = 1,
         OnlyWeaponAndShield = 2,
+
+        All = AllItems,
+        /// <summary>
+        /// Not an escape: the run goes on from the same floor.
+        /// </summary>
+        KeepFloorAndProgress = 3,
     }
 }

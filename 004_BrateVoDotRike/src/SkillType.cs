@@ -202,5 +202,21 @@ namespace BrateVo.DotRike
 
         // 6400～ 爆発系スキル
         SelfDestruction = 6400,
+
+        // Names the dungeon's enemy logic, floor builder and item acts use for the skills above.
+        MaxHpPointIncrease = HealEnemy,
+        SkillSwordSlimeFusion = SwordSlimeFusion,
+        RandomWalkWithRoom = Mimic,
+        Read_Identify_Treasure = IdentifyItem,
+        TemporaryMaskMap = ForgetMinimapAndIncreaseSatiety,
+
+        // Skills that only the dungeon's code names.
+        MeltingPotion = 1107,
+        Read_ForceIdentify_Stick = 2430,
+        ArrowThrow = 3201,
+        CrownSlimeThrust = 4415,
+        CrownSlimePinkQueenSlime = 4416,
+        RantouNoSekiei = 5412,
+        TennenNoKaisyo = 5413,
     }
 }

@@ -45,8 +45,42 @@ namespace BrateVo.DotRike
         Awakening                = 0x400000, // 覚醒
         TimeBomb                 = 0x800000, // 時限爆弾
         /// <summary>
-        /// Highest bit in use is 0x1000000, which still fits in a 32-bit int.
+        /// Highest bit of the masters' statuses; the dungeon-only ones below go up to 0x20000000.
         /// </summary>
         Adversity                = 0x1000000, // 逆境
+
+        // Names the dungeon's code uses for the statuses above.
+        Napping                  = LightSleep,
+        ForcedSleep              = LightSleep,
+        Dozed                    = DeepSleep,
+        Deadly                   = DeepSleep,
+        Ghost                    = Eyewash,
+        Fast                     = DoubleSpeed,
+        FastWalk                 = DoubleSpeed,
+        Hyperactive              = DoubleSpeed,
+        Sluggish                 = DoubleSpeed,
+        Slow                     = HalfSpeed,
+        WaitTurn                 = HalfSpeed,
+        NoResponse               = Seal,
+        MagicalAttack            = Seal,
+        GuardStatus              = Invincible,
+        ItemGuardHalf            = Invincible,
+        FiftyPercentHpProtection = Invincible,
+        Poison                   = PersistentPoison,
+        Poison_PoisonLil         = PersistentPoison,
+        Preparation2             = Stealth,
+        Crystal                  = PromiseCrystalDrop,
+        ShadowBind               = Shadowbind,
+        Barrier                  = DirectAttackReflection,
+        Zonk                     = Awakening,
+        Medusa                   = TimeBomb,
+        SelfDestruction          = TimeBomb,
+
+        // Statuses that only the dungeon's code names; nothing in the masters applies them.
+        Paralysis                = 0x2000000,
+        Berserk                  = 0x4000000,
+        Bless                    = 0x8000000,
+        MissionObjective         = 0x10000000,
+        Light                    = 0x20000000, // 明かり
     }
 }

@@ -30,5 +30,25 @@ namespace BrateVo.DotRike
         /// Added after value 10, so related strategies are not numbered next to each other.
         /// </summary>
         DivisionByPhysicalDamageCrown = 18,
+
+        // Names the dungeon's enemy logic uses for the strategies above.
+        ShootArrowAttacker = ArrowAttack,
+        Escape = Runaway,
+        RandomMove = MoveRandom,
+        RunawaySkillMove = RunawayDoubleSpeed,
+        Bakuhatu = Blast,
+        EnemyBlastBomb = Blast,
+        EnemyMitosisTeleport = Division,
+        Boss = DevilOrDevilDragon,
+        MoveNeighborOnly = Npc,
+        EnemyQuaDivision = DivisionByPhysicalDamage,
+        BossMove2 = DivisionByPhysicalDamageCrown,
+        CrownSlime = DivisionByPhysicalDamageCrown,
+
+        // Strategies that only the dungeon's logic names.
+        QueenSlime = 100,
+        KeepAttackerPositionForever = 101,
+        BullMitosisTeleport = 102,
+        BullMitosisTeleport2 = 103,
     }
 }

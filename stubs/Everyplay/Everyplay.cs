@@ -3,7 +3,11 @@ using UnityEngine;
 
 public class Everyplay : MonoBehaviour
 {
+    public static bool IsRecordingSupported() { return false; }
+
     public static void SetMetadata(string key, object val) { }
+
+    public static void StartRecording() { }
 
     public static void StopRecording() { }
 

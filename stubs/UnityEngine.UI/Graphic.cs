@@ -132,6 +132,11 @@ namespace UnityEngine.UI
             }
         }
 
+        public void SetNativeSize()
+        {
+            if (m_Sprite != null && rectTransform != null) rectTransform.sizeDelta = new Vector2(m_Sprite.rect.width, m_Sprite.rect.height);
+        }
+
         public virtual float minWidth { get { return 0f; } }
         public virtual float preferredWidth { get { return m_Sprite != null ? m_Sprite.rect.width : 0f; } }
         public virtual float flexibleWidth { get { return -1f; } }

@@ -3,7 +3,6 @@ using WelneLio.Randoms;
 using BrateVo.DotRike;
 using BrateVo.DotRike.ResourceModel;
 using UnityEngine;
-using UnityEngine.Rendering;
 
 namespace InGame
 {

@@ -212,7 +212,7 @@ namespace InGame
 			if (IsHit)
 			{
 				// Reflection uses the full DamageValue, not the amount capped for a metal body.
-				yield return Proc.ReflectDirectDamageIf(Actor, Target, DamageValue, sys);
+				yield return Proc.ReflectDirectDamageIf(Actor, Target, new[] { DamageValue }, sys);
 			}
 		}
 	}

@@ -18,7 +18,7 @@ namespace InGame {
         /// Arrow start offset per facing, in dots, converted to world units by Dot2Size; any facing
         /// not listed uses the default pair.
         /// </summary>
-        Vector3 GetArrowInitialPosition() {
+        static Vector3 GetArrowInitialPosition(Enemy actor) {
             var arrowPositionFn = new Func<Dir, Tuple<int, int>>(
                 dir => {
                     switch (dir) {
@@ -32,27 +32,27 @@ namespace InGame {
                     case Dir.LU:    return Tuple.Create(-12 ,  13); //Chips1.mqo
                     }
                 });
-            var pair = arrowPositionFn(Actor.Dir);
+            var pair = arrowPositionFn(actor.Dir);
             var offsetX = Utils.Dot2Size(pair.Item1);
             var offsetY = Utils.Dot2Size(pair.Item2);
-            return Actor.ActualPosition + new Vector3(offsetX, offsetY);
+            return actor.ActualPosition + new Vector3(offsetX, offsetY);
         }
 
-        IEnumerator Anim_ShootArrow(Loc targetLoc) {
-            Actor.PlayAttack();
-            yield return Actor.WaitAnimation(10);
-            var src = GetArrowInitialPosition();
+        public static IEnumerator Anim_ShootArrow(Enemy actor, Loc targetLoc) {
+            actor.PlayAttack();
+            yield return actor.WaitAnimation(10);
+            var src = GetArrowInitialPosition(actor);
             // Rows grow downward, so y is negated. E.g. a target two columns right and one row
             // down gives dst = src + (2, -1) map chips.
-            var delta = targetLoc - Actor.Loc;
+            var delta = targetLoc - actor.Loc;
             var dst = src + new Vector3(delta.Col * Config.ActualMapChipSize, -delta.Row * Config.ActualMapChipSize);
 
             // Pulls the end point back toward the shooter: 0.8 chip on a row, 0.6 and 0.5 chip on
             // a diagonal. Straight down nets 0.6 chip upward, straight up nets 0.7 chip downward.
             var sign = delta.Sign();
-            if (Actor.Loc.Row == targetLoc.Row) {
+            if (actor.Loc.Row == targetLoc.Row) {
                 dst.x -= sign.Col * Config.ActualMapChipSize * 0.8f; // 魔術師の攻撃はモンスターの真ん中へんに当たるように
-            } else if (Actor.Loc.Col == targetLoc.Col) {
+            } else if (actor.Loc.Col == targetLoc.Col) {
                 dst.y += sign.Row * Config.ActualMapChipSize;
                 if (sign.Row > 0) {
                     dst.y -= Config.ActualMapChipSize * 0.4f;
@@ -65,7 +65,7 @@ namespace InGame {
             }
 
             src = Utils.ClampInScreen(dst, src);
-            yield return CAction.ShootArrow(src, dst, Actor.Dir, 1);
+            yield return CAction.ShootArrow(src, dst, actor.Dir, 1);
         }
 
         IEnumerator WaitShoot(float seconds) {
@@ -75,7 +75,7 @@ namespace InGame {
 
         IEnumerator StartShoot(CharacterBase target, MainSystem sys) {
             sys.Play(SoundEffects.EnemyShotArrow);
-            yield return Anim_ShootArrow(target.Loc);
+            yield return Anim_ShootArrow(Enemy, target.Loc);
             yield return sys.Parallel(
                 IsHit ? HitShoot(target, sys) : MissShoot(target, sys)
             );

@@ -1,8 +1,6 @@
 using System.Collections;
 using BrateVo.DotRike;
 using BrateVo.DotRike.ResourceModel;
-using BrateVo.Bcl;
-using UnityEngine.Assertions;
 using UnityEngine;
 
 namespace InGame {

@@ -5,7 +5,7 @@ using System.Reactive.Linq;
 using WelneLio;
 using WelneLio.Randoms;
 using BrateVo.DotRike;
-using BrateVo.DotRike.DataModels;
+using BrateVo.DotRike.Game.Children;
 using UnityEngine;
 using UniRx;
 
@@ -838,7 +838,7 @@ namespace InGame
             return View.WaitAnimation(frameCount);
         }
 
-        public IEnumerator RestoreWalkAnimation(int toWaitFrameNo)
+        public IEnumerator RestoreWalkAnimation(int toWaitFrameNo = -1)
         {
             // A frame number of -1 in WaitAnimation waits for the whole animation.
             yield return WaitAnimation(toWaitFrameNo);
@@ -876,7 +876,7 @@ namespace InGame
             PlayWalk(dir);
         }
 
-        public IEnumerator ActionDamage(Dir dir, bool isWakeUpDeepSleep)
+        public IEnumerator ActionDamage(Dir dir, bool isWakeUpDeepSleep = false)
         {
             return ActionDamage(dir, dir, isWakeUpDeepSleep);
         }

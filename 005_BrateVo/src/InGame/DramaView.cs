@@ -7,6 +7,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 using BrateVo.DotRike;
+using ResourceModel = BrateVo.DotRike.ResourceModel;
 using BrateVo.Drama;
 using BrateVo.Drama.ViewModels;
 using BrateVo.Drama.Views.Unity;
@@ -78,7 +79,7 @@ namespace InGame
         {
             var scene = new Scene();
             var elementStateManager = new ElementStateManager(_sceneView);
-            var dramaPlayer = new DramaPlayer(scene, audioPlayer, elementStateManager);
+            var dramaPlayer = new BrateVo.Drama.Player.DramaPlayer(scene, audioPlayer, elementStateManager);
 
             _elementViewSource.ResourceProvider = rp;
 

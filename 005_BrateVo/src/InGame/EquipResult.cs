@@ -10,5 +10,8 @@ namespace InGame
         Removed,
         EquippedCursed,
         CannotRemoveForCursed,
+
+        Equiped = Equipped,
+        CursedNotRemovable = EquippedCursed,
     }
 }

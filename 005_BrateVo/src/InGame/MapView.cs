@@ -3,7 +3,6 @@ using BrateVo.DotRike;
 using System;
 using System.ComponentModel;
 using UnityEngine;
-using Stores;
 
 namespace InGame
 {

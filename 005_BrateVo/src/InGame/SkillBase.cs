@@ -30,7 +30,7 @@ namespace InGame
 
         public SkillType SkillId
         {
-            get { return _skill != null ? _skill.Id : SkillType.Null; }
+            get { return _skill != null ? _skill.Id : SkillType.None; }
         }
 
         public SkillOwner Owner { get; private set; }

@@ -13,7 +13,7 @@ namespace InGame
         {
             // Reuses this skill's values so the blindness applied to each target in the room
             // matches this skill's settings.
-            var blindness = new SkillBlindness(new Skill(SkillType.StatusBlindness, Values), Owner);
+            var blindness = new SkillBlindness(new Skill(SkillType.Blind, Values), Owner);
             yield return blindness.Use(target, sys);
         }
     }

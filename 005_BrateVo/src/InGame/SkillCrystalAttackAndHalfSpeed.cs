@@ -28,7 +28,7 @@ namespace InGame
                     sys.IsFire(this.Value2))
                 {
                     // Value1 becomes the new skill's value.
-                    var statusSkill = new SkillHalfSpeed(new Skill(SkillType.HalfSpeed, this.Value1), Owner);
+                    var statusSkill = new SkillHalfSpeed(new Skill(SkillType.HalfSpeed, new[] { this.Value1 }), Owner);
                     yield return statusSkill.Use(target, sys);
                 }
             }

@@ -19,7 +19,7 @@ namespace InGame
             switch (skill.Id)
             {
                 case SkillType.None: return new SkillNone(skill, skillOwner);
-                case SkillType.Cure: return new SkillCure(skill, skillOwner);
+                case SkillType.CureHp: return new SkillCure(skill, skillOwner);
                 case SkillType.Bread: return new SkillBread(skill, skillOwner);
                 case SkillType.MoldyBread: return new SkillMoldyBread(skill, skillOwner);
                 case SkillType.RecoverPower: return new SkillRecoverPower(skill, skillOwner);
@@ -52,7 +52,7 @@ namespace InGame
                 case SkillType.DefenseUp: return new SkillDefenseUp(skill, skillOwner);
                 case SkillType.Confusion: return new SkillConfusion(skill, skillOwner);
                 case SkillType.DoubleSpeed: return new SkillDoubleSpeed(skill, skillOwner);
-                case SkillType.Blindness: return new SkillBlindness(skill, skillOwner);
+                case SkillType.Blind: return new SkillBlindness(skill, skillOwner);
                 case SkillType.HalfSpeed: return new SkillHalfSpeed(skill, skillOwner);
                 case SkillType.Invincible: return new SkillInvincible(skill, skillOwner);
                 case SkillType.PersistentPoison: return new SkillPersistentPoison(skill, skillOwner);
@@ -75,7 +75,7 @@ namespace InGame
                 case SkillType.EnemyTransformation: return new SkillEnemyTransformation(skill, skillOwner);
                 case SkillType.DisplayMinimap: return new SkillDisplayMinimap(skill, skillOwner);
                 case SkillType.UpgradeEquippedWeapon: return new SkillUpgradeEquippedWeapon(skill, skillOwner);
-                case SkillType.UpgradeEquippedShield: return new SkillUpgradeEquippedShield(skill, skillOwner);
+                case SkillType.UpgradeEquippedSheild: return new SkillUpgradeEquippedShield(skill, skillOwner);
                 case SkillType.RevealFloorItemAll: return new SkillRevealFloorItemAll(skill, skillOwner);
                 case SkillType.RevealFloorEnemyAll: return new SkillRevealFloorEnemyAll(skill, skillOwner);
                 case SkillType.EnemyDivision: return new SkillEnemyDivision(skill, skillOwner);
@@ -104,7 +104,7 @@ namespace InGame
 
                 case SkillType.LevelUp: return new SkillLevelUp(skill, skillOwner);
                 case SkillType.EscapeDungeon: return new SkillEscapeDungeon(skill, skillOwner);
-                case SkillType.AutoEscapeDungeon: return new SkillAutoEscapeDungeon(skill, skillOwner);
+                case SkillType.AutoEscapeDungeon: return new SkillEscapeDungeon(skill, skillOwner);
                 case SkillType.RemoveCurse: return new SkillRemoveCurse(skill, skillOwner);
                 case SkillType.Revive: return new SkillRevive(skill, skillOwner);
                 case SkillType.SwapHp: return new SkillSwapHp(skill, skillOwner);
@@ -119,17 +119,17 @@ namespace InGame
                 //Mimic
                 case SkillType.Mimic: return new SkillMimic(skill, skillOwner);
                 //CrystalArmor
-                case SkillType.CrystalHeal: return new SkillCrystalHeal(skill, skillOwner);
+                case SkillType.CrystalHeal: return new SkillCure(skill, skillOwner);
                 case SkillType.CrystalHealAndCurePoison: return new SkillCrystalHealAndCurePoison(skill, skillOwner);
                 case SkillType.CrystalSatisfiedAndElixir: return new SkillCrystalSatisfiedAndElixir(skill, skillOwner);
-                case SkillType.CrystalHealHpAndSatiety: return new SkillCrystalHealHpAndSatiety(skill, skillOwner);
+                case SkillType.CrystalHealHpAndSatiety: return new SkillCureHpAndHunger(skill, skillOwner);
                 case SkillType.CrystalHealAndWarp: return new SkillCrystalHealAndWarp(skill, skillOwner);
                 case SkillType.CrystalHealHpAndElixir: return new SkillCrystalHealHpAndElixir(skill, skillOwner);
                 case SkillType.CrystalAttackFront1: return new SkillCrystalAttackFront1(skill, skillOwner);
                 case SkillType.CrystalAttackFront3: return new SkillCrystalAttackFront3(skill, skillOwner);
                 case SkillType.CrystalSuccessiveAttack: return new SkillCrystalSuccessiveAttack(skill, skillOwner);
                 case SkillType.CrystalAttackAndWarp: return new SkillCrystalAttackAndWarp(skill, skillOwner);
-                case SkillType.CrystalDestruct: return new SkillCrystalDestruct(skill, skillOwner);
+                case SkillType.CrystalDestruct: return new SkillSelfDestruction(skill, skillOwner);
                 case SkillType.CrystalDestructAndHalfSpeed: return new SkillCrystalDestructAndHalfSpeed(skill, skillOwner);
                 case SkillType.CrystalShoot3: return new SkillCrystalShoot3(skill, skillOwner);
                 case SkillType.CrystalThroughShoot3: return new SkillCrystalThroughShoot3(skill, skillOwner);
@@ -139,14 +139,14 @@ namespace InGame
                 case SkillType.CrystalFireballFront3: return new SkillCrystalFireballFront3(skill, skillOwner);
                 case SkillType.CrystalThrust: return new SkillCrystalThrust(skill, skillOwner);
                 case SkillType.CrystalIceFront: return new SkillCrystalIceFront(skill, skillOwner);
-                case SkillType.PercentageDamageInFloor: return new SkillPercentageDamageInFloor(skill, skillOwner);
+                case SkillType.CrystalPercentageDamageInFloor: return new SkillPercentageDamageInFloor(skill, skillOwner);
                 case SkillType.CrystalAttackFront3AndItemDropProbabilityBonus: return new SkillCrystalAttackFront3AndItemDropProbabilityBonus(skill, skillOwner);
                 case SkillType.CrystalAttackAndHalfSpeed: return new SkillCrystalAttackAndHalfSpeed(skill, skillOwner);
                 case SkillType.CrystalAroundDamage: return new SkillCrystalAroundDamage(skill, skillOwner);
                 case SkillType.CrystalConfusionInRoom: return new SkillCrystalConfusionInRoom(skill, skillOwner);
                 case SkillType.CrystalHalfSpeedInRoom: return new SkillCrystalHalfSpeedInRoom(skill, skillOwner);
                 case SkillType.CrystalPersistentPoisonInRoom: return new SkillCrystalPersistentPoisonInRoom(skill, skillOwner);
-                case SkillType.CrystalDeepSleepInRoom: return new SkillCrystalDeepSleepInRoom(skill, skillOwner);
+                case SkillType.CrystalDeepSleepInRoom: return new SkillDeepSleepInRoom(skill, skillOwner);
                 case SkillType.CrystalShadowbindInRoom: return new SkillCrystalShadowbindInRoom(skill, skillOwner);
                 case SkillType.CrystalDirectAttackReflection: return new SkillCrystalDirectAttackReflection(skill, skillOwner); 
                 case SkillType.CrystalStealItemAndWarp: return new SkillCrystalStealItemAndWarp(skill, skillOwner);
@@ -157,7 +157,7 @@ namespace InGame
                 case SkillType.CrystalNoEffectDowngradeEquippedShield: return new SkillCrystalNoEffectDowngradeEquippedShield(skill, skillOwner);
                 case SkillType.CrystalAttackAndStealItemAndWarp: return new SkillCrystalAttackAndStealItemAndWarp(skill, skillOwner);
                 case SkillType.CrystalIncreaseUsageCountForWand: return new SkillCrystalIncreaseUsageCountForWand(skill, skillOwner);
-                case SkillType.CrystalStealth: return new SkillCrystalStealth(skill, skillOwner);
+                case SkillType.CrystalStealth: return new SkillStealth(skill, skillOwner);
                 case SkillType.CrystalSpark: return new SkillCrystalSpark(skill, skillOwner);
                 case SkillType.CrystalBreakTrap: return new SkillCrystalBreakTrap(skill, skillOwner);
                 case SkillType.CrystalExpBonus: return new SkillCrystalExpBonus(skill, skillOwner);

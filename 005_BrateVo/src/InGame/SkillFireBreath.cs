@@ -140,7 +140,7 @@ namespace InGame
             int damage = RandomRangeDamage(Value1, Value2, sys.Random);
 
             yield return sys.Parallel(
-                DamageFixed(target, damage, enemy, sys, isDropAllowed: true),
+                DamageFixed(target, damage, enemy, sys),
                 Anim_GoOutFire(fires)
             );
 

@@ -21,7 +21,7 @@ namespace InGame
             yield return sender.WaitAnimation(3);
             var cureHp = Utils.RandomRange(Value2, Value3, sys.Random);
             // The heal reuses SkillCure with the rolled amount, so it acts like a Cure.
-            var s = new SkillCure(new Skill(SkillType.Cure, cureHp), Owner);
+            var s = new SkillCure(new Skill(SkillType.CureHp, new[] { cureHp }), Owner);
             yield return sys.Parallel(s.Use(target, sys), sender.RestoreWalkAnimation());
         }
     }

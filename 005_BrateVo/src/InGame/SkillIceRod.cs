@@ -22,7 +22,7 @@ namespace InGame
             Func<CharacterBase, IEnumerator> procDamageFunc = (aTarget) =>
             {
                 var damage = RandomRangeDamage(Value1, Value2, sys.Random);
-                return DamageFixed(aTarget, damage, sender, sys, isDropAllowed: true);
+                return DamageFixed(aTarget, damage, sender, sys);
             };
             return procDamageFunc;
         }

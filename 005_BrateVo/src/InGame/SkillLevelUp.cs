@@ -1,4 +1,3 @@
-using BrateVo.Clr;
 
 namespace InGame
 {

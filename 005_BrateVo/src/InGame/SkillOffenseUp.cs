@@ -1,8 +1,6 @@
 using System.Collections;
-using BrateVo.Clr;
-using BrateVo.CoreModel.Random;
 using BrateVo.DotRike;
-using BrateVo.DotRike.DataModels;
+using BrateVo.DotRike.Game.Children;
 using BrateVo.DotRike.Game;
 using BrateVo.DotRike.ResourceModel;
 using UnityEngine;

@@ -1,6 +1,5 @@
-using BrateVo.Clr;
 using BrateVo.DotRike;
-using BrateVo.DotRike.DataModels;
+using BrateVo.DotRike.Game.Children;
 using BrateVo.DotRike.Game;
 using BrateVo.DotRike.ResourceModel;
 using UnityEngine;
@@ -27,7 +26,7 @@ namespace InGame
 
             // A HalfSpeed skill is made on the spot with this skill's owner, so its effects name
             // the same source.
-            SkillHalfSpeed s = new SkillHalfSpeed(new BrateVo.DotRike.Skill(SkillType.HalfSpeed, Value1), Owner);
+            SkillHalfSpeed s = new SkillHalfSpeed(new BrateVo.DotRike.Skill(SkillType.HalfSpeed, new[] { Value1 }), Owner);
             // The slow and the caster's return to walking run together.
             yield return sys.Parallel(
                 s.Use(target, sys),

@@ -1,10 +1,8 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using BrateVo.Clr;
-using BrateVo.CoreModel.Random;
 using BrateVo.DotRike;
-using BrateVo.DotRike.DataModels;
+using BrateVo.DotRike.Game.Children;
 using BrateVo.DotRike.Game;
 using BrateVo.DotRike.ResourceModel;
 using UnityEngine;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using BrateVo.CoreModel.Random;
 using BrateVo.DotRike;
 using BrateVo.DotRike.ResourceModel;
 using UnityEngine;

@@ -4,6 +4,7 @@ using System.Collections;
 using WelneLio.Audio;
 using BrateVo.DotRike;
 using WelneLio.Randoms;
+using ResourceModel = BrateVo.DotRike.ResourceModel;
 
 #endregion
 

@@ -3,6 +3,7 @@
 using System.Collections;
 using BrateVo.DotRike;
 using WelneLio.Randoms;
+using ResourceModel = BrateVo.DotRike.ResourceModel;
 
 #endregion
 

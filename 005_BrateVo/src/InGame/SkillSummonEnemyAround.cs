@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Linq;
 using BrateVo.DotRike;
 using WelneLio.Randoms;
+using ResourceModel = BrateVo.DotRike.ResourceModel;
 
 #endregion
 

@@ -6,6 +6,7 @@ using System.Linq;
 using BrateVo.DotRike;
 using WelneLio.Randoms;
 using UnityEngine;
+using ResourceModel = BrateVo.DotRike.ResourceModel;
 
 #endregion
 

@@ -4,6 +4,7 @@ using System.Collections;
 using BrateVo.DotRike;
 using WelneLio.Randoms;
 using UnityEngine;
+using ResourceModel = BrateVo.DotRike.ResourceModel;
 
 #endregion
 

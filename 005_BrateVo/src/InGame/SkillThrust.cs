@@ -186,12 +186,12 @@ namespace InGame
             var srcLoc = targetPlayer.Loc;
             // On a walkable result the player lands on the found cell. Otherwise the player stops
             // one cell short of the blocker.
-            var dstLoc = findResult.Type == FrontCharacterType.CanWalk ? findResult.DestinationLoc : findResult.PrevDestinationLoc;
+            var dstLoc = findResult.Type == FindFrontResultType.Nothing ? findResult.DestinationLoc : findResult.PrevDestinationLoc;
 
             var srcPos = srcLoc.ToPosition();
             var dstPos = dstLoc.ToPosition();
 
-            if (findResult.Type != FrontCharacterType.CanWalk)
+            if (findResult.Type != FindFrontResultType.Nothing)
             {
                 // プレイヤーが Enemy と接触する場合は、移動先位置を少し逆方向にオフセットさせて接触させる
 
@@ -276,7 +276,7 @@ namespace InGame
                 // サビマンジュウskill=300045番の特殊効果「したたかにころぶ」を使用する。
                 // 40001	したたかにころぶ	アイテムをばらまく	v1:ばらまく範囲（最大）
                 var skillTrip = SkillFactory.Create(
-                    new Skill(SkillType.Trip, ItemDropRange),
+                    new Skill(SkillType.Trip, new[] { ItemDropRange }),
                     Owner
                 );
                 // The trip scatters items toward the player's facing. When no wall was hit, the

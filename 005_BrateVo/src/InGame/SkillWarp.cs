@@ -1,5 +1,4 @@
 using InGame.FloorBuilder;
-using WelneLio.Helpers;
 using BrateVo.DotRike;
 using System;
 using System.Collections;

@@ -2,6 +2,8 @@ using System;
 using System.Linq;
 using GeneratedCommon.CommonTypes;
 using GeneratedCommon.Serialization;
+using WelneLio;
+using WelneLio.Common;
 using WelneLio.Randoms;
 using Xunit;
 
@@ -35,6 +37,15 @@ namespace Game.Tests.Library
 
             var time = new DateTimeOffset(2020, 1, 2, 3, 4, 5, TimeSpan.FromHours(-5));
             Assert.Equal((time, time.Offset), ((DateTimeOffset)(Number)time, ((DateTimeOffset)(Number)time).Offset));
+        }
+
+        [Fact]
+        public void NumbersForDisplayGetSeparatorsPaddingPercentagesAndProgress()
+        {
+            Assert.Equal(("1,234,567", "-1,000", "007", "2.5%", "100%"),
+                (1234567L.ToSeparateString(), (-1000).ToSeparateString(), 7.ToZeroPadding(3), 0.025.ToPercentage(1), 1.0.ToPercentage(0)));
+            // An empty total shows no progress.
+            Assert.Equal((0.25, 0.0), (new Fraction<int>(1, 4).ToProgress(), new Fraction<int>(0, 0).ToProgress()));
         }
 
         [Fact]

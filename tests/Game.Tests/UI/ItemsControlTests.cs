@@ -30,9 +30,13 @@ namespace Game.Tests.UI
             return prefab;
         }
 
-        /// <summary>The items the shown views hold, in key order.</summary>
-        static string Shown(ItemsControl control) => string.Join(",", control.Items.Where(v => v.activeSelf)
-            .Select(v => (Entry)v.GetComponent<ItemView>().DataContext).OrderBy(e => e.Key));
+        /// <summary>The items the shown views hold, in key order, once new views have started and taken theirs.</summary>
+        static string Shown(ItemsControl control)
+        {
+            var shown = control.Items.Where(v => v.activeSelf).Select(v => v.GetComponent<ItemView>()).ToArray();
+            Frames.Until(() => shown.All(v => v.DataContext != null));
+            return string.Join(",", shown.Select(v => (Entry)v.DataContext).OrderBy(e => e.Key));
+        }
 
         static string Keys(IEnumerable items) => string.Join(",", items.Cast<Entry>().Select(e => e.Key));
 
@@ -81,6 +85,7 @@ namespace Game.Tests.UI
             var clicked = new List<object>();
             list.ItemClicked.Subscribe(e => clicked.Add(e.Item));
             list.DataContext = inventory.AsObservableCollection();
+            Frames.Until(() => list.Items.All(v => v.GetComponent<ItemView>().DataContext != null));
 
             foreach (var key in clicks.Split(',').Select(int.Parse))
                 Assert.True(EngineLoop.Click(list.Items.Single(v => (v.GetComponent<ItemView>().DataContext as Entry)?.Key == key)));

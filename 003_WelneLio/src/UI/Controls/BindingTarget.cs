@@ -2,6 +2,7 @@ using System;
 using System.Reactive.Disposables;
 using System.Reactive.Subjects;
 using UnityEngine;
+using WelneLio.ComponentModel;
 
 namespace WelneLio.UI.Controls
 {
@@ -13,6 +14,7 @@ namespace WelneLio.UI.Controls
     {
         private object _dataContext;
         private readonly Subject<object> _dataContextChanged = new Subject<object>();
+        private DisposeOnDetachingBindableBase _attached;
 
         /// <summary>
         /// Setting a new value first disposes what was bound to the old one (DataContextDisposables).
@@ -26,12 +28,23 @@ namespace WelneLio.UI.Controls
                 (this as IBindingTargetInternal)?.OnDataContextChanging();
                 DataContextDisposables.Clear();
                 _dataContext = value;
+                AttachTo(value);
                 OnDataContextChanged();
                 _dataContextChanged.OnNext(value);
             }
         }
 
         public IObservable<object> DataContextChanged => _dataContextChanged;
+
+        /// <summary>
+        /// Detaches the view model attached so far and attaches the given one (none for null).
+        /// </summary>
+        protected void AttachTo(object dataContext)
+        {
+            _attached?.Detach();
+            _attached = dataContext as DisposeOnDetachingBindableBase;
+            _attached?.Attach();
+        }
 
         protected virtual void OnDataContextChanged()
         {

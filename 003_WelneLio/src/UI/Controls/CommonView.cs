@@ -11,7 +11,7 @@ namespace WelneLio.UI.Controls
     /// A data-bound view that can be pressed and clicked. A pointer released within HoldSeconds of
     /// its press is a short click; one held longer is a hold. Click reports both.
     /// </summary>
-    public class CommonView : FrameworkElement, IView, IPointerDownHandler, IPointerUpHandler, IPointerClickHandler
+    public class CommonView : AsyncFrameworkElement, IView, IPointerDownHandler, IPointerUpHandler, IPointerClickHandler
     {
         const float HoldSeconds = 0.5f;
 
@@ -57,6 +57,15 @@ namespace WelneLio.UI.Controls
         }
 
         protected Task Delay(float seconds) => TaskHelper.Delay(seconds, this);
+
+        /// <summary>
+        /// Runs the update (at once, if asked) and then once each interval of game time, until the
+        /// data context is replaced.
+        /// </summary>
+        protected void AddIntervalUpdateForDataContext(Action update, TimeSpan interval, bool immediately)
+        {
+            DataContextDisposables.Add(TaskHelper.StartInterval(update, interval, immediately));
+        }
 
         protected override void OnDestroyInternal()
         {

@@ -13,9 +13,9 @@ namespace WelneLio.UI.Controls
     /// <summary>
     /// Base of every data-bound view: a binding target that keeps a data bag for the views below
     /// it and forwards the Unity messages to overridable hooks whose exceptions are reported to
-    /// the application.
+    /// the application. Every element can play sounds (IAudioConsumer).
     /// </summary>
-    public abstract class FrameworkElement : BindingTarget, IComposite
+    public abstract class FrameworkElement : BindingTarget, IComposite, IAudioConsumer
     {
         private readonly Dictionary<string, object> _dataBag = new Dictionary<string, object>();
 
@@ -67,6 +67,7 @@ namespace WelneLio.UI.Controls
         protected virtual void OnDestroy()
         {
             Invoke(OnDestroyInternal);
+            AttachTo(null);
             DataContextDisposables.Dispose();
             Disposables.Dispose();
         }

@@ -11,5 +11,10 @@ namespace WelneLio.UI.Controls
         {
             this.Sender = sender;
         }
+
+        /// <summary>
+        /// A view reports itself as the sender.
+        /// </summary>
+        public static implicit operator ViewEventPattern(CommonView sender) => new ViewEventPattern(sender);
     }
 }

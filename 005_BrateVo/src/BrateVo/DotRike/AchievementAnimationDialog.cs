@@ -1,9 +1,7 @@
 using GeneratedCommon;
 using GeneratedCommon.Tasks;
-using GeneratedCommon.UI.Infrastructures;
-using GeneratedCommon.UI.Systems;
+using GeneratedCommon.Data;
 using WelneLio;
-using WelneLio.UI.Controls.BindingTarget;
 using BrateVo.DotRike.Pages;
 using BrateVo.DotRike.ResourceModel;
 using BrateVo.DotRike.UI;
@@ -13,7 +11,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using TaskNavigation.Navigatables.Dialogs;
-using TaskNavigation.Navigatables.Infrastructures;
 using UnityEngine;
 using UnityEngine.UI;
 

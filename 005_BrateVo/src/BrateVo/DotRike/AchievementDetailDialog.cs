@@ -1,16 +1,13 @@
 using GeneratedCommon;
-using GeneratedCommon.UI.Infrastructures;
-using GeneratedCommon.UI.Systems;
+using GeneratedCommon.Data;
 using WelneLio;
-using WelneLio.UI.Controls.BindingTarget;
+using WelneLio.UI.Controls;
 using BrateVo.DotRike.ResourceModel;
 using BrateVo.DotRike.UI;
-using BrateVo.DotRike.UI.Resources;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using TaskNavigation.Navigatables.Dialogs;
-using TaskNavigation.Navigatables.Infrastructures;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -18,8 +18,6 @@ using GoogleMobileAds;
 #endif
 using UnityEngine;
 using UnityEngine.Purchasing;
-using Is = Stores.Is;
-using TermDefinition = Stores.TermDefinition;
 using GeneratedCommon.Tasks;
 
 

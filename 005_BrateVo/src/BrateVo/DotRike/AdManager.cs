@@ -4,11 +4,8 @@ using System.Reactive.Linq;
 using System.Reactive.Subjects;
 using System.Threading;
 using System.Threading.Tasks;
-using GeneratedCommon.SerializationContracts;
 using GeneratedCommon.Tasks;
 using WelneLio;
-using BrateVo.Bcl;
-using BrateVo.DotRike.DataModels;
 using BrateVo.DotRike.Game;
 using BrateVo.DotRike.Game.Children;
 using BrateVo.DotRike.Pages;
@@ -16,12 +13,10 @@ using SystemAsync;
 using TaskNavigation.Navigatables.Dialogs;
 using UnityEngine;
 using UnityEngine.Purchasing;
-using Is = Stores.Is;
 using AdRequest = GoogleMobileAds.Api.AdRequest;
 using Debug = UnityEngine.Debug;
 using Screen = UnityEngine.Screen;
 using RawImage = UnityEngine.UI.RawImage;
-using TermDefinition = Stores.TermDefinition;
 
 
 /// <summary>

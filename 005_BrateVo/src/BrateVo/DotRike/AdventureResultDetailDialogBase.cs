@@ -111,5 +111,42 @@ namespace BrateVo.DotRike
 				_trophyIconToggles[6].IsOn = value.HasFlag(SealType.NoBackPack);
 			}
 		}
+
+		/// <summary>
+		/// Shows the run's result: how it ended, the character as it came out, its stats and
+		/// equipment, turns, time, score, start floor, boost and seals.
+		/// </summary>
+		protected void UpdateAdventureResult(AdventureResultDetailDialogModelBase value)
+		{
+			var result = value.AdventureResult;
+			_descriptionText.text = result.ResultContent;
+			_characterRenderView.DataContext = value.CharacterRenderViewModel;
+			SetProperty(_level, TermDefinition.AdventureResultDetailDialog.Level, result.Level.ToSeparateString());
+			SetProperty(_hp, TermDefinition.AdventureResultDetailDialog.HP, result.MaxHp.ToSeparateString());
+			SetProperty(_power, TermDefinition.AdventureResultDetailDialog.Power, string.Format(TermDefinition.AdventureResultDetailDialog.PowerFormat, result.Power, result.MaxPower));
+			SetProperty(_exp, TermDefinition.DungeonCharacterStatusDialog.ExperiencePoint, result.Exp.ToSeparateString());
+			SetProperty(_gold, TermDefinition.AdventureResultDetailDialog.AcquiredGold, result.Gold.ToSeparateString());
+			SetProperty(_weapon, TermDefinition.AdventureResultDetailDialog.Weapon, GetName(result.Weapon));
+			SetProperty(_shield, TermDefinition.AdventureResultDetailDialog.Shield, GetName(result.Shield));
+			SetProperty(_accessory, TermDefinition.AdventureResultDetailDialog.Accessory, GetName(result.Accessory));
+			SetProperty(_headgear, TermDefinition.Common.Headgear, result.HeadgearItemMaster?.Name ?? TermDefinition.Common.None);
+			SetProperty(_turn, TermDefinition.Common.NumberOfTurns, result.ElapsedTurns.ToSeparateString());
+			SetProperty(_time, TermDefinition.Common.ElapsedTime, TimeSpan.FromSeconds(result.ElapsedSeconds).FormatDigital());
+			SetProperty(_score, TermDefinition.Common.Score, result.Score.ToSeparateString());
+			SetProperty(_floor, TermDefinition.AdventureResultDetailDialog.StartFloor, value.StartFloor + "F");
+			SetProperty(_boostAbility, TermDefinition.Common.Boost, value.BoostAbilityText);
+			SetTrophyIcon(result.Sealed);
+		}
+
+		private static void SetProperty(ResultProperty property, string label, string value)
+		{
+			property.Label.text = label;
+			property.Value.text = value;
+		}
+
+		private static string GetName(RewardItem item)
+		{
+			return item == null ? TermDefinition.Common.None : item.GetDisplayName();
+		}
 	}
 }

@@ -2,7 +2,7 @@ using System;
 using GeneratedCommon.Tasks;
 using WelneLio;
 using WelneLio.UI.Controls;
-using BrateVo.DotRike.DataModels;
+using BrateVo.DotRike.Game.Children;
 using BrateVo.DotRike.UI;
 using TaskNavigation.Navigatables.Dialogs;
 using UnityEngine;

@@ -1,7 +1,6 @@
 using System;
 using GeneratedCommon.Tasks;
 using WelneLio;
-using BrateVo.DotRike.UI.Tooltips;
 using TaskNavigation.Navigatables.Dialogs;
 using UnityEngine;
 

@@ -3,7 +3,6 @@ using System.Reactive.Concurrency;
 using System.Reactive.Linq;
 using System.Reactive.Subjects;
 using WelneLio;
-using BrateVo.Bcl;
 using UnityEngine;
 
 /// <summary>

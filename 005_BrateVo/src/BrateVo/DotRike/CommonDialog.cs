@@ -1,7 +1,6 @@
 using BrateVo.DotRike.ResourceModel;
 using TaskNavigation.Navigatables.Dialogs;
 using BrateVo.DotRike.UI;
-using WelneLio.UI.Services;
 using UnityEngine;
 using WelneLio.UI.Controls;
 
@@ -61,7 +60,7 @@ namespace BrateVo.DotRike
 				if (context.Mode == CommonDialogMode.Ok)
 				{
 					gamePad.ButtonDown(GamePadController.ButtonType.A, closeButton, DataContextDisposables, () => Close(false), true);
-					gamePad.ButtonDown(GamePadController.ButtonType.B, closeButton, DataContextDisposables, () => Close(false));
+					gamePad.ButtonDown(GamePadController.ButtonType.B, closeButton, DataContextDisposables, () => Close(false), false);
 				}
 				else
 				{

@@ -1,7 +1,6 @@
 using WelneLio;
 using WelneLio.UI.Controls;
 
-using BrateVo.Bcl;
 using BrateVo.DotRike.UI;
 
 using System;

@@ -1,5 +1,4 @@
 using BrateVo.DotRike.Game;
-using BrateVo.DotRike.GameTextNamespace;
 using BrateVo.DotRike.Pages.Startup;
 using System.Collections;
 using System.Collections.Generic;

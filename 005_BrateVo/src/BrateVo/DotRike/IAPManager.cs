@@ -79,7 +79,7 @@ namespace BrateVo.DotRike
                 (Task<string>)_loading.LoadingOn(_ =>
                 {
                     return BuyProductAsyncInternal(productMasterId);
-                });
+                }, System.Threading.CancellationToken.None);
         }
 
         private Task<string> BuyProductAsyncInternal(int productMasterId)

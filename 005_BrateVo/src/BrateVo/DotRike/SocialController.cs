@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
+using GeneratedCommon.Tasks;
 using WelneLio;
 using BrateVo.DotRike.Game;
 using TaskNavigation.Navigatables.Dialogs;

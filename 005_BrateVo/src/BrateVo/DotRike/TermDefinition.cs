@@ -330,6 +330,7 @@ namespace BrateVo.DotRike
             public static string Off { get { try { return TermDefinition.Get("Common.Off"); }catch { return "OFF"; } } }
             public static string Ok { get { try { return TermDefinition.Get("Common.Ok"); }catch { return "はい"; } } }
             public static string On { get { try { return TermDefinition.Get("Common.On"); }catch { return "ON"; } } }
+            public static string Other { get { try { return TermDefinition.Get("Common.Other"); }catch { return "その他"; } } }
             public static string OutOfSignalAreaErrorMessage { get { try { return TermDefinition.Get("Common.OutOfSignalAreaErrorMessage"); }catch { return "電波が届かない環境にいます\r\n電波状況を確認してください"; } } }
             /// <summary>
             /// Relative-time texts, one key per unit. The caller picks the unit and passes only the
@@ -784,6 +785,13 @@ namespace BrateVo.DotRike
             
         }
 
+        public static class DungeonShopDialog
+        {
+            public static string GotItemFormat { get { try { return TermDefinition.Get("DungeonShopDialog.GotItemFormat"); }catch { return "{0}を手に入れました"; } } }
+            public static string SoldOutFormat { get { try { return TermDefinition.Get("DungeonShopDialog.SoldOutFormat"); }catch { return "ただいま{0}の配布はお休み中です\r\nしばらくしてからお試しください"; } } }
+            public static string Title { get { try { return TermDefinition.Get("DungeonShopDialog.Title"); }catch { return "おみせ"; } } }
+        }
+
         public static class DungeonTargetItemSelectionDialog
         {
             public static string IncreaseUsageCountForWand { get { try { return TermDefinition.Get("DungeonTargetItemSelectionDialog.IncreaseUsageCountForWand"); }catch { return "残り使用回数を増やす杖を選択してください"; } } }
@@ -881,6 +889,18 @@ namespace BrateVo.DotRike
             
         }
 
+        public static class FavoriteMonstersDialog
+        {
+            public static string Edit { get { try { return TermDefinition.Get("FavoriteMonstersDialog.Edit"); }catch { return "編集"; } } }
+            public static string Title { get { try { return TermDefinition.Get("FavoriteMonstersDialog.Title"); }catch { return "お気に入り"; } } }
+        }
+
+        public static class GalleryRewardSelectionDialog
+        {
+            public static string Detail { get { try { return TermDefinition.Get("GalleryRewardSelectionDialog.Detail"); }catch { return "詳細"; } } }
+            public static string Title { get { try { return TermDefinition.Get("GalleryRewardSelectionDialog.Title"); }catch { return "ギャラリー報酬"; } } }
+        }
+
         public static class GallerySelectionDialog
         {
             public static string EnemyGallery { get { try { return TermDefinition.Get("GallerySelectionDialog.EnemyGallery"); }catch { return "モンスター図鑑"; } } }
@@ -891,10 +911,26 @@ namespace BrateVo.DotRike
             
         }
 
+        public static class GdprConsentRequestDialog
+        {
+            public static string Agree { get { try { return TermDefinition.Get("GdprConsentRequestDialog.Agree"); }catch { return "同意する"; } } }
+            public static string Description { get { try { return TermDefinition.Get("GdprConsentRequestDialog.Description"); }catch { return "本アプリは、サービスの提供と改善のために\r\n端末の情報を収集します\r\n\r\nプライバシーポリシーをご確認のうえ\r\n同意してください"; } } }
+        }
+
+        public static class GdprController
+        {
+            public static string Retry { get { try { return TermDefinition.Get("GdprController.Retry"); }catch { return "プレイを続けるには同意が必要です"; } } }
+        }
+
         public static class HeadgearSelectionDialog
         {
             public static string ConfirmRemoveFormat { get { try { return TermDefinition.Get("HeadgearSelectionDialog.ConfirmRemoveFormat"); }catch { return "装備中の{0}を外します。\r\nよろしいですか？"; } } }
             
+        }
+
+        public static class HomeFeedItemSellingDialog
+        {
+            public static string CannotBeSoldItemAreIncluded { get { try { return TermDefinition.Get("HomeFeedItemSellingDialog.CannotBeSoldItemAreIncluded"); }catch { return "売却できないアイテムが含まれています"; } } }
         }
 
         public static class HomeItemSelectionDialog
@@ -1012,6 +1048,12 @@ namespace BrateVo.DotRike
         {
             public static string Receive { get { try { return TermDefinition.Get("OneTimeGiftItemDialog.Receive"); }catch { return "受け取る"; } } }
             
+        }
+
+        public static class OptOutDialog
+        {
+            public static string DescriptionFormat { get { try { return TermDefinition.Get("OptOutDialog.DescriptionFormat"); }catch { return "データの収集: {0}"; } } }
+            public static string OptOut { get { try { return TermDefinition.Get("OptOutDialog.OptOut"); }catch { return "データの収集を停止する"; } } }
         }
 
         public static class OptionMenuDialog

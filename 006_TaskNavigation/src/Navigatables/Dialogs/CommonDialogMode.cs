@@ -6,6 +6,8 @@ namespace TaskNavigation.Navigatables.Dialogs
     public enum CommonDialogMode
     {
         Ok,
-        OkCancel
+        OkCancel,
+        YesNo,
+        Confirm
     }
 }

@@ -1,7 +1,5 @@
-using GeneratedCommon.Actor;
 using WelneLio;
 using WelneLio.UI.Controls;
-using BrateVo.DotRike.Drama.Assets.ViewAssets;
 using BrateVo.Drama;
 using BrateVo.Drama.ViewModels;
 using BrateVo.Drama.Views.Unity;

@@ -5,7 +5,6 @@ using BrateVo.DotRike.ResourceModel;
 using BrateVo.DotRike.UI;
 using WelneLio;
 using WelneLio.UI.Controls;
-using WelneLio.Unity.UI;
 using TaskNavigation.Navigatables.Dialogs;
 using System;
 using UnityEngine;

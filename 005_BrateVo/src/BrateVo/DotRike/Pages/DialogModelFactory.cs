@@ -7,6 +7,7 @@ namespace BrateVo.DotRike.Pages
 	using BrateVo.DotRike.Game.Children;
 	using BrateVo.DotRike.Pages.Dungeon;
 	using BrateVo.DotRike.Pages.Home;
+	using BrateVo.DotRike.Pages.Ranch;
 
 	/// <summary>
 	/// Builds every dialog model from the shared GameModel, so dialogs get the sub-models they need
@@ -281,6 +282,16 @@ namespace BrateVo.DotRike.Pages
 		public ItemGalleryDetailDialogModel CreateItemGalleryDetail(int index, ItemGallerySelectionContentModel[] contentModels)
 		{
 			return new ItemGalleryDetailDialogModel(index, contentModels);
+		}
+
+		public FavoriteMonstersDialogModel CreateFavoriteMonsters()
+		{
+			return new FavoriteMonstersDialogModel(this.GalleryModel);
+		}
+
+		public GalleryRewardDetailDialogModel CreateGalleryRewardDetail(GiftMaster giftMaster)
+		{
+			return new GalleryRewardDetailDialogModel(giftMaster);
 		}
 
 		public GallerySelectionDialogModel CreateGallerySelection(GalleryMasterType type, InGame.DungeonAchievementRecorder dungeonAchievementRecorder)

@@ -11,6 +11,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using WelneLio;
+using WelneLio.UI.Controls;
 using TaskNavigation.Navigatables.Dialogs;
 using UniRx;
 

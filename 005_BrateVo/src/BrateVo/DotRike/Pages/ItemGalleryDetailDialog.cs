@@ -4,6 +4,7 @@ using BrateVo.DotRike.UI;
 using UnityEngine;
 using UnityEngine.UI;
 using WelneLio;
+using WelneLio.UI.Controls;
 using TaskNavigation.Navigatables.Dialogs;
 using UniRx;
 using System;

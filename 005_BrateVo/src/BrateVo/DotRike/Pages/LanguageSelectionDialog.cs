@@ -1,6 +1,8 @@
 namespace BrateVo.DotRike.Pages
 {
+    using System;
     using System.Linq;
+    using GeneratedCommon.Data;
     using WelneLio;
     using WelneLio.UI;
     using WelneLio.UI.Controls;

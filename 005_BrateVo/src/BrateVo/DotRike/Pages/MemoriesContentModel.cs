@@ -3,8 +3,6 @@ using GeneratedCommon.Data;
 using WelneLio;
 using WelneLio.Common;
 using WelneLio.ComponentModel;
-using BrateVo.DotRike.BaseModel;
-using BrateVo.DotRike.Game.Raw;
 using UnityEngine;
 
 namespace BrateVo.DotRike.Pages

@@ -6,29 +6,14 @@ using UnityEngine.UI;
 using WelneLio;
 using WelneLio.Common;
 using WelneLio.ComponentModel;
-using WelneLio.Drawing;
 using WelneLio.UI.Controls;
-using WelneLio.UI.Videos;
-using OcRx;
-using OcRx.Subjects;
-using OcRx.UI;
-using OcRx.UI.Subjects;
 using BrateVo.DotRike.Dialog;
-using BrateVo.DotRike.BaseModel;
 using BrateVo.DotRike.Common.Thumbnail;
 using BrateVo.DotRike.UI;
 using BrateVo.DotRike.ResourceModel;
-using BrateVo.DotRike.Trials;
-using BrateVo.DotRike.Utilities;
-using BrateVo.DotRike.Views;
-using BrateVo.DotRike.Views.Routines;
 using BrateVo.DotRike.Pages.Home;
 using BrateVo.Drama.ViewModels;
-using TaskLibrary.Channels;
-using BrateVo.DotRike.Game.Builders;
 using GeneratedCommon.Tasks;
-using TaskNavigation.Navigatables.Scenes;
-using TaskNavigation.Extensions;
 using TaskNavigation.Navigatables.Dialogs;
 namespace BrateVo.DotRike.Pages
 {
@@ -121,7 +106,7 @@ namespace BrateVo.DotRike.Pages
 		{
 			_contentListView.DataContext = CreateContentModels(value).ToArray();
 
-			DataContextDisposables.Add(_contentListView.ItemClicked.Subscribe(m =>
+			DataContextDisposables.Add(_contentListView.ItemClicked.Subscribe<MemoriesContentModel>(m =>
 				{
 					Close(m.MemoriesDialogResult);
 				}));

@@ -1,9 +1,7 @@
 using GeneratedCommon.Data;
 using WelneLio.Common;
 using UnityEngine;
-using BrateVo.DotRike.Game.Builders;
 using BrateVo.DotRike.Game.Children;
-using BrateVo.DotRike.Game.Raw;
 using GeneratedCommon.Tasks;
 
 

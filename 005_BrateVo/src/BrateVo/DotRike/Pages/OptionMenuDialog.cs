@@ -8,13 +8,11 @@ using WelneLio.Audio;
 using WelneLio.UI.Controls;
 using TaskNavigation.Navigatables.Dialogs;
 using BrateVo.DotRike.Dialog;
-using BrateVo.DotRike.Extensions;
 using BrateVo.DotRike.Pages.Home;
 using BrateVo.DotRike.UI;
 using UnityEngine;
 using UnityEngine.UI;
 using GeneratedCommon.Tasks;
-using BrateVo.DotRike.Consts;
 
 namespace BrateVo.DotRike.Pages
 {
@@ -145,7 +143,7 @@ namespace BrateVo.DotRike.Pages
 
             // ボタンえらばれた時の処理
             DataContextDisposables.Add(_contentListView.ItemClicked
-                .Subscribe(m => m.SelectedAction(m)));
+                .Subscribe<OptionMenuContentModel>(m => m.SelectedAction(m)));
 
             // Settings are saved both when the app pauses or quits and when the dialog closes.
             // Either one alone would lose changes in the other case.

@@ -4,7 +4,6 @@ using BrateVo.DotRike.Game.Children;
 using WelneLio;
 using WelneLio.ComponentModel;
 using WelneLio.Inventories;
-using WelneLio.Logging;
 
 namespace BrateVo.DotRike.Pages
 {

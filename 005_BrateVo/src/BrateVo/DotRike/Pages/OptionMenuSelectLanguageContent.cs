@@ -6,7 +6,6 @@ using WelneLio.UI.Controls;
 
 using BrateVo.DotRike.UI;
 
-using TaskNavigation.Navigatables.Pages;
 
 using UniRx;
 using UniRx.Triggers;

@@ -1,5 +1,6 @@
 using System;
 
+using WelneLio;
 using WelneLio.UI;
 using WelneLio.UI.Controls;
 

@@ -2,14 +2,12 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using UniRx;
-using MasterData;
 using WelneLio;
-using WelneLio.Unity.UI;
 using WelneLio.UI.Controls;
 using TaskNavigation.Navigatables.Dialogs;
 using BrateVo.DotRike.Dialog;
 using BrateVo.DotRike.ResourceModel;
-using BrateVo.DotRike.Menu;
+using BrateVo.DotRike.UI;
 
 namespace BrateVo.DotRike.Pages
 {

@@ -8,14 +8,11 @@ using UnityEngine.Events;
 using UnityEngine.UI;
 using UniRx;
 using GeneratedCommon.Tasks;
-using MasterData;
 using WelneLio;
-using WelneLio.Unity.UI;
 using WelneLio.UI.Controls;
 using TaskNavigation.Navigatables.Dialogs;
 using BrateVo.DotRike.Dialog;
 using BrateVo.DotRike.ResourceModel;
-using BrateVo.DotRike.Menu;
 using BrateVo.DotRike.UI;
 using UniRx.Triggers;
 
@@ -104,7 +101,7 @@ namespace BrateVo.DotRike.Pages
             var source = this.CreateContentModels(value).ToArray();
             this._contentListView.DataContext = source;
             this.DataContextDisposables.Add(this._contentListView.ItemClicked
-                .Subscribe(m =>
+                .Subscribe<OptionMenuContentModel>(m =>
                 {
                     m.SelectedAction(m);
                 }));

@@ -1,4 +1,3 @@
-using MasterData;
 using GeneratedCommon.Data;
 using WelneLio;
 using BrateVo.DotRike.Game.Children;

@@ -76,7 +76,7 @@ namespace BrateVo.DotRike.Pages
             this._closeButton.Sound = ResourceModel.SoundEffects.SystemCancel;
             var gamePad = this.GetDataBagValue<GamePadController>();
             // Gamepad B closes just like the close button; the dialog always returns false.
-            gamePad.ClickButtonDown(GamePadController.ButtonType.B, this._closeButton, this.Disposables, () => this.Close(false), allowRepeat: true);
+            gamePad.ClickButtonDown(GamePadController.ButtonType.B, this._closeButton, this.Disposables, () => this.Close(false));
             this.Disposables.Add(
                 new GamePadScroll(
                     gamePad: gamePad,

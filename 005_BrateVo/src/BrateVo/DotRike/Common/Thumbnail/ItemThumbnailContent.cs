@@ -2,13 +2,14 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using BrateVo.DotRike.Common.Thumbnail;
+using WelneLio;
 using WelneLio.UI.Controls;
 using BrateVo.DotRike.UI;
 
 namespace BrateVo.DotRike.Common.Thumbnail
 {
     [DataContextType(typeof(ItemThumbnailContentModel))]
-    public class ItemThumbnailContent : CommonTangibleView, IDataContextType
+    public class ItemThumbnailContent : CommonView, IDataContextType
     {
         #region private field
 

@@ -1,6 +1,5 @@
 using System;
 using WelneLio;
-using BrateVo.DotRike.UI.Tooltips;
 using UnityEngine;
 using UnityEngine.UI;
 

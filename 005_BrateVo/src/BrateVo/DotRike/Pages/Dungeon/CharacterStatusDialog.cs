@@ -7,7 +7,6 @@ using InGame;
 using WelneLio;
 using WelneLio.Common;
 using WelneLio.ComponentModel;
-using WelneLio.Data;
 using WelneLio.UI.Controls;
 using BrateVo.DotRike.ResourceModel;
 using BrateVo.DotRike.UI;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using GeneratedCommon;
-using GeneratedCommon.Components;
 using InGame;
 using WelneLio;
 using WelneLio.UI.Controls;

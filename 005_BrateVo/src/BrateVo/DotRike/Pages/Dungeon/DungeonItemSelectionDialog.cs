@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using GeneratedCommon;
-using GeneratedCommon.Components;
 using GeneratedCommon.Tasks;
 using InGame;
 using WelneLio;

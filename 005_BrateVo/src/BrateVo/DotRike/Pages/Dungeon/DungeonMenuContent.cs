@@ -8,7 +8,6 @@ using BrateVo.DotRike.ResourceModel;
 using BrateVo.DotRike.UI;
 using UnityEngine;
 using UnityEngine.UI;
-using WelneLio.Data;
 
 
 namespace BrateVo.DotRike.Pages.Dungeon

@@ -7,7 +7,6 @@ using WelneLio;
 using WelneLio.UI.Controls;
 using TaskNavigation.Navigatables.Dialogs;
 using GeneratedCommon;
-using WelneLio.Data;
 using UnityEngine;
 using UnityEngine.UI;
 using BrateVo.DotRike.ResourceModel;

@@ -1,8 +1,5 @@
-using InGame.Data;
 using BrateVo.DotRike.Pages.Home;
-using BrateVo.DotRike.ServerAccess;
 using BrateVo.DotRike.UI;
-using BrateVo.Drama.Scenarios;
 using TaskNavigation;
 using TaskNavigation.Navigation;
 using TaskStateMachine;

@@ -147,8 +147,7 @@ namespace BrateVo.DotRike.Pages.Dungeon
                     // task.Result.
                     var task = TaskHelper.StartCoroutine<HomeGroupModelParameter>(
                         c => DungeonEndProcessingIterator(
-                            c, model, interruptionManager, dungeonResultManager, replayManager),
-                        null);
+                            c, model, interruptionManager, dungeonResultManager, replayManager));
                     yield return task;
                     _return.OnNext(task.Result);
                 }

@@ -1,7 +1,6 @@
 using BrateVo.DotRike.UI;
 using WelneLio; 
 using WelneLio.UI.Controls;
-using BrateVo.Drama.Scenarios;
 using TaskNavigation;
 using TaskNavigation.Navigatables.Dialogs;
 using UnityEngine;

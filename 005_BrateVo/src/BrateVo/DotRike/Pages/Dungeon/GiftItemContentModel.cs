@@ -1,7 +1,6 @@
 using System;
 using BrateVo.Drama.ComponentModel;
 using BrateVo.DotRike.Common.Thumbnail;
-using BrateVo.DotRike.Game.Raw;
 
 namespace BrateVo.DotRike.Pages.Dungeon
 {

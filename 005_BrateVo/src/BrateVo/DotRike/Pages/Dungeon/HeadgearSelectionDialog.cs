@@ -6,7 +6,6 @@ using GeneratedCommon.Data;
 using GeneratedCommon.Tasks;
 using WelneLio;
 using WelneLio.UI.Controls;
-using BrateVo.DotRike.Sound;
 using BrateVo.DotRike.ResourceModel;
 using BrateVo.DotRike.UI;
 using BrateVo.DotRike.Dialog;
@@ -101,7 +100,7 @@ namespace BrateVo.DotRike.Pages.Dungeon
         {
             // Both subscriptions go into DataContextDisposables so a new model does not stack
             // extra handlers on the old ones.
-            DataContextDisposables.Add(_contentListView.ItemClicked.Subscribe(x =>
+            DataContextDisposables.Add(_contentListView.ItemClicked.Subscribe<HeadgearSelectionContentModel>(x =>
             {
                 TaskHelper.StartCoroutine(ItemSelectedIterator(value, x.Item)).FireAndForget();
             }));

@@ -6,7 +6,6 @@ namespace BrateVo.DotRike.Pages.Dungeon
 	using BrateVo.DotRike.Dialog;
 	using BrateVo.DotRike.ResourceModel;
 	using BrateVo.DotRike.UI;
-	using BrateVo.DotRike.Utilities;
 	using TaskNavigation.Navigatables.Dialogs;
 	using UnityEngine;
 	using UnityEngine.UI;

@@ -9,28 +9,26 @@ using WelneLio.ComponentModel;
 using WelneLio.Inventories;
 using WelneLio.UI.Controls;
 using ObservableExtensions = System.ObservableExtensions;
-using CharacterMaster = BrateVo.DotRike.DataModels.Master.CharacterMaster;
+using CharacterMaster = BrateVo.DotRike.CharacterMaster;
 using CharacterModel = BrateVo.DotRike.Game.Children.CharacterModel;
 using ItemModel = BrateVo.DotRike.Game.Children.ItemModel;
 using DungeonModel = BrateVo.DotRike.Game.Children.DungeonModel;
 using CommonButton = BrateVo.DotRike.UI.CommonButton;
-using GameSettingMasterDrama = BrateVo.DotRike.DataModels.Master.GameSettingMasterDrama;
-using DotRikeDataModels = BrateVo.DotRike.DataModels;
+using GameSettingMasterDrama = BrateVo.DotRike.GameSettingMasterDrama;
+using DotRikeDataModels = BrateVo.DotRike;
 
 namespace BrateVo.DotRike.Pages.Home
 {
     using DotRike.Dialog;
     using DotRike.ResourceModel;
     using DotRike.UI;
-    using Master;
-    using WelneLio.Unity.UI;
     using TaskNavigation.Navigatables.Dialogs;
 
     /// <summary>
     /// C:キャラクター選択ダイアログ
     /// </summary>
     [DataContextTypeAttribute(typeof(CharacterSelectionDialogModel))]
-    public class CharacterSelectionDialog : ResultDialogBase<HomeViewBase.CharacterSelectionResult>, IDataContextType
+    public class CharacterSelectionDialog : ResultDialogBase<HomeViewBase.CharacterSelectionResult>, IDataContextType, IDialogUser
     {
         [SerializeField]
         Text _titleText;

@@ -1,7 +1,6 @@
 using System;
 using WelneLio;
 using WelneLio.UI.Controls;
-using WelneLio.UI.Controls.BindingTarget;
 using BrateVo.DotRike.Game.Children;
 using UnityEngine;
 

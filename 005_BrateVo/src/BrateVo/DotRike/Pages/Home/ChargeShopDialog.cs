@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using WelneLio;
-using WelneLio.UI.Controls.BindingTarget;
+using WelneLio.UI.Controls;
 using BrateVo.DotRike.ResourceModel;
 using BrateVo.DotRike.UI;
 using UnityEngine;

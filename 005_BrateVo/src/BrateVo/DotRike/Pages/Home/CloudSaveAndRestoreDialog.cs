@@ -93,13 +93,13 @@ namespace BrateVo.DotRike.Pages.Home
             {
 
                 this.Close(true);
-            }, allowRepeat: true);
+            });
 
             gamePad.ClickButtonDown(GamePadController.ButtonType.B, this._backButton, this.Disposables, () =>
             {
 
                 this.Close(false);
-            }, allowRepeat: true);
+            });
         }
 
         /// <summary>

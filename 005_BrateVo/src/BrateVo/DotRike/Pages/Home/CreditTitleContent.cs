@@ -8,7 +8,6 @@ using ObservableExtensions = System.ObservableExtensions;
 namespace BrateVo.DotRike.Pages.Home
 {
     using WelneLio;
-    using WelneLio.Unity.UI;
 
     /// <summary>
     /// クレジットのタイトルコンテンツ

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Threading;
 using UnityEngine;
-using UnityEngine.Assertions;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using BrateVo.DotRike.UI;
@@ -11,15 +10,10 @@ using CommonButton = BrateVo.DotRike.UI.CommonButton;
 
 namespace BrateVo.DotRike.Pages.Home
 {
-    using Controls;
-    using ContentSelect;
-    using Inventories;
-    using Menu;
     using Dialog;
     using GeneratedCommon.Tasks;
     using WelneLio;
     using WelneLio.ComponentModel;
-    using WelneLio.ComponentModel.Internals;
     using WelneLio.Timeline;
     using WelneLio.UI.Controls;
     using ResourceModel;

@@ -4,7 +4,6 @@ using System.Linq;
 using WelneLio;
 using WelneLio.UI.Controls;
 using BrateVo.DotRike.UI;
-using WelneLio.Unity.UI;
 using UnityEngine;
 using UnityEngine.UI;
 

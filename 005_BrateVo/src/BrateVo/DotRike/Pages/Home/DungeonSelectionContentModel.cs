@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using WelneLio.ComponentModel;
-using GeneratedCommon.Generated;
 using BrateVo.DotRike.Game.Children;
 
 namespace BrateVo.DotRike.Pages.Home

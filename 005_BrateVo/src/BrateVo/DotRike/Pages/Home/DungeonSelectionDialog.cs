@@ -7,17 +7,14 @@ using BrateVo.DotRike.Dialog;
 using TaskNavigation.Navigatables.Dialogs;
 
 
-using GeneratedCommon.Generated;
 using WelneLio;
 using WelneLio.UI.Controls;
-using Browsable = WelneLio.ComponentModel.BrowsableAttribute;
 
 using UnityEngine;
 using UnityEngine.UI;
 
 using GeneratedCommon.Tasks;
 using BrateVo.DotRike.UI;
-using WelneLio.Unity.UI;
 using BrateVo.DotRike.ResourceModel;
 using UniRx;
 using BrateVo.Drama.Player;

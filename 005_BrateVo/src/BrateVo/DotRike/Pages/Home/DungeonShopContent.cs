@@ -157,7 +157,7 @@ namespace BrateVo.DotRike.Pages.Home
             var ad = this.GetDataBagValue<AdManager>();
             // The completion dialog follows whatever result the ad call returns, because this
             // iterator does not check it.
-            yield return ad.ShowMovieRewardAsync(AdManager.AdType.Meat,
+            yield return ad.ShowMovieRewardAsync(
                 string.Format(TermDefinition.DungeonShopDialog.SoldOutFormat, item.GetDisplayName()), CancellationToken.None);
 
             yield return PurchaseCompleted(string.Format(TermDefinition.DungeonShopDialog.GotItemFormat, item.GetDisplayName()), item);

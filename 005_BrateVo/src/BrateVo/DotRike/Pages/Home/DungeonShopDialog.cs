@@ -1,6 +1,7 @@
 using System;
 using System.Threading;
 using System.Threading.Tasks;
+using GeneratedCommon.Tasks;
 using WelneLio;
 using WelneLio.UI.Controls;
 using BrateVo.DotRike.Dialog;

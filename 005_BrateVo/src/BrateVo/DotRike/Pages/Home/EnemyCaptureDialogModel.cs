@@ -10,9 +10,9 @@ namespace BrateVo.DotRike.Pages.Home
     {
         public bool IsTamed { get; private set; }
 
-        public BrateVo.DotRike.InGame.Enemy Enemy { get; private set; }
+        public InGame.Enemy Enemy { get; private set; }
 
-        public EnemyCaptureDialogModel(bool isTamed, BrateVo.DotRike.InGame.Enemy enemy)
+        public EnemyCaptureDialogModel(bool isTamed, InGame.Enemy enemy)
         {
             IsTamed = isTamed;
             Enemy   = enemy;

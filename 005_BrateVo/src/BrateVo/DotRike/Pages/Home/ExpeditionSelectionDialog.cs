@@ -141,7 +141,7 @@ namespace BrateVo.DotRike.Pages.Home
             // A click subscription is added on every call and held by DataContextDisposables, so
             // repeated calls within one context add handlers until that context is disposed.
             _contentListView.DataContext = value;
-            DataContextDisposables.Add(_contentListView.ItemClicked.Subscribe(x =>
+            DataContextDisposables.Add(_contentListView.ItemClicked.Subscribe<ExpeditionSelectionContentModel>(x =>
                 {
                     TaskHelper.StartCoroutine(SelectExpeditionIterator(x)).FireAndForget();
                 }

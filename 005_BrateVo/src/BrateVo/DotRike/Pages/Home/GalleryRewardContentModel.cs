@@ -17,13 +17,13 @@ namespace BrateVo.DotRike.Pages.Home
         public GalleryRewardContentModel(RewardItem reward)
         {
             var itemMaster = reward.ItemMaster;
-            // Reward thumbnails are never shown locked or selected, since they only preview what
-            // the reward gives.
+            // Reward thumbnails never show the curse or equipped marks, since they only preview
+            // what the reward gives.
             Thumbnail = new ItemThumbnailContentModel(
-                itemType: itemMaster.Type,
-                imageId: itemMaster.ImageId,
-                isLocked: false,
-                isSelected: false);
+                itemMaster.Type,
+                itemMaster.ImageId,
+                false,
+                false);
             // The display name depends on the reward value, so the same item master can read
             // differently per reward.
             DisplayName = itemMaster.GetDisplayName(reward.Value);

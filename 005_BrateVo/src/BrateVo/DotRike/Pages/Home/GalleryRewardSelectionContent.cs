@@ -1,4 +1,5 @@
 using System;
+using GeneratedCommon.Tasks;
 using WelneLio;
 using WelneLio.UI.Controls;
 using BrateVo.DotRike.Dialog;
@@ -14,7 +15,7 @@ namespace BrateVo.DotRike.Pages.Home
     /// detail.
     /// </summary>
     [WelneLio.DataContextType(typeof(GalleryRewardSelectionContentModel))]
-    internal class GalleryRewardSelectionContent : CommonView
+    internal class GalleryRewardSelectionContent : CommonView, IDialogUser
     {
         [SerializeField] Toggle _achievementToggle = default;
         [SerializeField] Text _achievementCountText = default;

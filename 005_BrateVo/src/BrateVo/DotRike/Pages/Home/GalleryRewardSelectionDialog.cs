@@ -1,3 +1,4 @@
+using System;
 using WelneLio;
 using WelneLio.UI.Controls;
 using BrateVo.DotRike.ResourceModel;

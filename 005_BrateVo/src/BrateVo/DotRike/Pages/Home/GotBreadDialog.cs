@@ -2,7 +2,6 @@ using System;
 using GeneratedCommon.Data;
 using WelneLio;
 using WelneLio.UI.Controls;
-using BrateVo.DotRike.Sound;
 using BrateVo.DotRike.Common.Thumbnail;
 using BrateVo.DotRike.ResourceModel;
 using BrateVo.DotRike.UI;

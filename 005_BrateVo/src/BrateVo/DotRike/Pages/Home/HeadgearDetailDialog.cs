@@ -3,7 +3,6 @@ using System.Text;
 using GeneratedCommon.Data;
 using WelneLio;
 using WelneLio.UI.Controls;
-using BrateVo.DotRike.Sound;
 using BrateVo.DotRike.Common.Thumbnail;
 using BrateVo.DotRike.ResourceModel;
 using BrateVo.DotRike.UI;

@@ -3,8 +3,6 @@ using WelneLio.Inventories;
 using System.Reactive.Linq;
 
 using BrateVo.DotRike.Game;
-using BrateVo.DotRike.Game.Balance;
-using BrateVo.DotRike.Game.Balance.Status;
 using BrateVo.DotRike.Game.Children;
 using BrateVo.DotRike.Pages.Dungeon;
 

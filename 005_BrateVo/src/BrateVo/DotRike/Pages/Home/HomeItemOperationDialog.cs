@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using GeneratedCommon.Data;
 using WelneLio;
 using WelneLio.UI.Controls;
-using BrateVo.DotRike.Sound;
 using BrateVo.DotRike.ResourceModel;
 using BrateVo.DotRike.UI;
 using BrateVo.DotRike.Common.Thumbnail;

@@ -8,19 +8,12 @@ using WelneLio;
 using WelneLio.Inventories;
 using WelneLio.UI.Controls;
 using BrateVo.DotRike.Game;
-using BrateVo.DotRike.Master.Assets;
-using BrateVo.DotRike.Menu.Goods;
-using BrateVo.DotRike.Navigation;
 using BrateVo.DotRike.Pages.Dungeon;
-using BrateVo.DotRike.Pages.Gallery;
-using BrateVo.DotRike.Pages.Option;
 using BrateVo.DotRike.UI;
-using TaskNavigation.Logging;
 using TaskNavigation.Navigation;
 using TaskNavigation.Navigatables.Dialogs;
 using TaskStateMachine;
 using UnityEngine;
-using TaskLibrary.Channels;
 
 namespace BrateVo.DotRike.Pages.Home
 {

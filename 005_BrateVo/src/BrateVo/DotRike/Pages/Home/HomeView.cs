@@ -4,9 +4,7 @@ namespace BrateVo.DotRike.Pages.Home
 	using Dialog;
 	using WelneLio;
 	using WelneLio.Inventories;
-	using WelneLio.Threading;
 	using WelneLio.UI.Controls;
-	using WelneLio.UniRx.Threading;
 	using BrateVo.Drama.Views.Unity;
 	using System;
 	using System.Collections;
@@ -15,20 +13,14 @@ namespace BrateVo.DotRike.Pages.Home
 	using System.Threading;
 	using System.Threading.Tasks;
 	using GeneratedCommon;
-	using TaskNavigation.Unity;
 	using TaskNavigation.Navigatables.Dialogs;
-	using TaskNavigation.Tasks;
 	using UniRx;
 	using UnityEngine;
 	using UnityEngine.Events;
 	using UnityEngine.UI;
 	using UnityEngine.EventSystems;
 	using GeneratedCommon.Tasks;
-	using UnityEngine.UI.Extensions;
 	using InGame;
-	using Pages.Expedition;
-	using WelneLio.UI.Controls.Bindings;
-    using Pages.Menu;
 
 	using _Definition = TermDefinition.HomePage;
 
@@ -201,7 +193,7 @@ namespace BrateVo.DotRike.Pages.Home
 			// When the dialog yields no character, only a headgear change can trigger the refresh;
 			// the headgear id is read again after the dialog because the dialog may have changed
 			// it on the model.
-			return CharacterSelectionAsync(latestCharacterId: prevCharacterId, cancellationToken: ct).OnSuccessWithTask(characterId => {
+			return CharacterSelectionAsync(null, prevCharacterId, ct).OnSuccessWithTask(characterId => {
 				var isHeadgearChanged = model.LatestEquippedHeadgearId != prevHeadgearId;
 				// A null result counts as no character change, so SetLatestSelectedCharacter is
 				// never called with a missing id.

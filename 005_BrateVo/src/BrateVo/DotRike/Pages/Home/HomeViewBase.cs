@@ -371,7 +371,7 @@ namespace BrateVo.DotRike.Pages.Home {
                     if (model.StorehouseIsFull()) {
                         string[] buttonLabels = {TermDefinition.Common.Close, TermDefinition.DungeonConfirmationDialog.SortItems};
                         var t = this.GetDialogGroup().ShowAsync(TermDefinition.HomePage.ExpeditionStorehouseIsFull,
-                            CommonDialogMode.OkCancel, buttonLabels);
+                            CommonDialogMode.OkCancel, null, buttonLabels);
                         yield return t;
 
                         if (t.Result) {
@@ -454,7 +454,7 @@ namespace BrateVo.DotRike.Pages.Home {
             // second.
             var t2 = this.GetDialogGroup().ShowAsync(
                 string.Format(TermDefinition.HomePage.LackTicketFormat, model.ExpeditionTicket,
-                    expeditionMaster.RequiredTicketCount), CommonDialogMode.OkCancel, buttonLabels);
+                    expeditionMaster.RequiredTicketCount), CommonDialogMode.OkCancel, null, buttonLabels);
             yield return t2;
 
             if (t2.Result) {
@@ -589,7 +589,7 @@ namespace BrateVo.DotRike.Pages.Home {
                                 break;
                         }
 
-                        var dm = dmf.CreateGallerySelection(type);
+                        var dm = dmf.CreateGallerySelection(type, null);
                         var t1 = dg.ShowAsync(dm, ct);
                         yield return t1;
                         break;
@@ -633,7 +633,7 @@ namespace BrateVo.DotRike.Pages.Home {
                     yield break;
                 }
 
-                var dm1 = dmf.CreateAdventureResultSelection(dungeonId.Value);
+                var dm1 = dmf.CreateAdventureResultSelection(dungeonId.Value, null);
                 yield return ShowRankingSelectionDialogIterator(dm1, model, ct);
 
 

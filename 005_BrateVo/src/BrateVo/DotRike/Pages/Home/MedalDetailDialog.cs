@@ -4,14 +4,9 @@ using UnityEngine;
 using UnityEngine.UI;
 using WelneLio;
 using WelneLio.UI.Controls;
-using OcRx;
-using OcRx.UI;
 using BrateVo.DotRike.Dialog;
 using BrateVo.DotRike.UI;
 using BrateVo.DotRike.ResourceModel;
-using BrateVo.DotRike.Utilities;
-using BrateVo.DotRike.Views;
-using TaskLibrary.Channels;
 using GeneratedCommon.Tasks;
 using TaskNavigation.Navigatables.Dialogs;
 
@@ -22,7 +17,7 @@ namespace BrateVo.DotRike.Pages.Home
 	/// value from the close button.
 	/// </summary>
 	[DataContextType(typeof(MedalDetailDialogModel))]
-	public class MedalDetailDialog : ResultDialogBase<HomeViewBase.ShopNavigationType>, IDataContextType
+	public class MedalDetailDialog : ResultDialogBase<HomeViewBase.ShopNavigationType>, IDataContextType, IDialogUser
 	{
 		#region Properties
 
@@ -132,7 +127,7 @@ namespace BrateVo.DotRike.Pages.Home
 		/// </summary>
 		void SetBindingThis(MedalDetailDialogModel value)
 		{
-			DataContextDisposables.Add(_contentListView.ItemClicked.Subscribe(x =>
+			DataContextDisposables.Add(_contentListView.ItemClicked.Subscribe<MedalDetailButtonContentModel>(x =>
 			{
 				PlayMovieRewardAsync(x.Index, value).FireAndForget();
 			}));

@@ -3,10 +3,11 @@ using WelneLio;
 using WelneLio.ComponentModel;
 using WelneLio.UI.Controls;
 using BrateVo.DotRike.Game.Children;
-using UI = UnityEngine.UI;
 
 namespace BrateVo.DotRike.Pages.Home
 {
+    using UI = UnityEngine.UI;
+
     // ReSharper disable once RedundantEmptyObjectOrCollectionInitializer
     [DataContextType(typeof(MedalShopContentModel))]
     public class MedalShopContent : ShopContentBase, IDataContextType
@@ -43,7 +44,7 @@ namespace BrateVo.DotRike.Pages.Home
 
         void SetThumbnail(ItemMaster value)
         {
-            SetThumbnail(value.Type, value.ImageId);
+            base.SetThumbnail(value);
         }
 
         void SetDisplayName(string value)

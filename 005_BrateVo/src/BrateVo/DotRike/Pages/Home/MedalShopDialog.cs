@@ -4,10 +4,11 @@ using WelneLio;
 using WelneLio.ComponentModel;
 using WelneLio.Inventories;
 using WelneLio.UI.Controls;
-using UI = UnityEngine.UI;
 
 namespace BrateVo.DotRike.Pages.Home
 {
+    using UI = UnityEngine.UI;
+
     // ReSharper disable once RedundantEmptyObjectOrCollectionInitializer
     [DataContextType(typeof(MedalShopDialogModel))]
     public class MedalShopDialog : ShopDialogBase, IDataContextType

@@ -70,13 +70,13 @@ namespace BrateVo.DotRike.Pages.Home
 			return n;
 		}
 
-		public Vector2 ToVector()
+		public Vector2 ToVector(Vector2 basePosition)
 		{
 			var x = this.X + this.Y;
 			var y = this.X - this.Y;
-			// Isometric projection: X+Y moves right, X-Y moves down. Example: (1,0,0) gives x=1,
-			// y=1, so (40+80, -171-40) = (120, -211).
-			var n = new Vector2(NodeBaseX + (NodeW * x), NodeBaseY - (NodeH * y));
+			// Isometric projection from basePosition: X+Y moves right, X-Y moves down. Example:
+			// (1,0,0) from (40,-171) gives x=1, y=1, so (40+80, -171-40) = (120, -211).
+			var n = new Vector2(basePosition.x + (NodeW * x), basePosition.y - (NodeH * y));
 			// Each Z level lifts the point up by NodeHeightH, 44 units.
 			n.y += this.Z * NodeHeightH;
 			return n;

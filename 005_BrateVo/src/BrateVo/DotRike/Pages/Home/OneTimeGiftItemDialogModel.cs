@@ -1,6 +1,6 @@
 using System.Linq;
 using GeneratedCommon.Data;
-using BrateVo.DotRike.DataModels.Game.Children;
+using BrateVo.DotRike.Game.Children;
 
 namespace BrateVo.DotRike.Pages.Home
 {

@@ -7,11 +7,12 @@ using BrateVo.DotRike.Development;
 using BrateVo.DotRike.Dialog;
 using TaskNavigation.Navigatables.Dialogs;
 using UnityEngine;
-using UI = UnityEngine.UI;
 using GeneratedCommon.Tasks;
 
 namespace BrateVo.DotRike.Pages.Home
 {
+    using UI = UnityEngine.UI;
+
     // ReSharper disable once RedundantEmptyObjectOrCollectionInitializer
     [DataContextType(typeof(PlayRecordDialogModel))]
     public class PlayRecordDialog : DialogBase, IDataContextType, IDialogUser

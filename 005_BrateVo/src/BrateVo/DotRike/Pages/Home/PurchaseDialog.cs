@@ -232,6 +232,36 @@ namespace BrateVo.DotRike.Pages.Home
         }
 
         /// <summary>
+        /// The medal flow for something else than a product (a dungeon shop item): check, confirm,
+        /// pay, then onDone gives the thing.
+        /// </summary>
+        public static async System.Threading.Tasks.Task BuyMedalAsync(ProductModel productModel, PriceMedal price, DialogGroup dialogGroup, Func<System.Threading.Tasks.Task> onDone)
+        {
+            var medal = productModel.Medal.Item;
+            if (medal < price.Value)
+            {
+                await dialogGroup.ShowAsync(TermDefinition.PurchaseDialog.NotEnoughMedalMessage);
+                return;
+            }
+
+            var message = string.Format(
+                TermDefinition.PurchaseDialog.BuyMedalMessageFormat,
+                price.Value.ToSeparateString().ToRichText(ColorConstants.SystemMessageColor),
+                medal.ToSeparateString(),
+                (medal - price.Value).ToSeparateString());
+            if (!await dialogGroup.ShowAsync(message, CommonDialogMode.YesNo)) return;
+
+            if (productModel.PurchaseWithMedal(price))
+            {
+                await onDone();
+            }
+            else
+            {
+                await dialogGroup.ShowAsync(TermDefinition.PurchaseDialog.NotEnoughMedalMessage);
+            }
+        }
+
+        /// <summary>
         /// Follows the same check, confirm and spend order as the gold flow, using medals.
         /// </summary>
         private IEnumerator BuyMedalIterator(PurchaseDialogModel value, ProductMaster master)

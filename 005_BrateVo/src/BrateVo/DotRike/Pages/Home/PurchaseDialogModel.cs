@@ -2,13 +2,11 @@ using TaskNavigation;
 using UnityEngine.Analytics;
 
 using GeneratedCommon.Data;
-using WelneLio.AssetManagement;
 
 using BrateVo.DotRike.Game;
 using BrateVo.DotRike.Game.Children;
 using BrateVo.DotRike.ResourceModel;
 using BrateVo.DotRike.Dialog;
-using BrateVo.DotRike.Navigation;
 using BrateVo.DotRike.UI;
 
 namespace BrateVo.DotRike.Pages.Home

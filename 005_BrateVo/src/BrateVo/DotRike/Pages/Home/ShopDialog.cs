@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using GeneratedCommon.Tasks;
 using WelneLio;
-using WelneLio.UI.Controls.BindingTarget;
+using WelneLio.UI.Controls;
 using BrateVo.DotRike.ResourceModel;
 using BrateVo.DotRike.UI;
 using UnityEngine;

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using WelneLio;
+using WelneLio.ComponentModel;
 using WelneLio.Inventories;
 using BrateVo.DotRike.Game.Children;
 
@@ -48,6 +49,13 @@ namespace BrateVo.DotRike.Pages.Home
 			return masters.OfType<ShopMasterCharge>()
 				.OrderBy(x => ((ShopMaster)x).Order)
 				.Select(y => new ChargeShopContentModel(ShopModel, y));
+		}
+
+		protected IEnumerable<MedalShopContentModel> CreateMedalShopContentModels(IEnumerable<ShopMaster> masters)
+		{
+			return masters.OfType<ShopMasterMedal>()
+				.OrderBy(x => ((ShopMaster)x).Order)
+				.Select(y => new MedalShopContentModel(ShopModel, y));
 		}
 
 		internal bool BuyItem(ShopMasterGold master)

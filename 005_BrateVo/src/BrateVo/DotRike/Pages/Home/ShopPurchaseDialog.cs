@@ -3,16 +3,13 @@ using UnityEngine;
 using UnityEngine.UI;
 using UniRx;
 using WelneLio;
-using WelneLio.Unity.UI;
 using WelneLio.UI.Controls;
 using GeneratedCommon.Tasks;
 using TaskNavigation.Navigatables.Dialogs;
-using BrateVo.Bcl;
 using BrateVo.DotRike.UI;
 using BrateVo.DotRike.Dialog;
 using BrateVo.DotRike.ResourceModel;
 using BrateVo.DotRike.Common.Thumbnail;
-using BrateVo.DotRike.Menu;
 using BrateVo.DotRike.Game.Children;
 
 namespace BrateVo.DotRike.Pages.Home

@@ -50,7 +50,7 @@ namespace BrateVo.DotRike.Pages.Home
                     }
                     break;
                 default:
-                    this.Thumbnail = new ItemThumbnailContentModel(itemMaster.Type, itemMaster.ImageId);
+                    this.Thumbnail = new ItemThumbnailContentModel(itemMaster.Type, itemMaster.ImageId, false);
                     break;
             }
         }

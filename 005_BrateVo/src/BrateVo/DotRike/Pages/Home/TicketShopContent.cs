@@ -3,11 +3,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using UniRx;
 using WelneLio;
-using WelneLio.Unity.UI;
 using WelneLio.UI.Controls;
 using BrateVo.DotRike.UI;
-using MasterData;
-using GeneratedCommon.UI.Binding;
 
 namespace BrateVo.DotRike.Pages.Home
 {

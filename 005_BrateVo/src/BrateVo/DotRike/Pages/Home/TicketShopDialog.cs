@@ -124,7 +124,7 @@ namespace BrateVo.DotRike.Pages.Home
 			_contentListText.text = value.ContentModels.EmptyIfNull().Any() ? string.Empty : TermDefinition.ShopDialog.ListIsEmpty;
 			_contentListView.DataContext = value.ContentModels;
 
-			DataContextDisposables.Add(_contentListView.ItemClicked.Subscribe(x => BuyAsync(value, x.Master).FireAndForget()));
+			DataContextDisposables.Add(_contentListView.ItemClicked.Subscribe<TicketShopContentModel>(x => BuyAsync(value, x.Master).FireAndForget()));
 			DataContextDisposables.Add(new GamePadScroll(this.GetDataBagValue<GamePadController>(), _scrollRect, index =>
 			{
 				// The gamepad index is taken as a position in ItemsSource, so it must match the

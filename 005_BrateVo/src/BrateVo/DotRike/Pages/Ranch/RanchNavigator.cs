@@ -1,9 +1,7 @@
 using System.Threading;
 using System.Threading.Tasks;
-using BrateVo.Logger;
 using TaskNavigation.Navigation;
 using TaskStateMachine;
-using TaskStateMachine.Controls;
 
 namespace BrateVo.DotRike.Pages.Ranch
 {

@@ -6,18 +6,17 @@ using System.Threading;
 using System.Threading.Tasks;
 using GeneratedCommon.Tasks;
 using WelneLio;
-using WelneLio.Unity.UI.Controls;
+using WelneLio.UI.Controls;
 using BrateVo.DotRike.Dialog;
 using BrateVo.DotRike.Game.Children;
 using BrateVo.DotRike.ResourceModel;
 using BrateVo.DotRike.UI;
-using BrateVo.Logger;
 using TaskNavigation.Behaviours;
 using TaskNavigation.Navigatables.Dialogs;
 using UnityEngine;
 using UnityEngine.UI;
 using Object = UnityEngine.Object;
-using GamePadController = BrateVo.DotRike.UI.GamePadController;
+using GamePadController = BrateVo.DotRike.GamePadController;
 
 namespace BrateVo.DotRike.Pages.Ranch
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using BrateVo.DotRike.Game.Children;
 using BrateVo.DotRike.ResourceModel;
-using BrateVo.Extension.Collections;
 
 namespace BrateVo.DotRike.Pages.Ranch
 {
@@ -31,22 +30,22 @@ namespace BrateVo.DotRike.Pages.Ranch
             switch (RanchEnemyType)
             {
                 case RanchEnemyType.Beast:
-                    return GalleryModel.GetTameEnemies(Game.EnemyType.Beast);
+                    return GalleryModel.GetTameEnemies(EnemyType.Beast);
 
                 case RanchEnemyType.Inorganic:
-                    return GalleryModel.GetTameEnemies(Game.EnemyType.Inorganic);
+                    return GalleryModel.GetTameEnemies(EnemyType.Inorganic);
 
                 case RanchEnemyType.DemiHuman:
-                    return GalleryModel.GetTameEnemies(Game.EnemyType.DemiHuman);
+                    return GalleryModel.GetTameEnemies(EnemyType.DemiHuman);
 
                 case RanchEnemyType.Slime:
-                    return GalleryModel.GetTameEnemies(Game.EnemyType.Slime);
+                    return GalleryModel.GetTameEnemies(EnemyType.Slime);
 
                 case RanchEnemyType.Other:
                     // Other combines NonAttribute, Plant and Try enemies in that order.
-                    return GalleryModel.GetTameEnemies(Game.EnemyType.NonAttribute)
-                        .Concat(GalleryModel.GetTameEnemies(Game.EnemyType.Plant))
-                        .Concat(GalleryModel.GetTameEnemies(Game.EnemyType.Try));
+                    return GalleryModel.GetTameEnemies(EnemyType.NonAttribute)
+                        .Concat(GalleryModel.GetTameEnemies(EnemyType.Plant))
+                        .Concat(GalleryModel.GetTameEnemies(EnemyType.Try));
 
                 case RanchEnemyType.Favorite:
                 default:

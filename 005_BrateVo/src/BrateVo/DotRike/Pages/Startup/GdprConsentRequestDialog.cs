@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using WelneLio;
-using WelneLio.Unity.UI.Controls;
 using BrateVo.DotRike.ResourceModel;
 using BrateVo.DotRike.UI;
 using TaskNavigation.Navigatables.Dialogs;

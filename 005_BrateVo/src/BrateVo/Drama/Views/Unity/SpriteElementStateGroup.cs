@@ -1,7 +1,6 @@
 using JetBrains.Annotations;
 using BrateVo.DotRike;
 using BrateVo.DotRike.ResourceModel;
-using BrateVo.DotRike.GameTextNamespace;
 using UnityEngine;
 
 namespace BrateVo.Drama.Views.Unity

@@ -2,7 +2,7 @@ using System.Threading.Tasks;
 using GeneratedCommon.Tasks;
 using UnityEngine;
 
-namespace WelneLio.Resource
+namespace WelneLio.Resource.Unity
 {
     /// <summary>
     /// Gives the raw data of the text assets another provider loads: their bytes (T = byte[]) or

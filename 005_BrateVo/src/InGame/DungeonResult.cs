@@ -1,0 +1,29 @@
+using BrateVo.DotRike;
+
+namespace InGame
+{
+    /// <summary>
+    /// What a finished run brings home: its adventure result, the items of the baggage and which
+    /// of them were equipped (and cursed).
+    /// </summary>
+    public class DungeonResult
+    {
+        public DungeonResult(AdventureResult adventureResult, Item[] baggageItems, int[] equippedItemIds, int[] cursedEquippedItemIds)
+        {
+            AdventureResult = adventureResult;
+            BaggageItems = baggageItems;
+            EquippedItemIds = equippedItemIds;
+            CursedEquippedItemIds = cursedEquippedItemIds;
+        }
+
+        public AdventureResult AdventureResult { get; private set; }
+
+        public DungeonResultType ResultType { get { return AdventureResult.ResultType; } }
+
+        public Item[] BaggageItems { get; private set; }
+
+        public int[] EquippedItemIds { get; private set; }
+
+        public int[] CursedEquippedItemIds { get; private set; }
+    }
+}

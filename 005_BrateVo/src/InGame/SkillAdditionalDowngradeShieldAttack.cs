@@ -1,0 +1,25 @@
+using System.Collections;
+using BrateVo.DotRike;
+
+namespace InGame
+{
+    /// <summary>
+    /// Additional effect of an enemy's hit: rusts the target's shield, with this skill's values.
+    /// </summary>
+    public class SkillAdditionalDowngradeShieldAttack : SkillBase
+    {
+        public SkillAdditionalDowngradeShieldAttack(Skill skill, SkillOwner skillOwner) : base(skill, skillOwner)
+        {
+        }
+
+        public override bool IsAdditional
+        {
+            get { return true; }
+        }
+
+        public override IEnumerator Apply(Enemy sender, CharacterBase target, MainSystem sys)
+        {
+            return new SkillDowngradeEquippedShield(new Skill(SkillType.DowngradeEquippedShield, Values), Owner).Apply(sender, target, sys);
+        }
+    }
+}
