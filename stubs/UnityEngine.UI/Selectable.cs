@@ -231,6 +231,14 @@ namespace UnityEngine.UI
             set { Set(value, true); }
         }
 
+        /// <summary>
+        /// As Unity's slider template, the fill rect shows an Image (a placeholder's blank fill rect gets one).
+        /// </summary>
+        protected virtual void Awake()
+        {
+            if (m_FillRect != null && m_FillRect.GetComponent<Image>() == null) m_FillRect.gameObject.AddComponent<Image>();
+        }
+
         protected virtual void Set(float input, bool sendCallback)
         {
             var v = Mathf.Clamp(input, Mathf.Min(m_MinValue, m_MaxValue), Mathf.Max(m_MinValue, m_MaxValue));

@@ -96,6 +96,8 @@ namespace UnityEngine
     public sealed class SpriteRenderer : Renderer
     {
         public Sprite sprite { get; set; }
+
+        public Color color { get; set; } = Color.white;
     }
 
     public class Collider : Component

@@ -141,5 +141,15 @@ namespace InGame
         /// ピンクスライム
         /// </summary>
         public const int PinkSlime = 72;
+
+        /// <summary>
+        /// ラスボスのタヌキ
+        /// </summary>
+        public const int RaccoonLastBoss = 73;
+
+        /// <summary>
+        /// ラスボスのタヌキ（別の姿）
+        /// </summary>
+        public const int RaccoonLastBossAnother = 74;
     }
 }

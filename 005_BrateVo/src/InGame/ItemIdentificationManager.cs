@@ -20,11 +20,6 @@ namespace InGame
             _identifiedMasterIds.Add(masterId);
         }
 
-        public bool IsIdentified(int masterId)
-        {
-            return _identifiedMasterIds.Contains(masterId);
-        }
-
         public int[] GetIdentifiedMasterIds()
         {
             return _identifiedMasterIds.OrderBy(e => e).ToArray();

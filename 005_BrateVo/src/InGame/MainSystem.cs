@@ -1277,14 +1277,16 @@ namespace InGame
         }
 
         /// <summary>
-        /// Every PopupEnemyInterval turns of a floor a new enemy appears in a room out of the
-        /// player's sight (the floor's guardian, once one has come).
+        /// Every PopupEnemyInterval turns of a floor a new enemy appears in a room, away from the
+        /// player's room (the floor's guardian, once one has come).
         /// </summary>
         private void PopupEnemyIf()
         {
             if (IsSuppressPopupEnemy || FloorTurnCount % PopupEnemyInterval != 0 || GetPlaceableEnemyRemainCount() == 0)
                 return;
-            var locs = Floor.CollectRoomCellLocs().Where(e => CanPlaceCharacter(e, true) && !IsVisibleFromPlayer(e, Player.Loc)).ToArray();
+            var locs = Floor.CollectRoomCellLocs()
+                .Where(e => CanPlaceCharacter(e, true) && e.ChebyshevDistance(Player.Loc) > 1 && !Floor.IsSameRoomIncludeingOuterEntrance(e, Player.Loc))
+                .ToArray();
             if (locs.Length == 0)
                 return;
             var ids = _guardianEventManager.GuardianEnemyMasterId.HasValue ? new[] { _guardianEventManager.GuardianEnemyMasterId.Value } : _popupEnemyManager.PickUpPopupEnemyIds(1, Random);

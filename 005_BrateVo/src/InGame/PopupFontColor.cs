@@ -10,5 +10,6 @@ namespace InGame
         Red,
         White,
         Yellow,
+        Orange,
     }
 }

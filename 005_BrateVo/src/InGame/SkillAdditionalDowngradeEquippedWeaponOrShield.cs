@@ -19,7 +19,8 @@ namespace InGame
 
         public override IEnumerator Apply(Enemy sender, CharacterBase target, MainSystem sys)
         {
-            return new SkillDowngradeEquippedWeaponOrShield(new Skill(SkillType.DowngradeEquippedWeaponOrShield, Values), Owner).Apply(sender, target, sys);
+            var skill = new SkillDowngradeEquippedWeaponOrShield(new Skill(SkillType.DowngradeEquippedWeaponOrShield, Values), Owner);
+            return skill.Apply(sender, target, sys);
         }
     }
 }

@@ -19,7 +19,8 @@ namespace InGame
 
         public override IEnumerator Apply(Enemy sender, CharacterBase target, MainSystem sys)
         {
-            return new SkillDowngradeEquippedShield(new Skill(SkillType.DowngradeEquippedShield, Values), Owner).Apply(sender, target, sys);
+            var skill = new SkillDowngradeEquippedShield(new Skill(SkillType.DowngradeEquippedShield, Values), Owner);
+            return skill.Apply(sender, target, sys);
         }
     }
 }

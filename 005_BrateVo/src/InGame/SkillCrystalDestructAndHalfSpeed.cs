@@ -15,7 +15,8 @@ namespace InGame
 
         public override IEnumerator Use(CharacterBase sender, MainSystem sys)
         {
-            yield return new SkillSelfDestruction(new Skill(SkillType.SelfDestruction, new[] { Value1 }), Owner).Use(sender, sys);
+            var destruction = new SkillSelfDestruction(new Skill(SkillType.SelfDestruction, new[] { Value1 }), Owner);
+            yield return destruction.Use(sender, sys);
             if (sender.Hp > 0)
             {
                 yield return new SkillHalfSpeed(new Skill(SkillType.HalfSpeed, new[] { Value2 }), Owner).Use(sender, sys);

@@ -19,13 +19,15 @@ namespace InGame
             // The bonus does not stack, and an active one is kept as it is.
             if (sender.IsStatus(StatusType.ExpBonus))
             {
-                yield return sys.MessageFormatWithWait(TermDefinition.SkillCrystal.ExpBonus_AlreadyExpBonusStatusFormat, sender.Name);
+                yield return sys.MessageFormatWithWait(
+                    TermDefinition.SkillCrystal.ExpBonus_AlreadyExpBonusStatusFormat, sender.Name);
                 yield break;
             }
 
             sender.ApplyStatus(StatusType.ExpBonus, new StatusParams(Values));
             sys.Play(SoundEffects.EffectGoodness2);
-            yield return sys.MessageFormatWithWait(TermDefinition.SkillCrystal.ExpBonus_ApplyFormat, sender.Name, Value2.ToString());
+            yield return sys.MessageFormatWithWait(
+                TermDefinition.SkillCrystal.ExpBonus_ApplyFormat, sender.Name, Value2.ToString());
         }
     }
 }

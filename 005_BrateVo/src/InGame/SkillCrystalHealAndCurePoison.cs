@@ -15,7 +15,8 @@ namespace InGame
         public override IEnumerator Use(CharacterBase sender, MainSystem sys)
         {
             yield return new SkillCure(new Skill(SkillType.CureHp, new[] { Value1 }), Owner).Use(sender, sys);
-            yield return new SkillRecoverPersistentPoison(new Skill(SkillType.RecoverPersistentPoison), Owner).Use(sender, sys);
+            var cure = new SkillRecoverPersistentPoison(new Skill(SkillType.RecoverPersistentPoison), Owner);
+            yield return cure.Use(sender, sys);
         }
     }
 }

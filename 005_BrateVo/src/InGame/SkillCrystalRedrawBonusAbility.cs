@@ -24,7 +24,8 @@ namespace InGame
             var old = targetItem.BonusAbility;
             // An item with no bonus yet draws at its own rank.
             var rank = old != null ? old.CorrectedRank : targetItem.Master.Rank;
-            var bonusAbility = sys.Masters.RedrawAbility(rank, old != null ? old.Ability : new Ability(), targetItem.Master, sys.Random);
+            var oldAbility = old != null ? old.Ability : new Ability();
+            var bonusAbility = sys.Masters.RedrawAbility(rank, oldAbility, targetItem.Master, sys.Random);
             if (bonusAbility == null)
             {
                 yield return LogNothingHappened(sys);

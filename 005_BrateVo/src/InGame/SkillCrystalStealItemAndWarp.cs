@@ -20,26 +20,26 @@ namespace InGame
         }
 
         /// <summary>
-        /// Takes one stealable item from the target into the player's bag; the bag must have room.
+        /// Takes the item the target carries (one it stole) into the player's bag, which must have
+        /// room.
         /// </summary>
-        static PlayerStealResult Steal(Player player, Enemy target, MainSystem sys)
+        static PlayerStealResult Steal(Player player, Enemy target)
         {
-            if (!target.ExistsStealableItem())
+            var item = target.StolenItem;
+            if (item == null)
             {
                 return new PlayerStealResult(StealResultType.NoItem, null);
             }
             if (player.BaggageIsFull)
             {
-                return new PlayerStealResult(StealResultType.BaggageFull, null);
+                return new PlayerStealResult(StealResultType.BaggageFull, item);
             }
-
-            var item = target.TakeAwayRandomStealableItem(sys.Random);
-            // An item the bag refuses goes back to the enemy.
+            // An item the bag refuses stays with the target.
             if (!player.AddItem(item))
             {
-                target.SetStolenItem(item);
                 return new PlayerStealResult(StealResultType.Failure, item);
             }
+            target.SetStolenItem(null);
             return new PlayerStealResult(StealResultType.Success, item);
         }
 
@@ -60,7 +60,7 @@ namespace InGame
 
             sys.Play(SoundEffects.EnemySteal);
             yield return player.ActionAttack(player.Dir, player.Position);
-            var result = Steal(player, target, sys);
+            var result = Steal(player, target);
             switch (result.Type)
             {
                 case StealResultType.Success:

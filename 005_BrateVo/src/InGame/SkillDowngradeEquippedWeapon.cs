@@ -50,11 +50,14 @@ namespace InGame
             {
                 case DowngradingEquipmentResultType.DownStrength:
                     sys.Play(SoundEffects.EffectBadness);
-                    return sys.MessageFormatWithWait(TermDefinition.DungeonPage.SkillDowngradingEquipment_DowngradedFormat, itemName);
+                    return sys.MessageFormatWithWait(
+                        TermDefinition.DungeonPage.SkillDowngradingEquipment_DowngradedFormat, itemName);
                 case DowngradingEquipmentResultType.Guarded:
-                    return sys.MessageFormatWithWait(TermDefinition.DungeonPage.SkillDowngradingEquipment_GuardedFormat, itemName);
+                    return sys.MessageFormatWithWait(
+                        TermDefinition.DungeonPage.SkillDowngradingEquipment_GuardedFormat, itemName);
                 case DowngradingEquipmentResultType.Cancel:
-                    return sys.MessageFormatWithWait(TermDefinition.DungeonPage.SkillDowngradingEquipment_LowerLimitFormat, itemName);
+                    return sys.MessageFormatWithWait(
+                        TermDefinition.DungeonPage.SkillDowngradingEquipment_LowerLimitFormat, itemName);
                 default:
                     return sys.MessageWithWait(TermDefinition.DungeonPage.NothingHappened);
             }

@@ -19,9 +19,8 @@ namespace InGame
             sender.PlayAttack();
             yield return sender.WaitAnimation(5);
             // The rust and the return to walking run together.
-            yield return sys.Parallel(
-                new SkillDowngradeEquippedShield(new Skill(SkillType.DowngradeEquippedShield, Values), Owner).Apply(sender, target, sys),
-                sender.PlaybackWalkIfNot());
+            var rust = new SkillDowngradeEquippedShield(new Skill(SkillType.DowngradeEquippedShield, Values), Owner);
+            yield return sys.Parallel(rust.Apply(sender, target, sys), sender.PlaybackWalkIfNot());
         }
     }
 }

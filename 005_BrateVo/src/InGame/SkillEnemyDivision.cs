@@ -20,7 +20,8 @@ namespace InGame
             // Only an enemy with a free tile beside it can divide.
             var locs = enemy == null
                 ? Stubs.Empty<Loc>()
-                : enemy.Loc.Neighbors().InplaceShuffle(sys.Random).Where(e => sys.CanPlaceCharacter(e, true)).ToArray();
+                : enemy.Loc.Neighbors().InplaceShuffle(sys.Random)
+                    .Where(e => sys.CanPlaceCharacter(e, true)).ToArray();
             if (locs.Length == 0)
             {
                 yield return LogNothingHappened(sys);

@@ -39,15 +39,12 @@ namespace InGame
         }
 
         /// <summary>
-        /// As Create, on the layer (with its children).
+        /// As Create, under the layer object.
         /// </summary>
-        public static GameObject Create(string path, int layer)
+        public static GameObject Create(string path, GameObject layer)
         {
             var go = Create(path);
-            foreach (var t in go.GetComponentsInChildren<Transform>(true))
-            {
-                t.gameObject.layer = layer;
-            }
+            go.transform.SetParent(layer.transform, true);
             return go;
         }
 

@@ -20,8 +20,8 @@ namespace Game.Tests.Actors
         [Fact]
         public async Task ABlowDealsAttackLessDefenceCutByProtection()
         {
-            EngineLoop.Reset();
             var masters = await MasterData.LoadAsync(MasterData.ShippedJson);
+            EngineLoop.Reset();
             var goblin = Place(masters.GetEnemy(2));
             var slime = Place(masters.GetEnemy(1), 6);
             var bat = Place(masters.GetEnemy(3));
@@ -38,8 +38,8 @@ namespace Game.Tests.Actors
         [Fact]
         public async Task SpeedStatusesSetTheActionsOfATurn()
         {
-            EngineLoop.Reset();
             var masters = await MasterData.LoadAsync(MasterData.ShippedJson);
+            EngineLoop.Reset();
             var goblin = Place(masters.GetEnemy(2));
 
             goblin.OnTurnStart();
@@ -73,8 +73,8 @@ namespace Game.Tests.Actors
         [Fact]
         public async Task ASavedEnemyComesBackWithItsGains()
         {
-            EngineLoop.Reset();
             var masters = await MasterData.LoadAsync(MasterData.ShippedJson);
+            EngineLoop.Reset();
             var goblin = Place(masters.GetEnemy(2));
             goblin.IncreaseExpBonus(6);
             goblin.IncreaseOffenseCorrection(2);

@@ -3,6 +3,7 @@ using System.Collections;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using System.Threading.Tasks;
 using BrateVo.DotRike;
 using BrateVo.DotRike.Pages;
 using BrateVo.DotRike.Pages.Dungeon;
@@ -39,9 +40,12 @@ namespace Game.Tests.Skills
             Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "skill-tests-" + Guid.NewGuid().ToString("N")));
             EngineLoop.Reset();
             var game = new GameModel(new LocalFolderStorage(Application.persistentDataPath), JsonSerializerFactory.Instance);
-            game.LoadMastersAsync(new MasterApi(MasterData.Core(MasterData.ShippedJson)), CancellationToken.None).Wait();
+            // Off the engine's thread, whose context would wait for the frames this call holds up.
+            Task.Run(() => game.LoadMastersAsync(new MasterApi(MasterData.Core(MasterData.ShippedJson)), CancellationToken.None)).Wait();
             game.LoadSyncResult();
 
+            // The scene's camera, which follows the player.
+            new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
             var root = new GameObject("DungeonRoot").AddComponent<DungeonRoot>();
             root.SetDataBagValue(new DialogModelFactory(game));
             var sys = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("MainSystem")).GetComponent<MainSystem>();
@@ -51,7 +55,7 @@ namespace Game.Tests.Skills
             sys.StartCoroutine(sys.StartDungeonAsync(model,
                 new InterruptionManager(model.DungeonModel.DungeonInterruptionStorage, model.DungeonModel.DungeonReplayInterruptionStorage),
                 new ReplayManager(), new DungeonResultManager(model.DungeonModel.DungeonResultStorage, model.Masters), CancellationToken.None));
-            Assert.True(EngineLoop.RunUntil(() => sys.Player != null && sys.Floor != null));
+            Assert.True(EngineLoop.RunUntil(() => sys.Player != null && sys.Floor != null), string.Join("\n", EngineLoop.Errors));
             EngineLoop.RunUntilIdle();
             return sys;
         }
@@ -60,7 +64,7 @@ namespace Game.Tests.Skills
         {
             var done = false;
             sys.StartCoroutine(Then(routine, () => done = true));
-            Assert.True(EngineLoop.RunUntil(() => done));
+            Assert.True(EngineLoop.RunUntil(() => done), string.Join("\n", EngineLoop.Errors));
         }
 
         static IEnumerator Then(IEnumerator routine, Action finished)

@@ -14,10 +14,10 @@ namespace Game.Tests.Actors
     {
         static async Task<(Player, MasterRepository)> CreateAsync(int hp, int satiety)
         {
+            var masters = await MasterData.LoadAsync(MasterData.ShippedJson);
             EngineLoop.Reset();
             var camera = new GameObject("Main Camera") { tag = "MainCamera" };
             camera.AddComponent<Camera>();
-            var masters = await MasterData.LoadAsync(MasterData.ShippedJson);
             var player = new Player("P", new HpData(hp, 20), new SatietyData(satiety, 100), new SatietyUpdater(0), 8, 8, 20, 5,
                 new Ability[0], 0, 0, new Loc(5, 5), Dir.S, false, new int[0], 0, SSCharacter.Create(CharacterType.Player, 1, null),
                 masters.DungeonSettingMaster, new PlayerExpTable(masters.PlayerExps), null, SealType.All);

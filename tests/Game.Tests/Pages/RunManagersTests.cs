@@ -8,6 +8,7 @@ using Game.Tests.Masters;
 using InGame;
 using WelneLio.Storage;
 using Xunit;
+using Assert = Xunit.Assert;
 
 namespace Game.Tests.Pages
 {
