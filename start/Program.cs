@@ -28,7 +28,10 @@ static class Program
         var data = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data", "DummyApi.json"));
         SetField(scene, "_serverData", new TextAsset(data));
         SetField(scene, "_isPreferPrefab", true);
-        UnityEngine.Object.Instantiate(prefab).name = "MainScene";
+        var root = UnityEngine.Object.Instantiate(prefab);
+        root.name = "MainScene";
+        // The scene's camera is its main camera.
+        root.GetComponent<MainScene>().GetComponentInChildren<Camera>().tag = "MainCamera";
 
         var last = Settle();
         Console.WriteLine(last);

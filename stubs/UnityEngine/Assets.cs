@@ -118,16 +118,65 @@ namespace UnityEngine
 
         private static int s_LastAssemblyCount;
 
-        /// <summary>A blank prefab asset named after the asset, carrying the MonoBehaviour of that class name if there is one.</summary>
+        /// <summary>A blank prefab asset named after the asset, carrying the MonoBehaviour of that class name if there is one,
+        /// and the components that Resources/Prefabs.txt (beside the program) says its art carries.</summary>
         internal static GameObject BuildPrefab(string name)
         {
             var go = new GameObject(name, false, true);
             var type = FindBehaviourType(name);
             if (type != null) EngineLoop.AddComponent(go, type, false);
+            foreach (var component in PrefabComponents(name, type))
+                if (go.GetComponent(component) == null) EngineLoop.AddComponent(go, component, false);
             var chain = new HashSet<Type>();
             if (type != null) chain.Add(type);
             FillObject(go, 0, chain);
             return go;
+        }
+
+        private static Dictionary<string, string[]> s_PrefabComponents;
+
+        /// <summary>
+        /// The components listed for the prefab's name, and for each class of its behaviour and that class's bases, in
+        /// Resources/Prefabs.txt: lines "name: Full.Type.Name, Full.Type.Name" ("#" starts a comment).
+        /// </summary>
+        private static IEnumerable<Type> PrefabComponents(string name, Type behaviour)
+        {
+            if (s_PrefabComponents == null)
+            {
+                s_PrefabComponents = new Dictionary<string, string[]>();
+                var file = System.IO.Path.Combine(AppContext.BaseDirectory, "Resources", "Prefabs.txt");
+                if (System.IO.File.Exists(file))
+                    foreach (var line in System.IO.File.ReadAllLines(file).Select(x => x.Split('#')[0]).Where(x => x.Contains(":")))
+                    {
+                        var colon = line.IndexOf(':');
+                        s_PrefabComponents[line.Substring(0, colon).Trim()] = line.Substring(colon + 1).Split(',').Select(x => x.Trim()).Where(x => x.Length > 0).ToArray();
+                    }
+            }
+            var keys = new List<string> { name };
+            for (var t = behaviour; t != null && t != typeof(MonoBehaviour); t = t.BaseType) keys.Add(t.Name);
+            foreach (var key in keys)
+                if (s_PrefabComponents.TryGetValue(key, out var names))
+                    foreach (var typeName in names) yield return ComponentType(typeName);
+        }
+
+        /// <summary>
+        /// The classes of the components on the object that a serialized field holds in the art ("Class._field:
+        /// Full.Type.Name, …" in Resources/Prefabs.txt, for the field's class or a class derived from it; the first is
+        /// the field's), or null.
+        /// </summary>
+        private static Type[] FieldComponents(Type owner, string field)
+        {
+            PrefabComponents("", null).Count();
+            for (var t = owner; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+                if (s_PrefabComponents.TryGetValue(t.Name + "." + field, out var names) && names.Length > 0) return names.Select(ComponentType).ToArray();
+            return null;
+        }
+
+        private static Type ComponentType(string typeName)
+        {
+            var type = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(typeName)).FirstOrDefault(x => x != null);
+            if (type == null) throw new InvalidOperationException("Resources/Prefabs.txt: no component type " + typeName);
+            return type;
         }
 
         /// <summary>A live root (scene content) built the same way as a prefab.</summary>
@@ -162,11 +211,15 @@ namespace UnityEngine
                 }
                 if (typeof(Component).IsAssignableFrom(ft))
                 {
+                    var art = FieldComponents(target.GetType(), f.Name);
+                    if (art != null) ft = art[0];
                     if (ft.IsAbstract || depth >= MaxDepth || chain.Contains(ft)) continue;
                     var child = NewChild(owner, f.Name);
                     var comp = ft == typeof(Transform) || ft == typeof(RectTransform)
                         ? child.m_Transform
                         : EngineLoop.AddComponent(child, ft, false);
+                    foreach (var other in art?.Skip(1) ?? Enumerable.Empty<Type>())
+                        if (child.GetComponent(other) == null) EngineLoop.AddComponent(child, other, false);
                     f.SetValue(target, comp);
                     var inner = new HashSet<Type>(chain) { ft };
                     FillObject(child, depth + 1, inner);

@@ -5,7 +5,16 @@ using GeneratedCommon.Api;
 using GeneratedCommon.Serialization.Json;
 using WelneLio.Storage;
 using BrateVo.DotRike.Game;
+using BrateVo.DotRike.Pages.Dungeon;
+using BrateVo.DotRike.Pages.Home;
+using BrateVo.DotRike.Pages.Ranch;
 using BrateVo.DotRike.Pages.Startup;
+using BrateVo.DotRike.UI;
+using TaskNavigation.Navigatables;
+using TaskNavigation.Navigation;
+using WelneLio.Audio;
+using WelneLio.Audio.Unity;
+using WelneLio.UI.Controls;
 using TaskNavigation.Behaviours;
 using TaskNavigation.GroupNavigation;
 using TaskNavigation.Navigatables.Dialogs;
@@ -16,9 +25,10 @@ namespace BrateVo.DotRike.Pages
 {
 	/// <summary>
 	/// The root of scene 0: it makes the game's services, registers the page groups and, through
-	/// its base, starts the first of them (the start-up title).
+	/// its base, starts the first of them (the start-up title). It gives the pages the token of
+	/// the current page's navigation.
 	/// </summary>
-	public class MainScene : CachedPageMainSceneBase
+	public class MainScene : CachedPageMainSceneBase, IPageNavigationTokenGetter
 	{
 		/// <summary>
 		/// The answers of the game's server, by API method name (see DummyJsonApiClient).
@@ -32,6 +42,12 @@ namespace BrateVo.DotRike.Pages
 		[SerializeField]
 		private RectTransform _lowerPanel = null;
 
+		[SerializeField]
+		private Transform _spriteStudioCameraView = null;
+
+		[SerializeField]
+		private Transform _spriteStudioRenderTextureCameraView = null;
+
 		public static MainScene Current { get; private set; }
 
 		public LocalizationManager LocalizationManager { get; private set; }
@@ -44,6 +60,8 @@ namespace BrateVo.DotRike.Pages
 
 		GameModel _game;
 		ApiCore _api;
+		ILoading _loading;
+		IAPManager _iapManager;
 
 		protected override void AwakeInternal()
 		{
@@ -56,15 +74,74 @@ namespace BrateVo.DotRike.Pages
 			DialogManager = new DialogManager(null);
 			var dialogGroup = DialogManager.Create(_upperPanel.gameObject, _lowerPanel.gameObject, CancellationToken.None, 0);
 			LocalizationManager = new LocalizationManager(_game, dialogGroup, "Json", serializer);
+
+			// The services the pages, dialogs and the dungeon take from the data bag.
+			var gamePad = gameObject.AddComponent<GamePadController>();
+			var loading = _loading = gameObject.AddComponent<LoadingView>();
+			var suspend = gameObject.AddComponent<ApplicationSuspend>();
+			var dialogModelFactory = new DialogModelFactory(_game);
+			var socialController = new SocialController(_game, dialogGroup);
+			var assetManager = new AssetManager();
+			var audioPlayer = new AudioPlayer(new AudioEngineUnity(gameObject) { ResourceProvider = assetManager.Sounds });
+			this.SetDataBagValue(gamePad);
+			this.SetDataBagValue<ILoading>(loading);
+			this.SetDataBagValue<ISuspend>(suspend);
+			this.SetDataBagValue(dialogGroup);
+			this.SetDataBagValue(dialogModelFactory);
+			this.SetDataBagValue(new HelpManager(_game, dialogGroup, dialogModelFactory));
+			this.SetDataBagValue(new AdManager(_game, gameObject.AddComponent<AdController>(), dialogGroup, loading));
+			this.SetDataBagValue(socialController);
+			this.SetDataBagValue(new CloudStorage(socialController));
+			this.SetDataBagValue(new LocalNotificationController(_game.OptionModel, _game.ExpeditionModel, suspend));
+			this.SetDataBagValue(new ScreenSetting(new Vector2(Screen.width, Screen.height)));
+			this.SetDataBagValue(new DramaManager(_game, _upperPanel.gameObject, assetManager.Dramas, audioPlayer, gamePad));
+			this.SetDataBagValue<IPageNavigationTokenGetter>(this);
+			this.SetDataBagValue("SpriteStudioCameraView", _spriteStudioCameraView);
+			this.SetDataBagValue("SpriteStudioRenderTextureCameraView", _spriteStudioRenderTextureCameraView);
 		}
 
-		protected override Task InitializeNavigator(PageGroupNavigator navigator)
+		/// <summary>
+		/// The services made from the masters, once the start-up has loaded them (the title's, or for
+		/// a page opened alone, the one InitializeNavigator does).
+		/// </summary>
+		void AddMasterServices()
+		{
+			if (_iapManager != null) return;
+			_iapManager = new IAPManager(_game, _loading);
+			this.SetDataBagValue(_iapManager);
+			this.SetDataBagValue(new ReviewManager(_game));
+		}
+
+		public CancellationToken GetPageNavigationToken()
+		{
+			return (GroupNavigator.CurrentPage as NavigatableViewBase)?.NavigationToken ?? CancellationToken.None;
+		}
+
+		protected override async Task InitializeNavigator(PageGroupNavigator navigator)
 		{
 			// A failed navigation is reported to the application, which the root element logs.
 			Disposables.Add(navigator.Error.Subscribe(e => Application.Current.ReportUnhandledException(e.Exception)));
-			navigator.Add(nameof(StateMachineKeys.StartupTitle), typeof(StartupTitlePageModel),
-				_ => new StartupTitleNavigator(new StartupTitleGroupModel(_game, LocalizationManager, new StartupApi(_api), new MasterApi(_api))));
-			return Task.CompletedTask;
+			var startupTitle = new StartupTitleGroupModel(_game, LocalizationManager, new StartupApi(_api), new MasterApi(_api));
+			navigator.Add(nameof(StateMachineKeys.StartupTitle), typeof(StartupTitlePageModel), _ => new StartupTitleNavigator(startupTitle));
+			navigator.Add(nameof(StateMachineKeys.Home), typeof(HomePageModel), p =>
+			{
+				AddMasterServices();
+				return new HomeNavigator(p as HomeGroupModel ?? new HomeGroupModel(_game));
+			});
+			navigator.Add(nameof(StateMachineKeys.Dungeon), typeof(DungeonPageModel), p =>
+			{
+				AddMasterServices();
+				return new DungeonNavigator(p as DungeonGroupModel ?? new DungeonGroupModel(_game));
+			});
+			navigator.Add(nameof(StateMachineKeys.Ranch), typeof(RanchPageModel), _ =>
+			{
+				AddMasterServices();
+				return new RanchNavigator(new RanchGroupModel(_game));
+			});
+
+			// A page opened alone starts its group without the title, so the title's start-up is
+			// done here.
+			if (IsDebugNavigation) await startupTitle.GetStartupTitle().InitializeAsync(CancelOnDestroy);
 		}
 	}
 }

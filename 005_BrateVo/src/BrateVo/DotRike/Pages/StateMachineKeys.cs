@@ -9,5 +9,6 @@ namespace BrateVo.DotRike.Pages
 		StartupTitle,
 		Home,
 		Dungeon,
+		Ranch,
 	}
 }
