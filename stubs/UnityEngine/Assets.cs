@@ -129,7 +129,7 @@ namespace UnityEngine
                 if (go.GetComponent(component) == null) EngineLoop.AddComponent(go, component, false);
             var chain = new HashSet<Type>();
             if (type != null) chain.Add(type);
-            FillObject(go, 0, chain);
+            FillObject(go, 0, chain, name);
             return go;
         }
 
@@ -161,15 +161,40 @@ namespace UnityEngine
 
         /// <summary>
         /// The classes of the components on the object that a serialized field holds in the art ("Class._field:
-        /// Full.Type.Name, …" in Resources/Prefabs.txt, for the field's class or a class derived from it; the first is
-        /// the field's), or null.
+        /// Full.Type.Name, …" in Resources/Prefabs.txt, for the field's class or a class derived from it, or
+        /// "Prefab._field._field…" for a field by its path from the prefab; for a component field the first is the
+        /// field's), or null.
         /// </summary>
-        private static Type[] FieldComponents(Type owner, string field)
+        private static Type[] FieldComponents(Type owner, string field, string path)
         {
             PrefabComponents("", null).Count();
+            if (s_PrefabComponents.TryGetValue(path, out var onPath) && onPath.Length > 0) return onPath.Select(ComponentType).ToArray();
             for (var t = owner; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
                 if (s_PrefabComponents.TryGetValue(t.Name + "." + field, out var names) && names.Length > 0) return names.Select(ComponentType).ToArray();
             return null;
+        }
+
+        /// <summary>
+        /// An array field: empty, or as many blank assets (or children, for GameObjects and components) as
+        /// Resources/Prefabs.txt gives ("Class._field: N").
+        /// </summary>
+        private static Array BlankArray(Type element, Type owner, string field, string path, GameObject parent)
+        {
+            PrefabComponents("", null).Count();
+            string[] count = null;
+            if (!s_PrefabComponents.TryGetValue(path, out count))
+                for (var t = owner; t != null && t != typeof(MonoBehaviour) && count == null; t = t.BaseType)
+                    s_PrefabComponents.TryGetValue(t.Name + "." + field, out count);
+            var n = count != null && count.Length == 1 && int.TryParse(count[0], out var parsed) ? parsed : 0;
+            var array = Array.CreateInstance(element, n);
+            for (var i = 0; i < n; i++)
+            {
+                var name = field + "_" + i;
+                if (element == typeof(GameObject)) array.SetValue(NewChild(parent, name), i);
+                else if (typeof(Component).IsAssignableFrom(element)) array.SetValue(EngineLoop.AddComponent(NewChild(parent, name), element, false), i);
+                else array.SetValue(CreateAsset(element, name), i);
+            }
+            return array;
         }
 
         private static Type ComponentType(string typeName)
@@ -184,17 +209,17 @@ namespace UnityEngine
         {
             var go = new GameObject(name, false, true);
             EngineLoop.AddComponent(go, type, false);
-            FillObject(go, 0, new HashSet<Type> { type });
+            FillObject(go, 0, new HashSet<Type> { type }, name);
             return go;
         }
 
-        private static void FillObject(GameObject go, int depth, HashSet<Type> chain)
+        private static void FillObject(GameObject go, int depth, HashSet<Type> chain, string path)
         {
             foreach (var c in go.m_Components.ToArray())
-                if (!(c is Transform)) Fill(c, go, depth, chain);
+                if (!(c is Transform)) Fill(c, go, depth, chain, path);
         }
 
-        private static void Fill(object target, GameObject owner, int depth, HashSet<Type> chain)
+        private static void Fill(object target, GameObject owner, int depth, HashSet<Type> chain, string path)
         {
             foreach (var f in SerializationRules.SerializedFields(target.GetType()))
             {
@@ -202,16 +227,28 @@ namespace UnityEngine
                 if (value != null && !(value is Object o && !o)) continue;
                 var ft = f.FieldType;
                 if (ft == typeof(string)) { f.SetValue(target, ""); continue; }
-                if (ft.IsArray) { f.SetValue(target, Array.CreateInstance(ft.GetElementType(), 0)); continue; }
+                if (ft.IsArray)
+                {
+                    var array = BlankArray(ft.GetElementType(), target.GetType(), f.Name, path + "." + f.Name, owner);
+                    f.SetValue(target, array);
+                    if (depth < MaxDepth)
+                        foreach (var element in array.OfType<Component>()) FillObject(element.gameObject, depth + 1, chain, path + "." + f.Name);
+                    continue;
+                }
                 if (SerializationRules.IsList(ft)) { f.SetValue(target, Activator.CreateInstance(ft)); continue; }
+                var art = FieldComponents(target.GetType(), f.Name, path + "." + f.Name);
                 if (ft == typeof(GameObject))
                 {
-                    f.SetValue(target, NewChild(owner, f.Name));
+                    // A field that the art gives components holds a prefab: an asset of its own, not a child.
+                    var go = art == null ? NewChild(owner, f.Name) : new GameObject(f.Name, false, true);
+                    f.SetValue(target, go);
+                    if (art == null || depth >= MaxDepth) continue;
+                    foreach (var type in art) EngineLoop.AddComponent(go, type, false);
+                    FillObject(go, depth + 1, new HashSet<Type>(chain.Concat(art)), path + "." + f.Name);
                     continue;
                 }
                 if (typeof(Component).IsAssignableFrom(ft))
                 {
-                    var art = FieldComponents(target.GetType(), f.Name);
                     if (art != null) ft = art[0];
                     if (ft.IsAbstract || depth >= MaxDepth || chain.Contains(ft)) continue;
                     var child = NewChild(owner, f.Name);
@@ -222,7 +259,7 @@ namespace UnityEngine
                         if (child.GetComponent(other) == null) EngineLoop.AddComponent(child, other, false);
                     f.SetValue(target, comp);
                     var inner = new HashSet<Type>(chain) { ft };
-                    FillObject(child, depth + 1, inner);
+                    FillObject(child, depth + 1, inner, path + "." + f.Name);
                     continue;
                 }
                 if (typeof(Object).IsAssignableFrom(ft)) continue;
@@ -231,7 +268,7 @@ namespace UnityEngine
                     var instance = SerializationRules.CreatePlain(ft);
                     if (instance == null) continue;
                     f.SetValue(target, instance);
-                    Fill(instance, owner, depth + 1, chain);
+                    Fill(instance, owner, depth + 1, chain, path + "." + f.Name);
                 }
             }
         }
