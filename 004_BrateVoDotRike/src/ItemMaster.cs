@@ -155,8 +155,8 @@ namespace BrateVo.DotRike
 
         /// <summary>
         /// The name shown for an item of this kind with the given value: weapons and shields add
-        /// their signed bonus (Sword+2, Shield-1), wands and arrows their count (Wand[5]); a value
-        /// of zero, or any other category, shows the name alone.
+        /// their signed bonus (Sword+2, Shield-1), wands and arrows their count (Wand[5]), gold its
+        /// amount (100Gold); a value of zero, or any other category, shows the name alone.
         /// </summary>
         public string GetDisplayName(int value = 0)
         {
@@ -169,6 +169,8 @@ namespace BrateVo.DotRike
                 case ItemCategoryType.Wand:
                 case ItemCategoryType.Arrow:
                     return this.Name + "[" + value + "]";
+                case ItemCategoryType.Gold:
+                    return value + this.Name;
                 default:
                     return this.Name;
             }

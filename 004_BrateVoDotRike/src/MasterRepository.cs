@@ -285,5 +285,11 @@ namespace BrateVo.DotRike
         /// A term by its key (new Identity(key)); null when there is none.
         /// </summary>
         public TermDefinitionMaster GetTermDefinition(Identity key) => _termDefinitions.GetItem(key);
+
+        /// <summary>
+        /// Puts the terms of the player's language in the place of the universal language's terms
+        /// of the same key; a key the language lacks keeps the universal term.
+        /// </summary>
+        public void SetLanguageTerms(IEnumerable<TermDefinitionMaster> terms) => _termDefinitions.Reset(_termDefinitions.Items.Concat(terms.EmptyIfNull()).ToArray());
     }
 }

@@ -50,7 +50,7 @@ namespace BrateVo.DotRike
                         new RecordFieldInfo(typeof(string), "title", 0, false),
                     },
                     156827529,
-                    new[] { typeof(OptionMenuSupport), typeof(OptionMenuOpenUrl), typeof(OptionMenuHowToPlay), typeof(OptionMenuPrivacyPolicy) },
+                    new[] { typeof(OptionMenuSupport), typeof(OptionMenuOpenUrl), typeof(OptionMenuHowToPlay), typeof(OptionMenuPrivacyPolicy), typeof(OptionMenuHideAdBanner), typeof(OptionMenuSoundSetting), typeof(OptionMenuSocialSignin), typeof(OptionMenuPushNotification), typeof(OptionMenuCredit), typeof(OptionMenuOpening), typeof(OptionMenuEnding) },
                     null));
         }
 

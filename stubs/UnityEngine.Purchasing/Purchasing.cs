@@ -129,7 +129,8 @@ namespace UnityEngine.Purchasing
         internal Product(ProductDefinition definition)
         {
             this.definition = definition;
-            metadata = new ProductMetadata { localizedTitle = definition.id };
+            // The price every product has in Unity IAP's fake store.
+            metadata = new ProductMetadata { localizedTitle = definition.id, localizedPriceString = "$0.01", isoCurrencyCode = "USD", localizedPrice = 0.01m };
         }
 
         public ProductDefinition definition { get; private set; }

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine.SceneManagement): scenes as groups of root objects; a scene named after a MonoBehaviour class gets a root carrying it, any other scene loads empty.
+// Stand-in for the Unity engine (UnityEngine.SceneManagement): scenes as groups of root objects; a scene named after a MonoBehaviour class gets a root carrying it, a scene of the build that the program makes (EngineLoop.SetBuildScene) gets what it makes, any other scene loads empty.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -50,6 +50,10 @@ namespace UnityEngine.SceneManagement
         }
 
         private static readonly List<SceneData> s_Scenes = new List<SceneData>();
+
+        /// <summary>What loading a scene of the build (by index) makes, as the program doing the engine's part says.</summary>
+        internal static readonly Dictionary<int, Action> s_BuildScenes = new Dictionary<int, Action>();
+
         private static int s_NextHandle = 1;
         internal static int s_ActiveSceneHandle = CreateInitialScene();
 
@@ -65,6 +69,7 @@ namespace UnityEngine.SceneManagement
         internal static void ResetScenes()
         {
             s_Scenes.Clear();
+            s_BuildScenes.Clear();
             s_ActiveSceneHandle = CreateInitialScene();
         }
 
@@ -152,7 +157,8 @@ namespace UnityEngine.SceneManagement
             var previous = s_ActiveSceneHandle;
             s_ActiveSceneHandle = data.Handle;
             var type = AssetStore.FindBehaviourType(name);
-            if (type != null)
+            if (buildIndex >= 0 && s_BuildScenes.TryGetValue(buildIndex, out var build)) build();
+            else if (type != null)
             {
                 var root = AssetStore.BuildSceneRoot(name, type);
                 EngineLoop.MakeLive(root);

@@ -1,5 +1,6 @@
-// Stand-in for the Unity engine (UnityEngine.AndroidJavaObject, AndroidJavaClass): there is no Java VM here; calls do nothing and return blank values.
+// Stand-in for the Unity engine (UnityEngine.AndroidJavaObject, AndroidJavaClass): there is no Java VM here; calls return blank values, and a call of a Java method without result is printed and kept (Calls).
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -9,7 +10,15 @@ namespace UnityEngine
 
         public AndroidJavaObject(string className, params object[] args) { m_ClassName = className; }
 
-        public void Call(string methodName, params object[] args) { }
+        /// <summary>The calls of Java methods without result, "class.method(args)", oldest first.</summary>
+        public static readonly List<string> Calls = new List<string>();
+
+        public void Call(string methodName, params object[] args)
+        {
+            var call = m_ClassName + "." + methodName + "(" + string.Join(", ", args) + ")";
+            Calls.Add(call);
+            Console.WriteLine("AndroidJavaObject: " + call);
+        }
 
         public ReturnType Call<ReturnType>(string methodName, params object[] args) { return Blank<ReturnType>(methodName); }
 

@@ -23,6 +23,8 @@ namespace UnityEngine
 
     public class RuntimeAnimatorController : Object
     {
+        /// <summary>The art's controller, whose states are not known here: one blank clip.</summary>
+        public AnimationClip[] animationClips { get; } = { new AnimationClip() };
     }
 
     public sealed class AnimationClip : Object
@@ -38,8 +40,14 @@ namespace UnityEngine
     public class AnimatorOverrideController : RuntimeAnimatorController
     {
         private AnimationClipPair[] m_Clips = new AnimationClipPair[0];
+        private RuntimeAnimatorController m_Controller;
 
-        public RuntimeAnimatorController runtimeAnimatorController { get; set; }
+        /// <summary>The controller overridden: its clips, one pair each, none overridden yet.</summary>
+        public RuntimeAnimatorController runtimeAnimatorController
+        {
+            get { return m_Controller; }
+            set { m_Controller = value; m_Clips = (value?.animationClips ?? new AnimationClip[0]).Select(c => new AnimationClipPair { originalClip = c }).ToArray(); }
+        }
 
         [Obsolete("AnimatorOverrideController.clips property is deprecated. Use GetOverrides and ApplyOverrides instead.")]
         public AnimationClipPair[] clips
@@ -77,7 +85,8 @@ namespace UnityEngine
         private readonly Dictionary<string, object> m_Parameters = new Dictionary<string, object>();
         private AnimatorStateInfo m_Current = new AnimatorStateInfo { m_Name = "", m_NormalizedTime = 1f };
 
-        public RuntimeAnimatorController runtimeAnimatorController { get; set; }
+        /// <summary>The art's controller.</summary>
+        public RuntimeAnimatorController runtimeAnimatorController { get; set; } = new RuntimeAnimatorController();
 
         public AnimatorControllerParameter[] parameters
         {

@@ -26,8 +26,7 @@ namespace UnityEngine
 
         public Object[] LoadAssetWithSubAssets(string name, Type type)
         {
-            var asset = LoadAsset(name, type);
-            return asset != null ? new[] { asset } : new Object[0];
+            return AssetStore.SubAssets(name, type);
         }
     }
 

@@ -64,6 +64,8 @@ namespace UnityEngine
         {
             if (type == null) type = typeof(Object);
             var name = AssetName(path);
+            // Asked for as any Object, an asset that the art makes of another kind than a prefab is of that kind.
+            if (type == typeof(Object)) type = ArtType(name) ?? type;
             var isObject = type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type) || type == typeof(Object);
             var key = (isObject ? "GameObject" : type.FullName) + "|" + path;
             if (!s_Cache.TryGetValue(key, out var asset) || asset == null)
@@ -73,6 +75,15 @@ namespace UnityEngine
             }
             if (asset is GameObject go && typeof(Component).IsAssignableFrom(type)) return go.GetComponent(type);
             return asset;
+        }
+
+        /// <summary>The kind of asset (not a component) that Resources/Prefabs.txt gives the name ("name: UnityEngine.AnimationClip").</summary>
+        private static Type ArtType(string name)
+        {
+            PrefabComponents("", null).Count();
+            if (!s_PrefabComponents.TryGetValue(name, out var names) || names.Length != 1) return null;
+            var type = AppDomain.CurrentDomain.GetAssemblies().Select(x => x.GetType(names[0])).FirstOrDefault(x => x != null);
+            return type == null || !typeof(Object).IsAssignableFrom(type) || typeof(Component).IsAssignableFrom(type) || type == typeof(GameObject) ? null : type;
         }
 
         internal static Object CreateAsset(Type type, string name)
@@ -146,10 +157,11 @@ namespace UnityEngine
                 s_PrefabComponents = new Dictionary<string, string[]>();
                 var file = System.IO.Path.Combine(AppContext.BaseDirectory, "Resources", "Prefabs.txt");
                 if (System.IO.File.Exists(file))
-                    foreach (var line in System.IO.File.ReadAllLines(file).Select(x => x.Split('#')[0]).Where(x => x.Contains(":")))
+                    foreach (var line in System.IO.File.ReadAllLines(file).Select(x => x.Split('#')[0]).Where(x => x.Contains(":") || x.Contains(">")))
                     {
-                        var colon = line.IndexOf(':');
-                        s_PrefabComponents[line.Substring(0, colon).Trim()] = line.Substring(colon + 1).Split(',').Select(x => x.Trim()).Where(x => x.Length > 0).ToArray();
+                        // "Class._group > _field, …" is kept under the key "Class._group>".
+                        var colon = line.IndexOfAny(new[] { ':', '>' });
+                        s_PrefabComponents[line.Substring(0, colon).Trim() + (line[colon] == '>' ? ">" : "")] = line.Substring(colon + 1).Split(',').Select(x => x.Trim()).Where(x => x.Length > 0).ToArray();
                     }
             }
             var keys = new List<string> { name };
@@ -168,15 +180,35 @@ namespace UnityEngine
         private static Type[] FieldComponents(Type owner, string field, string path)
         {
             PrefabComponents("", null).Count();
-            if (s_PrefabComponents.TryGetValue(path, out var onPath) && onPath.Length > 0) return onPath.Select(ComponentType).ToArray();
+            if (s_PrefabComponents.TryGetValue(path, out var onPath) && onPath.Any(x => !Marks.Contains(x))) return onPath.Where(x => !Marks.Contains(x)).Select(ComponentType).ToArray();
             for (var t = owner; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
-                if (s_PrefabComponents.TryGetValue(t.Name + "." + field, out var names) && names.Length > 0) return names.Select(ComponentType).ToArray();
+                if (s_PrefabComponents.TryGetValue(t.Name + "." + field, out var names) && names.Any(x => !Marks.Contains(x))) return names.Where(x => !Marks.Contains(x)).Select(ComponentType).ToArray();
             return null;
         }
 
+        private const string Inactive = "inactive";
+        private const string Grouped = "grouped";
+        private static readonly string[] Marks = { Inactive, Grouped };
+
+        /// <summary>Whether the art keeps the object that the field holds inactive at first ("Class._field: inactive").</summary>
+        private static bool StartsInactive(Type owner, string field, string path) { return HasMark(owner, field, path, Inactive); }
+
+        /// <summary>Whether the object that the field holds sits in a group of its own in the art ("Class._field: grouped"),
+        /// a parent that the code shows and hides.</summary>
+        private static bool IsGrouped(Type owner, string field, string path) { return HasMark(owner, field, path, Grouped); }
+
+        private static bool HasMark(Type owner, string field, string path, string mark)
+        {
+            if (s_PrefabComponents.TryGetValue(path, out var onPath)) return onPath.Contains(mark);
+            for (var t = owner; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+                if (s_PrefabComponents.TryGetValue(t.Name + "." + field, out var names)) return names.Contains(mark);
+            return false;
+        }
+
         /// <summary>
-        /// An array field: empty, or as many blank assets (or children, for GameObjects and components) as
-        /// Resources/Prefabs.txt gives ("Class._field: N").
+        /// An array (or list) field: empty, or as many blank assets (or children, for GameObjects and components) as
+        /// Resources/Prefabs.txt gives ("Class._field: N", or "Class._field: N, Full.Type" for components of a derived class
+        /// or, in an array of GameObjects, prefabs carrying that component).
         /// </summary>
         private static Array BlankArray(Type element, Type owner, string field, string path, GameObject parent)
         {
@@ -185,16 +217,31 @@ namespace UnityEngine
             if (!s_PrefabComponents.TryGetValue(path, out count))
                 for (var t = owner; t != null && t != typeof(MonoBehaviour) && count == null; t = t.BaseType)
                     s_PrefabComponents.TryGetValue(t.Name + "." + field, out count);
-            var n = count != null && count.Length == 1 && int.TryParse(count[0], out var parsed) ? parsed : 0;
+            var n = count != null && count.Length >= 1 && int.TryParse(count[0], out var parsed) ? parsed : 0;
+            var made = count != null && count.Length > 1 ? ComponentType(count[1]) : element;
             var array = Array.CreateInstance(element, n);
             for (var i = 0; i < n; i++)
             {
                 var name = field + "_" + i;
-                if (element == typeof(GameObject)) array.SetValue(NewChild(parent, name), i);
-                else if (typeof(Component).IsAssignableFrom(element)) array.SetValue(EngineLoop.AddComponent(NewChild(parent, name), element, false), i);
+                // GameObjects that the art gives a component are prefabs: assets of their own, not children.
+                if (element == typeof(GameObject)) array.SetValue(made == element ? NewChild(parent, name) : EngineLoop.AddComponent(new GameObject(name, false, true), made, false).gameObject, i);
+                else if (typeof(Component).IsAssignableFrom(element)) array.SetValue(EngineLoop.AddComponent(NewChild(parent, name), made, false), i);
                 else array.SetValue(CreateAsset(element, name), i);
             }
             return array;
+        }
+
+        /// <summary>
+        /// An asset with its sub-assets (a sheet's sprites): as many blank assets named "name_i" as
+        /// Resources/Prefabs.txt gives ("name: N"), or else the asset alone.
+        /// </summary>
+        internal static Object[] SubAssets(string path, Type type)
+        {
+            PrefabComponents("", null).Count();
+            if (s_PrefabComponents.TryGetValue(AssetName(path), out var count) && count.Length == 1 && int.TryParse(count[0], out var n))
+                return Enumerable.Range(0, n).Select(i => Load(path + "_" + i, type)).ToArray();
+            var asset = Load(path, type);
+            return asset != null ? new[] { asset } : new Object[0];
         }
 
         private static Type ComponentType(string typeName)
@@ -224,24 +271,33 @@ namespace UnityEngine
             foreach (var f in SerializationRules.SerializedFields(target.GetType()))
             {
                 var value = f.GetValue(target);
-                if (value != null && !(value is Object o && !o)) continue;
                 var ft = f.FieldType;
-                if (ft == typeof(string)) { f.SetValue(target, ""); continue; }
-                if (ft.IsArray)
+                if (IsStruct(ft))
                 {
-                    var array = BlankArray(ft.GetElementType(), target.GetType(), f.Name, path + "." + f.Name, owner);
-                    f.SetValue(target, array);
-                    if (depth < MaxDepth)
-                        foreach (var element in array.OfType<Component>()) FillObject(element.gameObject, depth + 1, chain, path + "." + f.Name);
+                    // A serializable struct is never null: its own fields are filled in place.
+                    if (depth < MaxDepth) Fill(value, owner, depth + 1, chain, path + "." + f.Name);
+                    f.SetValue(target, value);
                     continue;
                 }
-                if (SerializationRules.IsList(ft)) { f.SetValue(target, Activator.CreateInstance(ft)); continue; }
+                if (value != null && !(value is Object o && !o)) continue;
+                if (ft == typeof(string)) { f.SetValue(target, ""); continue; }
+                if (ft.IsArray || SerializationRules.IsList(ft))
+                {
+                    var array = BlankArray(ft.IsArray ? ft.GetElementType() : ft.GetGenericArguments()[0], target.GetType(), f.Name, path + "." + f.Name, owner);
+                    f.SetValue(target, ft.IsArray ? array : Activator.CreateInstance(ft, array));
+                    if (depth < MaxDepth)
+                        foreach (var element in array.OfType<Component>().Select(x => x.gameObject).Concat(array.OfType<GameObject>())) FillObject(element, depth + 1, chain, path + "." + f.Name);
+                    continue;
+                }
+                // A toggle group joins several toggles of the art: one made for a lone toggle would keep it on.
+                if (ft == typeof(UI.ToggleGroup)) continue;
                 var art = FieldComponents(target.GetType(), f.Name, path + "." + f.Name);
                 if (ft == typeof(GameObject))
                 {
                     // A field that the art gives components holds a prefab: an asset of its own, not a child.
                     var go = art == null ? NewChild(owner, f.Name) : new GameObject(f.Name, false, true);
                     f.SetValue(target, go);
+                    go.m_ActiveSelf = !StartsInactive(target.GetType(), f.Name, path + "." + f.Name);
                     if (art == null || depth >= MaxDepth) continue;
                     foreach (var type in art) EngineLoop.AddComponent(go, type, false);
                     FillObject(go, depth + 1, new HashSet<Type>(chain.Concat(art)), path + "." + f.Name);
@@ -251,7 +307,8 @@ namespace UnityEngine
                 {
                     if (art != null) ft = art[0];
                     if (ft.IsAbstract || depth >= MaxDepth || chain.Contains(ft)) continue;
-                    var child = NewChild(owner, f.Name);
+                    var child = NewChild(IsGrouped(target.GetType(), f.Name, path + "." + f.Name) ? NewChild(owner, f.Name + "Group") : owner, f.Name);
+                    child.m_ActiveSelf = !StartsInactive(target.GetType(), f.Name, path + "." + f.Name);
                     var comp = ft == typeof(Transform) || ft == typeof(RectTransform)
                         ? child.m_Transform
                         : EngineLoop.AddComponent(child, ft, false);
@@ -271,7 +328,25 @@ namespace UnityEngine
                     Fill(instance, owner, depth + 1, chain, path + "." + f.Name);
                 }
             }
+            // "Class._group > _field, …" in Resources/Prefabs.txt: those fields' objects lie under the group's in the art.
+            foreach (var f in SerializationRules.SerializedFields(target.GetType()))
+                for (var t = target.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+                    if (s_PrefabComponents.TryGetValue(t.Name + "." + f.Name + ">", out var fields) && ObjectOf(target, f) is GameObject group)
+                        foreach (var child in SerializationRules.SerializedFields(target.GetType()).Where(x => fields.Contains(x.Name)).Select(x => ObjectOf(target, x)).Where(x => x != null && x != group))
+                        {
+                            child.m_Transform.m_Parent?.m_Children.Remove(child.m_Transform);
+                            child.m_Transform.m_Parent = group.m_Transform;
+                            group.m_Transform.m_Children.Add(child.m_Transform);
+                        }
         }
+
+        private static GameObject ObjectOf(object target, FieldInfo field)
+        {
+            var value = field.GetValue(target);
+            return value as GameObject ?? (value as Component)?.gameObject;
+        }
+
+        internal static bool IsStruct(Type t) { return t.IsValueType && !t.IsPrimitive && !t.IsEnum; }
 
         private static GameObject NewChild(GameObject parent, string name)
         {
@@ -361,6 +436,7 @@ namespace UnityEngine
                     return CreatePlain(value.GetType());
             }
             var type = value.GetType();
+            if (AssetStore.IsStruct(type)) CopyFields(value, value, map, depth + 1);
             if (type.IsValueType) return value;
             if (IsList(type))
             {

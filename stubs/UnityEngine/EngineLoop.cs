@@ -140,6 +140,9 @@ namespace UnityEngine
             UI.LayoutPass.Clear();
         }
 
+        /// <summary>What loading the build's scene of that index makes (the roots it creates in it), as the program doing the engine's part knows the scene.</summary>
+        public static void SetBuildScene(int buildIndex, Action load) { SceneManager.s_BuildScenes[buildIndex] = load; }
+
         /// <summary>The live root GameObjects of all loaded scenes, in order (for printing the screen).</summary>
         public static GameObject[] GetRootGameObjects()
         {

@@ -4,16 +4,17 @@ namespace InGame
 {
     /// <summary>
     /// What a finished run brings home: its adventure result, the items of the baggage and which
-    /// of them were equipped (and cursed).
+    /// of them were equipped (and cursed), what it met and found for the galleries.
     /// </summary>
     public class DungeonResult
     {
-        public DungeonResult(AdventureResult adventureResult, Item[] baggageItems, int[] equippedItemIds, int[] cursedEquippedItemIds)
+        public DungeonResult(AdventureResult adventureResult, Item[] baggageItems, int[] equippedItemIds, int[] cursedEquippedItemIds, GalleryAchievement[] galleryAchievements)
         {
             AdventureResult = adventureResult;
             BaggageItems = baggageItems;
             EquippedItemIds = equippedItemIds;
             CursedEquippedItemIds = cursedEquippedItemIds;
+            GalleryAchievements = galleryAchievements;
         }
 
         public AdventureResult AdventureResult { get; private set; }
@@ -25,5 +26,7 @@ namespace InGame
         public int[] EquippedItemIds { get; private set; }
 
         public int[] CursedEquippedItemIds { get; private set; }
+
+        public GalleryAchievement[] GalleryAchievements { get; private set; }
     }
 }

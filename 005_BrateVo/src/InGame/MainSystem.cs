@@ -869,7 +869,7 @@ namespace InGame
             Setup(model, interruptionManager, replayManager, dungeonResultManager, ct);
             var master = Masters.GetDungeon(model.SelectedDungeonMasterId);
             var characterMaster = Masters.GetCharacter(model.SelectedCharacterMasterId);
-            CreateDungeon(master, characterMaster, new System.Random().Next(), model.SelectedFloorNumber);
+            CreateDungeon(master, characterMaster, UnityEngine.Random.Range(0, int.MaxValue), model.SelectedFloorNumber);
             _isStartFromCheckpoint = model.SelectedFloorNumber > 1;
             _playTimer = new PlayTimer(TimeSpan.Zero);
             DungeonItemFactory.ResetInstanceIds(model.BaggageItems.Select(e => e.Id).DefaultIfEmpty(0).Max());
@@ -1672,7 +1672,7 @@ namespace InGame
                     break;
                 case DungeonMenuType.ShowStatus:
                     var nextExp = MasterGetter.PlayerExpTable.GetExpRequipedToLevel(Player.LevelValue + 1) - Player.Exp;
-                    yield return Dialogs.ShowAsync(Factory.CreateDungeonCharacterStatus(Player, DungeonTurnCount, Math.Max(0, nextExp), _playTimer, BundlePath.GetHeaderCharacterImagePath(_dungeon.CharacterMaster.ImageId)));
+                    yield return Dialogs.ShowAsync(Factory.CreateDungeonCharacterStatus(Player, DungeonTurnCount, Math.Max(0, nextExp), _playTimer, _dungeon.CharacterMaster.Actor.PortraitPath));
                     break;
                 case DungeonMenuType.ShowMessageHistory:
                     yield return Dialogs.ShowAsync(Factory.CreateDungeonMessageHistory(_messageLog.History));
@@ -2054,7 +2054,7 @@ namespace InGame
             adventureResult.SetRepository(masters);
             return new DungeonResult(adventureResult, baggageItems,
                 equipped.Where(e => !e.IsCursed).Select(e => e.Id).ToArray(),
-                equipped.Where(e => e.IsCursed).Select(e => e.Id).ToArray());
+                equipped.Where(e => e.IsCursed).Select(e => e.Id).ToArray(), data.GalleryAchievements.EmptyIfNull().ToArray());
         }
 
         private static RewardItem ToRewardItem(Item item)

@@ -21,6 +21,7 @@ namespace TaskNavigation.GroupNavigation
         private readonly Subject<NavigationErrorArg> _error = new Subject<NavigationErrorArg>();
         private IPageNavigatorBase _current;
         private CancellationToken _ct;
+        private Task _running;
 
         /// <summary>
         /// Each navigator, before it runs.
@@ -32,6 +33,11 @@ namespace TaskNavigation.GroupNavigation
         public string CurrentGroupKey { get; private set; }
 
         public object CurrentPage => _current?.CurrentPage;
+
+        /// <summary>
+        /// A group is running: the navigation has neither closed nor failed since it was started.
+        /// </summary>
+        public bool IsRunning => _running?.IsCompleted == false;
 
         public void Add(string key, Type viewModelType, Func<object, IPageNavigatorBase> createNavigator)
         {
@@ -54,7 +60,7 @@ namespace TaskNavigation.GroupNavigation
         /// </summary>
         public void Start(PageGroup group, int? stateId)
         {
-            var task = RunAsync(group, null, stateId.HasValue ? new[] { stateId.Value } : null);
+            _running = RunAsync(group, null, stateId.HasValue ? new[] { stateId.Value } : null);
         }
 
         private async Task RunAsync(PageGroup group, object parameter, IEnumerable<int> stateStack)

@@ -7,10 +7,11 @@ namespace Game.Tests.Jobs
     public class StartTests
     {
         [Fact]
-        public void StartLeadsFromTheTitleToHomeWithTheWelcomeGiftFirst()
+        public void StartLeadsFromTheTitleToHomeWithItsHelpAndTheWelcomeGiftFirst()
         {
             GameDriver.Start();
             GameDriver.Click("_startButton");
+            GameDriver.Click(BrateVo.DotRike.TermDefinition.Common.Close);
             Assert.NotNull(GameDriver.Dialog<OneTimeGiftItemDialog>());
             GameDriver.Click("_closeButton");
             GameDriver.Click("_closeButton");

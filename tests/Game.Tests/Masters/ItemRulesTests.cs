@@ -17,6 +17,7 @@ namespace Game.Tests.Masters
             new ItemMaster(5, ItemCategoryType.Food, "Bread", order: 1),
             new ItemMaster(6, ItemCategoryType.Accessory, "Ring", order: 1),
             new ItemMaster(7, ItemCategoryType.Wand, "Wand", order: 1),
+            new ItemMaster(8, ItemCategoryType.Gold, "Gold", order: 1),
         }));
 
         [Fact]
@@ -50,6 +51,7 @@ namespace Game.Tests.Masters
         [InlineData(7, 5, "Wand[5]")]
         [InlineData(5, 3, "Bread")]
         [InlineData(1, 0, "Blade")]
+        [InlineData(8, 100, "100Gold")]
         public async Task DisplayNameShowsTheItemsValue(int itemMasterId, int value, string expected)
         {
             var masters = await LoadItemsAsync();

@@ -25,12 +25,13 @@ namespace Game.Tests.Masters
             Assert.Same(dungeon, masters.Dungeon.GetItem(1.ToIdentity()));
             Assert.Equal(new[] { 101, 102, 103 }, dungeon.FloorMaster.FloorIds);
             Assert.Equal(2, dungeon.DungeonRewards.Single().GiftMaster.Id);
-            Assert.Equal(masters.GetCharacter(1), dungeon.CharacterMaster.Single());
+            Assert.Equal(new[] { masters.GetCharacter(1), masters.GetCharacter(2) }, dungeon.CharacterMaster);
 
             // Setting masters, and products linked to what buying them gives.
             Assert.Same(masters.DungeonSettingMaster, masters.DungeonSettingMaster.BoostProductMaster.GameSettingMasterDungeon);
             Assert.Same(masters.HomeSettingMaster, masters.GetProduct(4).GameSettingMasterHome);
             Assert.Same(masters.GetShop(3), masters.GetProduct(2).ShopMaster);
+            Assert.Same(masters.GetCharacter(2), masters.GetProduct(7).CharacterMaster);
             Assert.Same(masters.ExpeditionSettingMaster.ExpeditionTicketMasters.Single(), masters.GetProduct(3).ExpeditionTicketMaster);
             Assert.IsType<OptionMenuPrivacyPolicy>(masters.OptionMenuSettingMaster.Items.Single(x => x.Discriminator == OptionMenuType.PrivacyPolicy));
 

@@ -43,6 +43,9 @@ namespace Game.Tests.Skills
             // Off the engine's thread, whose context would wait for the frames this call holds up.
             Task.Run(() => game.LoadMastersAsync(new MasterApi(MasterData.Core(MasterData.ShippedJson)), CancellationToken.None)).Wait();
             game.LoadSyncResult();
+            // The game's asset bundle, as MainScene loads it at the start.
+            var bundle = AssetBundleAssetLoader.InitializeAsync("dotrike");
+            Assert.True(EngineLoop.RunUntil(() => bundle.IsCompleted));
 
             // The scene's camera, which follows the player.
             new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();

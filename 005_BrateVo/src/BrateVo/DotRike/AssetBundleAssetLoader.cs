@@ -48,18 +48,20 @@ namespace BrateVo.DotRike
 
         public static bool IsContains(string path) => Find(path) != null;
 
+        /// <summary>
+        /// A path the bundle does not list is asked of it as it is (a real bundle gives null, the
+        /// engine stand-in's a blank placeholder); null before the bundle is loaded.
+        /// </summary>
         public static UnityEngine.Object Load(string path, Type type)
         {
-            var name = Find(path);
-            return name == null ? null : _manager.LoadAsset(_assetBundleName, name, type);
+            return _manager?.LoadAsset(_assetBundleName, Find(path) ?? path, type);
         }
 
         public static T Load<T>(string path) where T : UnityEngine.Object => (T)Load(path, typeof(T));
 
         public static T[] LoadAll<T>(string path)
         {
-            var name = Find(path);
-            return name == null ? new T[0] : _manager.LoadAssetAll(_assetBundleName, name, typeof(T)).OfType<T>().ToArray();
+            return _manager?.LoadAssetAll(_assetBundleName, Find(path) ?? path, typeof(T))?.OfType<T>().ToArray() ?? new T[0];
         }
     }
 }

@@ -182,6 +182,9 @@ namespace TaskNavigation.Navigatables.Dialogs
 			object dataContext,
 			DialogCreationOptions? options = null)
 		{
+			// Built in one assembly with its callers, a message alone binds here instead of to the
+			// extension that shows it in the common dialog: it goes there.
+			if (dataContext is string message) return DialogGroupExtensions.ShowAsync(this, message, options);
 			return ShowAsync(dataContext, CancellationToken.None, options);
 		}
 		internal Task ShowAsync(

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using GeneratedCommon.Api;
@@ -35,6 +36,13 @@ namespace BrateVo.DotRike.Pages
 		/// </summary>
 		[SerializeField]
 		private TextAsset _serverData = null;
+
+		/// <summary>
+		/// The answers of the game's server that differ by language, each named after its language
+		/// as LocalizationManager names a language's resources ("en"); the universal one has none.
+		/// </summary>
+		[SerializeField]
+		private TextAsset[] _languageServerData = null;
 
 		[SerializeField]
 		private RectTransform _upperPanel = null;
@@ -112,16 +120,51 @@ namespace BrateVo.DotRike.Pages
 			this.SetDataBagValue(new ReviewManager(_game));
 		}
 
+		/// <summary>
+		/// The master API of a language's own answers; null for a language without any.
+		/// </summary>
+		IMasterApi GetLanguageMasterApi(LanguageCode code)
+		{
+			var data = _languageServerData?.FirstOrDefault(x => x.name == code.ToString().ToLower());
+			return data == null ? null : new MasterApi(new ApiCore(new DummyJsonApiClient(data.text), null, false));
+		}
+
 		public CancellationToken GetPageNavigationToken()
 		{
 			return (GroupNavigator.CurrentPage as NavigatableViewBase)?.NavigationToken ?? CancellationToken.None;
 		}
 
+		bool _isShowingError;
+
+		/// <summary>
+		/// Shows an error in the error dialog (one at a time; a cancellation is none). When it ended
+		/// the page navigation, the game goes back to the title, as the message says; otherwise it
+		/// goes on where it was.
+		/// </summary>
+		async Task ShowErrorAsync(Exception error, PageGroupNavigator navigator)
+		{
+			if (_isShowingError || error.GetBaseException() is OperationCanceledException) return;
+			_isShowingError = true;
+			var ended = !navigator.IsRunning;
+			var message = ended ? TermDefinition.Common.UnexpectedErrorMessage : error.GetBaseException().Message;
+			var model = this.GetDataBagValue<DialogModelFactory>().CreateError(TermDefinition.Common.Error, message, TermDefinition.Common.Close);
+			await this.GetDataBagValue<DialogGroup>().ShowAsync<bool>(model);
+			_isShowingError = false;
+			if (ended) navigator.Start(navigator.FindItem(typeof(StartupTitlePageModel)), null);
+		}
+
 		protected override async Task InitializeNavigator(PageGroupNavigator navigator)
 		{
+			// The game's asset bundle, from which the pages and the dungeon load their art.
+			await AssetBundleAssetLoader.InitializeAsync("dotrike");
 			// A failed navigation is reported to the application, which the root element logs.
 			Disposables.Add(navigator.Error.Subscribe(e => Application.Current.ReportUnhandledException(e.Exception)));
-			var startupTitle = new StartupTitleGroupModel(_game, LocalizationManager, new StartupApi(_api), new MasterApi(_api));
+			// An error that reaches the application (from any thread) is shown in the error dialog, on
+			// the main thread once the work that reported it is over, and the game goes on.
+			var mainThread = SynchronizationContext.Current;
+			Disposables.Add(Application.Current.UnhandledException.Subscribe(e => mainThread.Post(_ => ShowErrorAsync(e, navigator)
+				.ContinueWith(t => Debug.LogException(t.Exception), TaskContinuationOptions.OnlyOnFaulted), null)));
+			var startupTitle = new StartupTitleGroupModel(_game, LocalizationManager, new StartupApi(_api), new MasterApi(_api), GetLanguageMasterApi);
 			navigator.Add(nameof(StateMachineKeys.StartupTitle), typeof(StartupTitlePageModel), _ => new StartupTitleNavigator(startupTitle));
 			navigator.Add(nameof(StateMachineKeys.Home), typeof(HomePageModel), p =>
 			{
@@ -133,10 +176,10 @@ namespace BrateVo.DotRike.Pages
 				AddMasterServices();
 				return new DungeonNavigator(p as DungeonGroupModel ?? new DungeonGroupModel(_game));
 			});
-			navigator.Add(nameof(StateMachineKeys.Ranch), typeof(RanchPageModel), _ =>
+			navigator.Add(nameof(StateMachineKeys.Ranch), typeof(RanchPageModel), p =>
 			{
 				AddMasterServices();
-				return new RanchNavigator(new RanchGroupModel(_game));
+				return new RanchNavigator(p as RanchGroupModel ?? new RanchGroupModel(_game));
 			});
 
 			// A page opened alone starts its group without the title, so the title's start-up is

@@ -66,12 +66,16 @@ namespace BrateVo.DotRike.Pages.Dungeon
 		}
 
 		/// <summary>
-		/// The bag the run brings home becomes the player's, the adventure result joins the
-		/// ranking and is reported to the platform's leaderboards.
+		/// The bag the run brings home becomes the player's, and the gold it carried unless it
+		/// ended in defeat (saved or not) or retreat; what it met and found joins the galleries;
+		/// the adventure result joins the ranking and is reported to the platform's leaderboards.
 		/// </summary>
 		public bool SaveAdventureResult(DungeonResult result, SocialController socialController)
 		{
 			_groupModel.ItemModel.ResetBaggage(result.BaggageItems, result.EquippedItemIds);
+			if (result.ResultType != DungeonResultType.GameOver && result.ResultType != DungeonResultType.Salvation && result.ResultType != DungeonResultType.Retreat)
+				_groupModel.ItemModel.AddGold(result.AdventureResult.Gold);
+			_groupModel.GalleryModel.AddAchievements(result.GalleryAchievements);
 			if (!DungeonModel.SaveAdventureResult(result.AdventureResult)) return false;
 			socialController.ReportDungeonResult(result.AdventureResult);
 			return true;

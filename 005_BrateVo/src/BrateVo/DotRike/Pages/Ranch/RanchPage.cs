@@ -57,6 +57,8 @@ namespace BrateVo.DotRike.Pages.Ranch
 
         Type IDataContextType.DataContextType => typeof(RanchPageModel);
 
+        protected override Type ViewModelType => typeof(RanchPageModel);
+
         /// <summary>
         /// ViewModel
         /// </summary>

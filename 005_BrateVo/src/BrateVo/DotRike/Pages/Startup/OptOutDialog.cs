@@ -159,7 +159,7 @@ namespace BrateVo.DotRike.Pages.Startup
             {
                 // On failure the task completes only after the player dismisses the message, so
                 // the follow-up status fetch waits for it.
-                this.GetDialogGroup().ShowAsync(string.Format("Failed to get data privacy page URL: {0}", reason), ct)
+                this.GetDialogGroup().ShowAsync(string.Empty, string.Format("Failed to get data privacy page URL: {0}", reason), ct)
                     .OnSuccess(() => tcs.TrySetResult(null))
                     .FireAndForget();
             };

@@ -46,9 +46,12 @@ namespace BrateVo.DotRike.Pages.Startup
 					switch (navigationType)
 					{
 						case NavigationType.Refresh:
-							// Shows the title again, loading everything anew.
-							return new TransitionKey(StartupTitleVisualState.Title);
+							// Shows the title again, loading everything anew: a new group, since the
+							// same state would keep the page and its model.
+							return new TransitionKey(nameof(StateMachineKeys.StartupTitle));
 						case NavigationType.Dungeon:
+							// Goes on with the suspended run.
+							return new TransitionKey(nameof(StateMachineKeys.Dungeon), GroupModel.CreateContinuedDungeonGroupModel());
 						case NavigationType.Tutorial:
 						case NavigationType.Opening:
 						case NavigationType.Ending:

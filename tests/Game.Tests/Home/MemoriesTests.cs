@@ -1,0 +1,96 @@
+using System.Linq;
+using BrateVo.DotRike;
+using BrateVo.DotRike.Pages;
+using BrateVo.DotRike.Pages.Home;
+using UnityEngine;
+using Xunit;
+using static Game.Tests.Jobs.GameDriver;
+using DungeonDriver = Game.Tests.DungeonRun.DungeonDriver;
+
+namespace Game.Tests.Home
+{
+    /// <summary>
+    /// The memories of Home (records of runs, galleries, play record, achievements and
+    /// leaderboards), as the start runs them.
+    /// </summary>
+    [Collection("Engine")]
+    public class MemoriesTests
+    {
+        [Fact]
+        public void TheMemoriesShowTheRecordsGalleriesAndPlayRecordOfANewPlayer()
+        {
+            Start();
+            ToHome();
+            Click(TermDefinition.MemoriesDialog.Title);
+            Assert.NotNull(Dialog<MemoriesDialog>());
+
+            Click(TermDefinition.HomePage.Ranking);
+            Assert.Contains(TermDefinition.RankingSelectionDialog.Empty, Screen());
+            Click(TermDefinition.Common.Close);
+            Click(TermDefinition.AdventureResultSelectionDialog.History);
+            Assert.Contains(TermDefinition.AdventureResultSelectionDialog.NoAdventureResultsFoundMessage, Screen());
+            Click(TermDefinition.Common.Close);
+
+            // A monster never met is not shown.
+            Click(TermDefinition.GallerySelectionDialog.EnemyGallery);
+            Assert.Contains("？？？", Screen());
+            Click("001");
+            Assert.Contains(TermDefinition.GallerySelectionDialog.UnacquiredEnemy, Screen());
+            Click(TermDefinition.Common.Close);
+            Click(TermDefinition.Common.Close);
+
+            // The play record lists the gallery's reward and the count it needs.
+            Click(TermDefinition.MemoriesDialog.BattleRecord);
+            Assert.NotNull(Dialog<PlayRecordDialog>());
+            Assert.Contains("ギャラリーのごほうび", Screen());
+            Assert.Contains(string.Format(TermDefinition.PlayRecordGalleryRewardContent.AchievementCountFormat, 2), Screen());
+            Click(TermDefinition.Common.Close);
+
+            // The platform's achievements sign the local player in.
+            Click(TermDefinition.RankingSelectionDialog.Achievement);
+            Assert.True(RunUntil(() => Social.localUser.authenticated));
+            Click(TermDefinition.RankingSelectionDialog.Leaderbord);
+            Assert.NotNull(Dialog<MemoriesDialog>());
+            Click(TermDefinition.Common.Close);
+            Assert.Null(Dialog<MemoriesDialog>());
+            Assert.Empty(EngineLoop.Errors);
+        }
+
+        /// <summary>
+        /// A run given up after a fight joins the dungeon's ranking and the history, and the monster
+        /// fought joins the gallery, whose detail then shows it.
+        /// </summary>
+        [Fact]
+        public void ARunGivenUpJoinsTheRankingAndTheHistoryAndItsMonsterTheGallery()
+        {
+            var sys = DungeonDriver.EnterFirstFloor();
+            var enemy = sys.GetEnemies().First();
+            DungeonDriver.WalkTo(enemy.Loc);
+            Assert.DoesNotContain(enemy, sys.GetEnemies());
+            Click("_menuButton");
+            Click(TermDefinition.DungeonMenuDialog.GiveUp);
+            Click(TermDefinition.Common.Ok);
+            Click(TermDefinition.Common.Ok);
+            Assert.True(RunUntil(() => Dialog<AdventureResultSelectionDialog>() != null, 60));
+            DungeonDriver.CloseDialogs();
+            Assert.True(RunUntil(() => Find(TermDefinition.MemoriesDialog.Title) != null, 60));
+            DungeonDriver.CloseDialogs();
+
+            Click(TermDefinition.MemoriesDialog.Title);
+            Click(TermDefinition.HomePage.Ranking);
+            Click("はじまりの洞窟");
+            Assert.Contains("はじまりの洞窟の1Fから", Screen());
+            Click(TermDefinition.Common.Close);
+            Click(TermDefinition.Common.Close);
+            Click(TermDefinition.AdventureResultSelectionDialog.History);
+            Assert.Contains("はじまりの洞窟の1Fから", Screen());
+            Click(TermDefinition.Common.Close);
+
+            Click(TermDefinition.GallerySelectionDialog.EnemyGallery);
+            Assert.Contains("1/3", Screen());
+            Click(enemy.Master.Name);
+            Assert.NotNull(Dialog<EnemyGalleryDetailDialog>());
+            Assert.Contains(enemy.Master.Description, Screen());
+        }
+    }
+}
