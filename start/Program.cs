@@ -36,11 +36,22 @@ static class Program
         Console.WriteLine(last);
 
         string line;
+        string held = null;
         while ((line = Console.ReadLine()) != null)
         {
+            if (held != null) EngineLoop.ReleaseButton(held);
+            held = null;
             line = line.Trim();
             if (line.Length == 0) continue;
             if (line == "quit") break;
+            // A pad button before the rest of the line is held while the rest is done (B held
+            // with a direction dashes, Y held only turns).
+            if (line.StartsWith("Fire") && line.Contains(' '))
+            {
+                held = line.Substring(0, line.IndexOf(' '));
+                line = line.Substring(held.Length).Trim();
+                EngineLoop.PressButton(held);
+            }
             s_MessagesBefore = EngineLoop.GetRootGameObjects().SelectMany(x => x.GetComponentsInChildren<MessageLog>()).Sum(x => x.History.Count());
 
             if (line.StartsWith("click "))

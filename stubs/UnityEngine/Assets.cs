@@ -284,6 +284,13 @@ namespace UnityEngine
                 if (ft.IsArray || SerializationRules.IsList(ft))
                 {
                     var array = BlankArray(ft.IsArray ? ft.GetElementType() : ft.GetGenericArguments()[0], target.GetType(), f.Name, path + "." + f.Name, owner);
+                    // The elements of an array of serializable structs are filled in place, as a struct field is.
+                    for (var i = 0; i < array.Length && depth < MaxDepth && IsStruct(array.GetType().GetElementType()); i++)
+                    {
+                        var element = array.GetValue(i);
+                        Fill(element, owner, depth + 1, chain, path + "." + f.Name);
+                        array.SetValue(element, i);
+                    }
                     f.SetValue(target, ft.IsArray ? array : Activator.CreateInstance(ft, array));
                     if (depth < MaxDepth)
                         foreach (var element in array.OfType<Component>().Select(x => x.gameObject).Concat(array.OfType<GameObject>())) FillObject(element, depth + 1, chain, path + "." + f.Name);

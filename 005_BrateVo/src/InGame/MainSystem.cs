@@ -1354,6 +1354,14 @@ namespace InGame
                     {
                         Player.SortItems();
                     }
+                    // An act on an item shows the bag as the player chose from it, in its replay form.
+                    var item = record.ItemId != 0 ? Player.GetItem(record.ItemId) : null;
+                    var foot = FindFieldItem(Player.Loc);
+                    var isFootAct = record.Type == PlayerActType.UseFootItem || record.Type == PlayerActType.ThrowFootItem || record.Type == PlayerActType.TakeFootItem;
+                    if (!_replayManager.IsSkipping && (item != null || (isFootAct && foot != null)))
+                    {
+                        yield return Dialogs.ShowAsync(Factory.CreateDungeonItemSelectionReplay(Player, item ?? foot.Item, foot == null ? null : foot.Item));
+                    }
                 }
                 while (!AddActByRecord(record));
                 yield break;
@@ -1374,7 +1382,7 @@ namespace InGame
                 var command = _keyPad.TakeCommand();
                 Dir dir;
                 var hasDir = _keyPad.TryGetDirection(out dir);
-                _isDashing = _keyPad.IsDash && hasDir;
+                _isDashing = _keyPad.IsDash && hasDir && !OptionModel.IsDashModeDisabled;
                 if (command == KeyPad.Command.Menu)
                 {
                     yield return ShowMenu();
@@ -1533,6 +1541,12 @@ namespace InGame
                         return false;
                     AddPlayerAct(new ActPlayerUseFootItem(Player, foot, item));
                     return true;
+                case PlayerActType.IdentifyFootItemByOwnItem:
+                    if (foot == null || item == null)
+                        return false;
+                    _usedItems.Add(item.ToItem());
+                    AddPlayerAct(new ActPlayerUseItem(Player, item, foot.Item), record);
+                    return true;
                 case PlayerActType.ThrowFootItem:
                     if (foot == null)
                         return false;
@@ -1564,8 +1578,9 @@ namespace InGame
         private void AddMove(Dir dir)
         {
             var next = Player.Loc.Forward(dir);
-            var duration = _isDashing ? Config.GetWalkingDuration(WalkingMode.Dash) : Config.WalkingDuration;
-            AddPlayerAct(new ActPlayerMove(Player, dir, duration));
+            // The enemies' moves of the turn take the player's pace (ActEnemyMove reads it).
+            Config.WalkingDuration = Config.GetWalkingDuration(_isDashing ? WalkingMode.Dash : WalkingMode.Walking);
+            AddPlayerAct(new ActPlayerMove(Player, dir, Config.WalkingDuration));
             var trap = FindFieldTrap(next);
             if (trap != null)
                 _actUpdater.Add(new ActPlayerFireTrap(Player, trap));
@@ -1830,7 +1845,7 @@ namespace InGame
                     var scroll = Player.FindItem(SkillType.IdentifyItem);
                     if (scroll != null)
                         AddActByRecord(foot != null
-                            ? new PlayerActRecord(PlayerActType.ApplyOwnItemByFootItem, Player.Dir, scroll.Id)
+                            ? new PlayerActRecord(PlayerActType.IdentifyFootItemByOwnItem, Player.Dir, scroll.Id)
                             : new PlayerActRecord(PlayerActType.ApplyOwnItemByOwnItem, Player.Dir, scroll.Id, item.Id));
                     break;
             }

@@ -18,10 +18,18 @@ namespace InGame
             sys.Play(SoundEffects.EnemyAttackSwing);
             yield return player.ActionAttack(player.Dir, player.Position);
 
+            var oldLevel = player.LevelValue;
             var damage = CalcDamage(player, target, sys.Random);
             sys.Msg.Damage(player, target, damage, false);
             sys.PlaySeDamage(target, false);
             yield return Proc.DirectDamage(player, target, damage, false, CauseType.ItemWeapon, sys);
+            // A kill gives its experience through DieIf: a new level is told as after a reflected kill.
+            if (oldLevel < player.LevelValue)
+            {
+                sys.Message(string.Format(TermDefinition.DungeonPage.LevelUpMessageFormat, player.Name, player.LevelValue));
+                sys.Play(SoundEffects.PlayerLevelUp);
+                yield return player.ActionLevelUp();
+            }
             sys.PassiveEnemyActionIf();
         }
 

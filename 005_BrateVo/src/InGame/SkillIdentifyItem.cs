@@ -1,3 +1,4 @@
+using System.Collections;
 using BrateVo.DotRike;
 
 namespace InGame
@@ -14,6 +15,17 @@ namespace InGame
         public override SkillExecuteType SkillExecuteType
         {
             get { return SkillExecuteType.TargetSelection; }
+        }
+
+        /// <summary>
+        /// The picked item is identified and its true name told.
+        /// </summary>
+        public override IEnumerator Use(CharacterBase sender, DungeonItem targetItem, MainSystem sys)
+        {
+            var oldName = MessageManager.MessageItemName(targetItem);
+            ((Player)sender).IdentifyItemDirectly(targetItem);
+            sys.Message(string.Format(TermDefinition.DungeonPage.IdentifyMessageFormat, oldName, targetItem.TrueName));
+            yield break;
         }
     }
 }

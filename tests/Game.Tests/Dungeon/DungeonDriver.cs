@@ -19,11 +19,12 @@ namespace Game.Tests.DungeonRun
         public static MainSystem System => UnityEngine.Object.FindObjectOfType<MainSystem>();
 
         /// <summary>
-        /// From a new start to Home (its arrival dialogs closed), the dungeon button, the cave.
+        /// From a new start to Home (its arrival dialogs closed), the dungeon button, the cave;
+        /// serverData, if given, changes the server's answers (as GameDriver.Start).
         /// </summary>
-        public static void ToDungeonSelection()
+        public static void ToDungeonSelection(System.Func<string, string> serverData = null)
         {
-            GameDriver.Start();
+            GameDriver.Start(serverData: serverData);
             GameDriver.Click("_startButton");
             CloseDialogs();
             GameDriver.Click(TermDefinition.HomePage.Dungeon);
@@ -34,9 +35,9 @@ namespace Game.Tests.DungeonRun
         /// <summary>
         /// Into the first floor with the character chosen, its entrance help closed.
         /// </summary>
-        public static MainSystem EnterFirstFloor()
+        public static MainSystem EnterFirstFloor(System.Func<string, string> serverData = null)
         {
-            ToDungeonSelection();
+            ToDungeonSelection(serverData);
             GameDriver.Click(TermDefinition.DungeonConfirmationDialog.GoDungeon);
             GameDriver.RunUntil(() => System?.Floor != null);
             CloseDialogs();
@@ -58,6 +59,9 @@ namespace Game.Tests.DungeonRun
         /// </summary>
         public static void Pad(string name)
         {
+            // A floor's drama (its boss met on arrival) hides the key pad until it is skipped.
+            GameDriver.RunUntil(() => System.KeyPad.gameObject.activeInHierarchy || GameDriver.Find(TermDefinition.DramaView.Skip) != null);
+            if (!System.KeyPad.gameObject.activeInHierarchy) GameDriver.Click(TermDefinition.DramaView.Skip);
             UnityEngine.EngineLoop.Click(System.KeyPad.GetComponentsInChildren<UnityEngine.UI.Button>().First(x => x.name == name).gameObject);
             GameDriver.Settle();
         }

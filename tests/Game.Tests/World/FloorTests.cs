@@ -95,7 +95,7 @@ namespace Game.Tests.World
 
             Assert.True(setting.IsFixedFloor);
             Assert.Equal((new Loc(7, 8), new Loc(1, 1)), (floor.StairsLoc, mapData.PlayerLoc.Value));
-            Assert.Equal(new[] { (2, new Loc(3, 5)), (1, new Loc(7, 3)) }, reader.ReadEnemyDataArray());
+            Assert.Equal(new[] { (4, new Loc(3, 5)), (5, new Loc(7, 3)), (6, new Loc(5, 6)) }, reader.ReadEnemyDataArray());
             Assert.True(floor.Map.IsWaterCell(new Loc(4, 4)) && floor.IsWallCell(new Loc(2, 2)));
             Assert.Subset(Reach(floor, mapData.PlayerLoc.Value), new HashSet<Loc>(floor.CollectRoomCellLocs()));
         }
