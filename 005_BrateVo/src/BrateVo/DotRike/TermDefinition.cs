@@ -1052,7 +1052,7 @@ namespace BrateVo.DotRike
 
         public static class OptOutDialog
         {
-            public static string DescriptionFormat { get { try { return TermDefinition.Get("OptOutDialog.DescriptionFormat"); }catch { return "データ収集の停止: {0}"; } } }
+            public static string DescriptionFormat { get { try { return TermDefinition.Get("OptOutDialog.DescriptionFormat"); }catch { return "データの収集: {0}"; } } }
             public static string OptOut { get { try { return TermDefinition.Get("OptOutDialog.OptOut"); }catch { return "データの収集を停止する"; } } }
         }
 
