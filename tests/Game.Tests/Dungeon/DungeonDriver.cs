@@ -16,17 +16,19 @@ namespace Game.Tests.DungeonRun
         /// <summary>The key pad's direction buttons, by Dir (N, NE, E, SE, S, SW, W, NW).</summary>
         static readonly string[] PadButtons = { "_upButton", "_upRightButton", "_rightButton", "_downRightButton", "_downButton", "_downLeftButton", "_leftButton", "_upLeftButton" };
 
-        public static MainSystem System => UnityEngine.Object.FindObjectOfType<MainSystem>();
+        /// <summary>
+        /// The newest dungeon page's (a page the navigation has left stays in the tests' host).
+        /// </summary>
+        public static MainSystem System => UnityEngine.EngineLoop.GetRootGameObjects().SelectMany(x => x.GetComponentsInChildren<MainSystem>()).LastOrDefault();
 
         /// <summary>
-        /// From a new start to Home (its arrival dialogs closed), the dungeon button, the cave;
+        /// From a new start to Home (the opening and the tutorial first, Home's arrival dialogs closed), the dungeon button, the cave;
         /// serverData, if given, changes the server's answers (as GameDriver.Start).
         /// </summary>
         public static void ToDungeonSelection(System.Func<string, string> serverData = null)
         {
             GameDriver.Start(serverData: serverData);
-            GameDriver.Click("_startButton");
-            CloseDialogs();
+            GameDriver.ToHome();
             GameDriver.Click(TermDefinition.HomePage.Dungeon);
             GameDriver.Click("はじまりの洞窟");
             GameDriver.Click(TermDefinition.Common.Confirmation);

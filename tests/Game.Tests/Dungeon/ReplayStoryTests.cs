@@ -47,7 +47,7 @@ namespace Game.Tests.DungeonRun
         {
             GameDriver.Start();
             var lines = WalkLines();
-            Play(lines.Take(lines.ToList().IndexOf("click スキップ")).ToArray());
+            Play(lines.Take(lines.ToList().LastIndexOf("click スキップ")).ToArray());
             var sys = DungeonDriver.System;
             Assert.Equal(3, sys.FloorNumber);
             Assert.True(GameDriver.RunUntil(() => GameDriver.Find(TermDefinition.DramaView.Skip) != null), GameDriver.Screen());
@@ -74,7 +74,7 @@ namespace Game.Tests.DungeonRun
         {
             var dataDir = GameDriver.Start();
             var lines = WalkLines().ToList();
-            lines.InsertRange(lines.IndexOf("click スキップ") + 1, new[] { "Fire3", "click 木の剣", "click " + TermDefinition.Common.RemoveEquipment, "Fire3", "click 木の剣", "click 装備" });
+            lines.InsertRange(lines.LastIndexOf("click スキップ") + 1, new[] { "Fire3", "click 木の剣", "click " + TermDefinition.Common.RemoveEquipment, "Fire3", "click 木の剣", "click 装備" });
             Play(lines.ToArray());
             var sys = DungeonDriver.System;
             var (floor, loc, turns) = (sys.FloorNumber, sys.Player.Loc, sys.DungeonTurnCount);
@@ -83,7 +83,7 @@ namespace Game.Tests.DungeonRun
             EngineLoop.Click(GameDriver.Find(TermDefinition.AdventureResultDetailDialog.Replay));
             Assert.True(GameDriver.RunUntil(() => GameDriver.Dialog<DungeonItemSelectionReplayDialog>() != null && GameDriver.Screen().Contains("木の剣"), 60), GameDriver.Screen() + GameDriver.Errors());
             Assert.True(GameDriver.RunUntil(() => GameDriver.Find(TermDefinition.MemoriesDialog.Title) != null, 60), GameDriver.Screen() + GameDriver.Errors());
-            var replay = EngineLoop.GetRootGameObjects().SelectMany(x => x.GetComponentsInChildren<MainSystem>()).Single(x => x != sys);
+            var replay = EngineLoop.GetRootGameObjects().SelectMany(x => x.GetComponentsInChildren<MainSystem>()).Last();
             Assert.Equal((floor, loc, turns), (replay.FloorNumber, replay.Player.Loc, replay.DungeonTurnCount));
 
             foreach (var file in Directory.GetDirectories(dataDir, "DungeonReplay", SearchOption.AllDirectories).SelectMany(Directory.GetFiles))

@@ -27,6 +27,7 @@ namespace Game.Tests.Home
         {
             var dir = Start();
             Click("_startButton");
+            PlayOpeningAndTutorial();
             Assert.Contains("ここはおうちです。", Screen());
             Click(TermDefinition.Common.Close);
             Assert.Contains("はじめてのおくりもの", Screen());

@@ -24,11 +24,12 @@ namespace Game.Tests.Home
             Click(TermDefinition.MemoriesDialog.Title);
             Assert.NotNull(Dialog<MemoriesDialog>());
 
+            // A new player's only run: the tutorial.
             Click(TermDefinition.HomePage.Ranking);
-            Assert.Contains(TermDefinition.RankingSelectionDialog.Empty, Screen());
+            Assert.Contains("チュートリアル", Screen());
             Click(TermDefinition.Common.Close);
             Click(TermDefinition.AdventureResultSelectionDialog.History);
-            Assert.Contains(TermDefinition.AdventureResultSelectionDialog.NoAdventureResultsFoundMessage, Screen());
+            Assert.Contains("チュートリアル", Screen());
             Click(TermDefinition.Common.Close);
 
             // A monster never met is not shown.

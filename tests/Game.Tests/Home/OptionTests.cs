@@ -63,7 +63,7 @@ namespace Game.Tests.Home
         }
 
         [Fact]
-        public void TheEndingPlaysOnTheDungeonPageAndLeadsBackHome()
+        public void TheEndingAndTheOpeningPlayOnTheDungeonPageAndLeadBackHome()
         {
             Start();
             ToHome();
@@ -72,6 +72,14 @@ namespace Game.Tests.Home
             Assert.True(RunUntil(() => Screen().Contains("エンディング") && Dialog<OptionMenuDialog>() == null));
             Click(TermDefinition.DramaView.Skip);
             Assert.True(RunUntil(() => Find(TermDefinition.HomePage.Expedition) != null));
+            Settle();
+
+            // The opening leads into the tutorial again, and its clear back Home.
+            Click(TermDefinition.OptionMenuDialog.Title);
+            Click("オープニングを見る");
+            Assert.True(RunUntil(() => Find(TermDefinition.DramaView.Skip) != null));
+            PlayOpeningAndTutorial();
+            Assert.True(RunUntil(() => Find(TermDefinition.HomePage.Expedition) != null), Screen());
             Settle();
             Assert.Null(Dialog<ErrorDialog>());
             Assert.Empty(EngineLoop.Errors);

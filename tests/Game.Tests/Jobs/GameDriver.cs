@@ -63,17 +63,33 @@ namespace Game.Tests.Jobs
         }
 
         /// <summary>
-        /// Starts the game on the title's START and closes what Home shows on arrival (its help the
-        /// first time, the gifts not received yet), one dialog after the other.
+        /// Starts the game on the title's START (a new player's opening and tutorial first) and
+        /// closes what Home shows on arrival (its help the first time, the gifts not received yet),
+        /// one dialog after the other.
         /// </summary>
         public static void ToHome()
         {
             Click("_startButton");
-            // The title leaves first (a slow settle may see it still there).
-            RunUntil(() => Find("_startButton") == null);
+            // The title leaves first (a slow settle may see it still there): for the opening, or Home.
+            RunUntil(() => Find(BrateVo.DotRike.TermDefinition.DramaView.Skip) != null || MainScene.Current.GroupNavigator.CurrentPage is BrateVo.DotRike.Pages.Home.HomePage);
+            if (Find(BrateVo.DotRike.TermDefinition.DramaView.Skip) != null) PlayOpeningAndTutorial();
             Settle();
             while (Dialog<DialogBase>() != null)
                 Click(Dialog<BrateVo.DotRike.Pages.Home.OneTimeGiftItemDialog>() != null ? "_closeButton" : BrateVo.DotRike.TermDefinition.Common.Close);
+        }
+
+        /// <summary>
+        /// A new player's opening, skipped, and the tutorial it leads into: its floor walked to the
+        /// stairs, down them, the clear's result dialogs closed; Home's arrival comes next.
+        /// </summary>
+        public static void PlayOpeningAndTutorial()
+        {
+            Click(BrateVo.DotRike.TermDefinition.DramaView.Skip);
+            RunUntil(() => DungeonRun.DungeonDriver.System?.FloorNumber == 1);
+            DungeonRun.DungeonDriver.WalkTo(DungeonRun.DungeonDriver.System.Floor.StairsLoc);
+            Click("はい");
+            Click(BrateVo.DotRike.TermDefinition.Common.Close);
+            Click(BrateVo.DotRike.TermDefinition.Common.Close);
         }
 
         static void SetField(object target, Type type, string name, object value)

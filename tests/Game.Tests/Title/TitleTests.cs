@@ -37,7 +37,10 @@ namespace Game.Tests.Title
         [Fact]
         public void TitleSettingsSaveTheGameToTheCloudAndRestoreIt()
         {
+            // The cloud takes a game whose tutorial is cleared.
             var dir = Start();
+            ToHome();
+            Start(dir);
             Click("_settingButton");
             // Nothing to restore before a save.
             Click("クラウドから復帰する");

@@ -37,5 +37,13 @@ namespace BrateVo.DotRike.Pages.Startup
 		{
 			return new DungeonGroupModel(_game);
 		}
+
+		/// <summary>
+		/// The opening, played before the tutorial.
+		/// </summary>
+		public DungeonGroupModel CreateOpeningDungeonGroupModel()
+		{
+			return DungeonGroupModel.CreateModelForOpening(_game);
+		}
 	}
 }

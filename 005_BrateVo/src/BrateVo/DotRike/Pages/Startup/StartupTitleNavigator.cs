@@ -52,8 +52,10 @@ namespace BrateVo.DotRike.Pages.Startup
 						case NavigationType.Dungeon:
 							// Goes on with the suspended run.
 							return new TransitionKey(nameof(StateMachineKeys.Dungeon), GroupModel.CreateContinuedDungeonGroupModel());
-						case NavigationType.Tutorial:
 						case NavigationType.Opening:
+							// The opening, which leads into the tutorial.
+							return new TransitionKey(nameof(StateMachineKeys.Dungeon), GroupModel.CreateOpeningDungeonGroupModel());
+						case NavigationType.Tutorial:
 						case NavigationType.Ending:
 							return new TransitionKey(nameof(StateMachineKeys.Dungeon));
 					}

@@ -12,8 +12,8 @@ namespace BrateVo.DotRike.Pages.Startup
 	/// <summary>
 	/// The title: before it is shown it asks the server where it is and which master version it
 	/// serves, loads the masters into the game, settles the language (whose own terms take the
-	/// place of the universal ones) and reads the saved game. Start leads on to the home, or to the
-	/// suspended run.
+	/// place of the universal ones) and reads the saved game. Start leads on to the home, to the
+	/// suspended run, or to the opening and the tutorial before the tutorial is cleared.
 	/// </summary>
 	public class StartupTitlePageModel : IAsyncInitializable
 	{
@@ -81,8 +81,9 @@ namespace BrateVo.DotRike.Pages.Startup
 		}
 
 		/// <summary>
-		/// Home, or the suspended run when the player goes on with it.
+		/// The suspended run when the player goes on with it; else the opening (which leads into the
+		/// tutorial) until the tutorial is cleared, then Home.
 		/// </summary>
-		internal NavigationType Start(bool continuesSuspendedRun) => continuesSuspendedRun ? NavigationType.Dungeon : NavigationType.Forward;
+		internal NavigationType Start(bool continuesSuspendedRun) => continuesSuspendedRun ? NavigationType.Dungeon : !_game.DungeonModel.IsTutorialCleared ? NavigationType.Opening : NavigationType.Forward;
 	}
 }
