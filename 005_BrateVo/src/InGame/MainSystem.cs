@@ -872,8 +872,8 @@ namespace InGame
             CreateDungeon(master, characterMaster, UnityEngine.Random.Range(0, int.MaxValue), model.SelectedFloorNumber);
             _isStartFromCheckpoint = model.SelectedFloorNumber > 1;
             _playTimer = new PlayTimer(TimeSpan.Zero);
-            DungeonItemFactory.ResetInstanceIds(model.BaggageItems.Select(e => e.Id).DefaultIfEmpty(0).Max());
-            _initialItemIdCounter = model.BaggageItems.Select(e => e.Id).DefaultIfEmpty(0).Max();
+            _initialItemIdCounter = model.LastItemId;
+            DungeonItemFactory.ResetInstanceIds(_initialItemIdCounter);
             CreateNewPlayer(characterMaster, Math.Max(1, model.PlayerLevel));
             if (master.CanBringItem)
             {

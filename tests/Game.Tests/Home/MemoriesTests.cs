@@ -74,6 +74,8 @@ namespace Game.Tests.Home
             Click(TermDefinition.Common.Ok);
             Assert.True(RunUntil(() => Dialog<AdventureResultSelectionDialog>() != null, 60));
             DungeonDriver.CloseDialogs();
+            Assert.True(RunUntil(() => Dialog<AdventureResultSelectionDialog>() != null, 60));
+            DungeonDriver.CloseDialogs();
             Assert.True(RunUntil(() => Find(TermDefinition.MemoriesDialog.Title) != null, 60));
             DungeonDriver.CloseDialogs();
 
@@ -92,6 +94,38 @@ namespace Game.Tests.Home
             Click(enemy.Master.Name);
             Assert.NotNull(Dialog<EnemyGalleryDetailDialog>());
             Assert.Contains(enemy.Master.Description, Screen());
+        }
+
+        /// <summary>
+        /// Every kind of item a run found joins its gallery at Home (the arrows the equipment
+        /// gallery, the wand and the scroll the item gallery); the play record's progress counts
+        /// the monster galleries, none of which the run met.
+        /// </summary>
+        [Fact]
+        public void EveryKindOfItemARunFoundJoinsTheGalleries()
+        {
+            DungeonDriver.EnterFirstFloor();
+            for (var i = 0; i < 4; i++) DungeonDriver.Step(Dir.S);
+            Click("_menuButton");
+            Click(TermDefinition.DungeonMenuDialog.GiveUp);
+            Click(TermDefinition.Common.Ok);
+            Click(TermDefinition.Common.Ok);
+            Assert.True(RunUntil(() => Dialog<AdventureResultSelectionDialog>() != null, 60));
+            DungeonDriver.CloseDialogs();
+            Assert.True(RunUntil(() => Find(TermDefinition.MemoriesDialog.Title) != null, 60));
+            DungeonDriver.CloseDialogs();
+
+            Click(TermDefinition.MemoriesDialog.Title);
+            Click(TermDefinition.GallerySelectionDialog.ItemGallery);
+            Assert.Contains("2/7", Screen());
+            Assert.Contains("眠りの杖", Screen());
+            Assert.Contains("鑑定の書", Screen());
+            Click(TermDefinition.Common.Close);
+            Click(TermDefinition.GallerySelectionDialog.EquipmentGallery);
+            Assert.Contains("木の矢", Screen());
+            Click(TermDefinition.Common.Close);
+            Click(TermDefinition.MemoriesDialog.BattleRecord);
+            Assert.Contains(TermDefinition.PlayRecordDialog.GalleryProgressLabel + "\n0/3", Screen());
         }
     }
 }

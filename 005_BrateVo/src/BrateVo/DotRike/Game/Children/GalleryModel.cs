@@ -41,7 +41,7 @@ namespace BrateVo.DotRike.Game.Children
 			var list = Achievements.ToList();
 			foreach (var achievement in achievements)
 			{
-				var known = list.FirstOrDefault(x => x.GalleryMasterId == achievement.GalleryMasterId && x.Discriminator == achievement.Discriminator);
+				var known = list.FirstOrDefault(x => x.Discriminator == achievement.Discriminator && GetEntryMasterId(x) == GetEntryMasterId(achievement));
 				var enemy = achievement as GalleryAchievementEnemy;
 				if (known == null)
 				{
@@ -58,7 +58,19 @@ namespace BrateVo.DotRike.Game.Children
 			_game.SaveSyncResult();
 		}
 
-		public int GetGalleryCurrentCount() => Achievements.Select(x => x.GalleryMasterId).Distinct().Count();
+		/// <summary>
+		/// An entry is kept by its enemy master or its item master.
+		/// </summary>
+		static int GetEntryMasterId(GalleryAchievement achievement)
+		{
+			var enemy = achievement as GalleryAchievementEnemy;
+			return enemy != null ? enemy.EnemyMasterId : ((GalleryAchievementItem)achievement).ItemMasterId;
+		}
+
+		/// <summary>
+		/// The monster galleries with an entry met, as the monster gallery counts them.
+		/// </summary>
+		public int GetGalleryCurrentCount() => Achievements.OfType<GalleryAchievementEnemy>().Select(x => x.GalleryMasterId).Distinct().Count();
 
 		public int GetGalleryTotalCount() => Masters.Galleries.Count();
 

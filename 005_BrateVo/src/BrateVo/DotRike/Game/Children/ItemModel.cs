@@ -135,12 +135,16 @@ namespace BrateVo.DotRike.Game.Children
 		#region bag and storehouse
 
 		/// <summary>
+		/// The highest id the bag and the storehouse hold (0 when both are empty).
+		/// </summary>
+		public int LastItemId => _baggage.Items.Concat(_storehouse.Items).Select(x => x.Id).DefaultIfEmpty(0).Max();
+
+		/// <summary>
 		/// A new item (with a fresh id) of a master, with its value and bonus ability.
 		/// </summary>
 		public Item CreateItem(int itemMasterId, int value = 0, BonusAbility bonusAbility = null)
 		{
-			var ids = _baggage.Items.Concat(_storehouse.Items).Select(x => x.Id);
-			var item = new Item(ids.DefaultIfEmpty(0).Max() + 1, itemMasterId, value, bonusAbility);
+			var item = new Item(LastItemId + 1, itemMasterId, value, bonusAbility);
 			item.SetRepository(Masters);
 			return item;
 		}

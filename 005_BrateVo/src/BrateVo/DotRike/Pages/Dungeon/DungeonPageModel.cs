@@ -45,6 +45,11 @@ namespace BrateVo.DotRike.Pages.Dungeon
 		public Item[] BaggageItems => _groupModel.ItemModel.BaggageItems.Items.ToArray();
 
 		/// <summary>
+		/// The highest item id at Home; a run numbers its items above it.
+		/// </summary>
+		public int LastItemId => _groupModel.ItemModel.LastItemId;
+
+		/// <summary>
 		/// Whether the device can film a replay to share it.
 		/// </summary>
 		public bool IsRecordingSupported => Everyplay.IsRecordingSupported();
