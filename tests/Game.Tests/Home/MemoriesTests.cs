@@ -74,8 +74,6 @@ namespace Game.Tests.Home
             Click(TermDefinition.Common.Ok);
             Assert.True(RunUntil(() => Dialog<AdventureResultSelectionDialog>() != null, 60));
             DungeonDriver.CloseDialogs();
-            Assert.True(RunUntil(() => Dialog<AdventureResultSelectionDialog>() != null, 60));
-            DungeonDriver.CloseDialogs();
             Assert.True(RunUntil(() => Find(TermDefinition.MemoriesDialog.Title) != null, 60));
             DungeonDriver.CloseDialogs();
 
