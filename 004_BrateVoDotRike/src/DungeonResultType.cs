@@ -5,13 +5,13 @@ namespace BrateVo.DotRike
     /// </summary>
     public enum DungeonResultType
     {
-        GameClear = 0,
-        GameOver = 1,
-        EscapeWithAllItems = 2,
-        EscapeWithOnlyEquipments = 3,
-        EscapeWithOnlyWeaponAndShield = 4,
-        Clear = 5,
-        Salvation = 6,
-        Retreat = 7,
+        GameClear = 1,
+        GameOver = 2,
+        EscapeWithAllItems = 3,
+        EscapeWithOnlyEquipments = 4,
+        EscapeWithOnlyWeaponAndShield = 5,
+        Clear = 6,
+        Salvation = 7,
+        Retreat = 8,
     }
 }

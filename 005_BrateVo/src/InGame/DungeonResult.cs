@@ -3,13 +3,15 @@ using BrateVo.DotRike;
 namespace InGame
 {
     /// <summary>
-    /// What a finished run brings home: its adventure result, the items of the baggage and which
-    /// of them were equipped (and cursed), what it met and found for the galleries.
+    /// What a finished run brings home: how the run ended, its adventure result (which keeps a
+    /// clear as Clear), the items of the baggage and which of them were equipped (and cursed),
+    /// what it met and found for the galleries.
     /// </summary>
     public class DungeonResult
     {
-        public DungeonResult(AdventureResult adventureResult, Item[] baggageItems, int[] equippedItemIds, int[] cursedEquippedItemIds, GalleryAchievement[] galleryAchievements)
+        public DungeonResult(DungeonResultType resultType, AdventureResult adventureResult, Item[] baggageItems, int[] equippedItemIds, int[] cursedEquippedItemIds, GalleryAchievement[] galleryAchievements)
         {
+            ResultType = resultType;
             AdventureResult = adventureResult;
             BaggageItems = baggageItems;
             EquippedItemIds = equippedItemIds;
@@ -19,7 +21,7 @@ namespace InGame
 
         public AdventureResult AdventureResult { get; private set; }
 
-        public DungeonResultType ResultType { get { return AdventureResult.ResultType; } }
+        public DungeonResultType ResultType { get; private set; }
 
         public Item[] BaggageItems { get; private set; }
 

@@ -43,7 +43,6 @@ namespace InGame
         [SerializeField] private UIView _uiView;
         [SerializeField] private KeyPad _keyPad;
         [SerializeField] private MessageLog _messageLog;
-        [SerializeField] private DramaView _dramaView;
 
         private DungeonPageModel _model;
         private DungeonMaster _dungeonMaster;
@@ -282,7 +281,7 @@ namespace InGame
 
         /// <summary>
         /// Plays the drama in the libretto for the player's character, or else the common one,
-        /// with the HUD hidden.
+        /// with the HUD hidden, in a drama view made for it.
         /// </summary>
         private IEnumerator PlayDrama(DramaCategory category, int dramaId, CancellationToken ct)
         {
@@ -295,7 +294,15 @@ namespace InGame
             if (libretto == null)
                 yield break;
             HideUi();
-            yield return _dramaView.Play(drama.Title, libretto, Masters.DramaSettingMaster, AssetManager.Dramas, AudioPlayer, this.GetDataBagValue<GamePadController>(), true, ct);
+            var view = UnityUtils.CreateUIView(BundlePath.GetDramaView(), gameObject).GetComponent<DramaView>();
+            try
+            {
+                yield return view.Play(drama.Title, libretto, Masters.DramaSettingMaster, AssetManager.Dramas, AudioPlayer, this.GetDataBagValue<GamePadController>(), true, ct);
+            }
+            finally
+            {
+                Destroy(view.gameObject);
+            }
             ShowUi();
         }
 
@@ -1816,8 +1823,6 @@ namespace InGame
                 case ItemActionType.Use:
                     if (foot != null)
                         AddActByRecord(new PlayerActRecord(PlayerActType.UseFootItem, Player.Dir));
-                    else if (item.IsArrow)
-                        AddActByRecord(new PlayerActRecord(PlayerActType.ShootArrow, Player.Dir, item.Id, (int)ShootArrowCauseType.Owned));
                     else if (GetTargetSelectionMode(item).HasValue)
                         yield return ApplyToItem(item, GetTargetSelectionMode(item).Value);
                     else
@@ -2010,7 +2015,8 @@ namespace InGame
         /// What the kept result brings home. A clear or an escape with all items keeps the bag
         /// (crystals stay in the dungeon), an escape with equipment keeps what was equipped, one
         /// with weapon and shield (or the salvation) only those; a defeat or giving up keeps
-        /// nothing. Cursed equipment comes back taken off.
+        /// nothing. Cursed equipment comes back taken off. The adventure result saves a clear
+        /// as Clear.
         /// </summary>
         public static DungeonResult GetDungeonResult(MasterRepository masters, DungeonResultType resultType, DungeonResultManager dungeonResultManager, DungeonMaster master)
         {
@@ -2044,7 +2050,7 @@ namespace InGame
             var adventureResult = new AdventureResult(
                 dungeonMasterId: data.DungeonId,
                 characterMasterId: data.PlayerCharacterMasterId,
-                resultType: resultType,
+                resultType: isClear ? DungeonResultType.Clear : resultType,
                 resultContent: data.ResultOutlineMessage,
                 level: player.Level,
                 exp: player.Exp,
@@ -2067,7 +2073,7 @@ namespace InGame
                 headgear: player.EquippedHeadgearMasterId,
                 @sealed: isClear ? player.Sealing : null);
             adventureResult.SetRepository(masters);
-            return new DungeonResult(adventureResult, baggageItems,
+            return new DungeonResult(resultType, adventureResult, baggageItems,
                 equipped.Where(e => !e.IsCursed).Select(e => e.Id).ToArray(),
                 equipped.Where(e => e.IsCursed).Select(e => e.Id).ToArray(), data.GalleryAchievements.EmptyIfNull().ToArray());
         }

@@ -78,7 +78,7 @@ namespace Game.Tests.Dialogs
         public async Task TheRankingMarksTheRunJustEndedOrSaysItIsOutside()
         {
             var game = await StartAsync();
-            AdventureResult Run(int score, int minute) => new AdventureResult(dungeonMasterId: 1, characterMasterId: 1, resultType: DungeonResultType.GameClear,
+            AdventureResult Run(int score, int minute) => new AdventureResult(dungeonMasterId: 1, characterMasterId: 1, resultType: DungeonResultType.Clear,
                 score: score, elapsedSeconds: 60, date: new DateTimeOffset(2020, 4, 1, 10, minute, 0, TimeSpan.Zero));
             var first = Run(100, 0);
             game.DungeonModel.SaveAdventureResult(first);

@@ -19,6 +19,32 @@ namespace Game.Tests.DungeonRun
         static DungeonItem Item(string name) => DungeonDriver.System.Player.Items.First(x => x.Master.Name == name);
 
         /// <summary>
+        /// The arrows picked up are put on from the bag as other gear is; the shoot button then
+        /// shoots one of them (the HUD's count falls), and they are taken off again.
+        /// </summary>
+        [Fact]
+        public void ArrowsArePutOnFromTheBagAndTheShootButtonShootsThem()
+        {
+            var sys = DungeonDriver.EnterFirstFloor();
+            DungeonDriver.Step(Dir.S);
+            var arrows = Item("木の矢");
+            var count = arrows.Value;
+            DungeonDriver.Pad("_itemButton");
+            GameDriver.Click(arrows.DisplayName);
+            GameDriver.Click(TermDefinition.Common.Equipment);
+            Assert.Same(arrows, sys.Player.EquippedArrow);
+
+            DungeonDriver.Pad("_shootButton");
+            Assert.Equal(count - 1, arrows.Value);
+            Assert.Contains(string.Format(TermDefinition.DungeonPage.RemainderArrowFormat, count - 1), GameDriver.Screen());
+            DungeonDriver.Pad("_itemButton");
+            GameDriver.Click(arrows.DisplayName);
+            GameDriver.Click(TermDefinition.Common.RemoveEquipment);
+            Assert.Null(sys.Player.EquippedArrow);
+            Assert.Empty(EngineLoop.Errors);
+        }
+
+        /// <summary>
         /// Down the left wall the arrows, a wand (unidentified in this dungeon), the scroll and a
         /// crystal are picked up. The scroll names the wand chosen in the target selection; the
         /// crystal is used; the wand is waved at the wall (a charge spent on nothing); it is put

@@ -5,6 +5,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using BrateVo.DotRike;
 using BrateVo.DotRike.Pages.Dungeon;
+using Game.Tests.Jobs;
 using Game.Tests.Masters;
 using GeneratedCommon.Serialization.Json;
 using InGame;
@@ -48,6 +49,31 @@ namespace Game.Tests.DungeonRun
             model.SaveAdventureResult(MainSystem.GetDungeonResult(game.Masters, DungeonResultType.GameOver, manager, model.Masters.GetDungeon(1)), social);
             Assert.Equal(gold + 135, game.ItemModel.Gold.Item);
             Assert.Equal(2, game.GalleryModel.Achievements.OfType<GalleryAchievementEnemy>().Single().KilledCount);
+        }
+
+        /// <summary>
+        /// The time attack made one floor long (the tutorial's, two steps to the stairs): its clear
+        /// is saved as a clear, so the lap record shows that floor's row alone, with no row for a
+        /// floor the run ended on.
+        /// </summary>
+        [Fact]
+        public void ATimeAttacksClearShowsItsLapsAsCleared()
+        {
+            GameDriver.Start(serverData: json => json.Replace("{\"id\":3,\"floor_id\":1,", "{\"id\":3,\"floor_id\":100,")
+                .Replace("はやさをきそう洞窟。\",\"floor_count\":3", "はやさをきそう洞窟。\",\"floor_count\":1"));
+            GameDriver.ToHome();
+            GameDriver.Click(TermDefinition.HomePage.Dungeon);
+            GameDriver.Click("とけいの洞窟");
+            GameDriver.Click(TermDefinition.Common.Confirmation);
+            GameDriver.Click(TermDefinition.DungeonConfirmationDialog.GoDungeon);
+            GameDriver.RunUntil(() => DungeonDriver.System?.Floor != null);
+            DungeonDriver.Step(Dir.E);
+            DungeonDriver.Step(Dir.E);
+            GameDriver.Click(TermDefinition.Common.Ok);
+
+            Assert.True(GameDriver.RunUntil(() => GameDriver.Dialog<AdventureResultLapRecordDialog>() != null, 60), GameDriver.Screen());
+            Assert.Contains("1F", GameDriver.Screen());
+            Assert.DoesNotContain("2F", GameDriver.Screen());
         }
     }
 }

@@ -65,9 +65,9 @@ namespace Game.Tests.DungeonRun
 
         /// <summary>
         /// The walk (with the sword taken off and put on again on the last floor) to its result and
-        /// Home; from the history the run plays again from its last floor, the bag shown in its
-        /// replay form for the sword, to the same cell and turn, and Home again. Its replay file
-        /// lost, the replay is refused with the code's message.
+        /// Home; from the history the run plays again from its last floor, the bag (the shield
+        /// beside the sword) shown in its replay form for the sword, to the same cell and turn,
+        /// and Home again. Its replay file lost, the replay is refused with the code's message.
         /// </summary>
         [Fact]
         public void AFinishedRunReplaysFromTheHistoryToTheSameEnd()
@@ -81,7 +81,7 @@ namespace Game.Tests.DungeonRun
 
             Play("click " + TermDefinition.MemoriesDialog.Title, "click " + TermDefinition.AdventureResultSelectionDialog.History, "click はじまりの洞窟");
             EngineLoop.Click(GameDriver.Find(TermDefinition.AdventureResultDetailDialog.Replay));
-            Assert.True(GameDriver.RunUntil(() => GameDriver.Dialog<DungeonItemSelectionReplayDialog>() != null && GameDriver.Screen().Contains("木の剣"), 60), GameDriver.Screen() + GameDriver.Errors());
+            Assert.True(GameDriver.RunUntil(() => GameDriver.Dialog<DungeonItemSelectionReplayDialog>() != null && GameDriver.Screen().Contains("木の盾"), 60), GameDriver.Screen() + GameDriver.Errors());
             Assert.True(GameDriver.RunUntil(() => GameDriver.Find(TermDefinition.MemoriesDialog.Title) != null, 60), GameDriver.Screen() + GameDriver.Errors());
             var replay = EngineLoop.GetRootGameObjects().SelectMany(x => x.GetComponentsInChildren<MainSystem>()).Last();
             Assert.Equal((floor, loc, turns), (replay.FloorNumber, replay.Player.Loc, replay.DungeonTurnCount));

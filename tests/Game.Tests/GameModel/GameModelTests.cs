@@ -42,7 +42,7 @@ namespace Game.Tests.GameModel
 
         static void ClearCave(GameModel game)
         {
-            game.DungeonModel.SaveAdventureResult(new AdventureResult(dungeonMasterId: 1, characterMasterId: 1, resultType: DungeonResultType.GameClear, elapsedSeconds: 60, date: new DateTimeOffset(2020, 4, 1, 10, 0, 0, TimeSpan.Zero)));
+            game.DungeonModel.SaveAdventureResult(new AdventureResult(dungeonMasterId: 1, characterMasterId: 1, resultType: DungeonResultType.Clear, elapsedSeconds: 60, date: new DateTimeOffset(2020, 4, 1, 10, 0, 0, TimeSpan.Zero)));
         }
 
         [Fact]

@@ -77,7 +77,7 @@ namespace Game.Tests.Home
             var game = new GameModel(new LocalFolderStorage(dir), JsonSerializerFactory.Instance);
             Task.Run(() => game.LoadMastersAsync(new MasterApi(MasterData.Core(MasterData.ShippedJson)), CancellationToken.None)).Wait();
             game.LoadSyncResult();
-            game.DungeonModel.SaveAdventureResult(new AdventureResult(dungeonMasterId: 1, characterMasterId: 1, resultType: DungeonResultType.GameClear, elapsedSeconds: 60, date: DateTimeOffset.Now));
+            game.DungeonModel.SaveAdventureResult(new AdventureResult(dungeonMasterId: 1, characterMasterId: 1, resultType: DungeonResultType.Clear, elapsedSeconds: 60, date: DateTimeOffset.Now));
             Start(dir);
             Click("_startButton");
             Assert.Contains(TermDefinition.ImageDialog.TitleTrophy, Screen());

@@ -47,7 +47,7 @@ namespace Game.Tests.Home
 
             Run(game, DungeonResultType.Retreat);
             Assert.False(home.CanAcquireTrophy());
-            Run(game, DungeonResultType.GameClear);
+            Run(game, DungeonResultType.Clear);
             Assert.True(home.CanAcquireTrophy());
             home.SetAcquireTrophy();
             Assert.False(home.CanAcquireTrophy());

@@ -1,14 +1,22 @@
+using System;
 using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
 using BrateVo.DotRike;
 using BrateVo.DotRike.Pages;
 using BrateVo.DotRike.Pages.Home;
+using GeneratedCommon.Serialization.Json;
+using Game.Tests.Masters;
 using UnityEngine;
+using WelneLio.Storage;
 using Xunit;
 using static Game.Tests.Jobs.GameDriver;
 using DungeonDriver = Game.Tests.DungeonRun.DungeonDriver;
 
 namespace Game.Tests.Home
 {
+    using GameModel = BrateVo.DotRike.Game.GameModel;
+
     /// <summary>
     /// The memories of Home (records of runs, galleries, play record, achievements and
     /// leaderboards), as the start runs them.
@@ -124,6 +132,31 @@ namespace Game.Tests.Home
             Click(TermDefinition.Common.Close);
             Click(TermDefinition.MemoriesDialog.BattleRecord);
             Assert.Contains(TermDefinition.PlayRecordDialog.GalleryProgressLabel + "\n0/3", Screen());
+        }
+
+        /// <summary>
+        /// The time attack's ranking orders its clears by their time, fastest first, above a run
+        /// that did not clear, whatever its score.
+        /// </summary>
+        [Fact]
+        public void TheTimeAttacksRankingOrdersItsClearsByTime()
+        {
+            var dir = Start();
+            ToHome();
+            var game = new GameModel(new LocalFolderStorage(dir), JsonSerializerFactory.Instance);
+            Task.Run(() => game.LoadMastersAsync(new MasterApi(MasterData.Core(MasterData.ShippedJson)), CancellationToken.None)).Wait();
+            game.LoadSyncResult();
+            foreach (var (type, seconds, score) in new[] { (DungeonResultType.GameOver, 100, 50), (DungeonResultType.Clear, 300, 10), (DungeonResultType.Clear, 200, 5) })
+                game.DungeonModel.SaveAdventureResult(new AdventureResult(dungeonMasterId: 3, characterMasterId: 1, resultType: type, elapsedSeconds: seconds, score: score, date: DateTimeOffset.Now.AddSeconds(seconds)));
+            Start(dir);
+            ToHome();
+
+            Click(TermDefinition.MemoriesDialog.Title);
+            Click(TermDefinition.HomePage.Ranking);
+            Click("とけいの洞窟");
+            var screen = Screen();
+            var at = new[] { 200, 300, 100 }.Select(x => screen.IndexOf(TimeSpan.FromSeconds(x).FormatDigital())).ToArray();
+            Assert.True(0 <= at[0] && at[0] < at[1] && at[1] < at[2], screen);
         }
     }
 }

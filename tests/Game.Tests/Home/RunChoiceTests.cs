@@ -37,7 +37,7 @@ namespace Game.Tests.Home
             var game = new GameModel(new LocalFolderStorage(dir), JsonSerializerFactory.Instance);
             Task.Run(() => game.LoadMastersAsync(new MasterApi(MasterData.Core(MasterData.ShippedJson)), CancellationToken.None)).Wait();
             game.LoadSyncResult();
-            game.DungeonModel.SaveAdventureResult(new AdventureResult(dungeonMasterId: 1, characterMasterId: 1, resultType: DungeonResultType.GameClear,
+            game.DungeonModel.SaveAdventureResult(new AdventureResult(dungeonMasterId: 1, characterMasterId: 1, resultType: DungeonResultType.Clear,
                 completedFloorNumber: 3, elapsedSeconds: 60, date: DateTimeOffset.Now, @sealed: SealType.All & ~SealType.Weapon));
             Start(dir);
             ToHome();

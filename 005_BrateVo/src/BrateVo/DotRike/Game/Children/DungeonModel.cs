@@ -172,7 +172,7 @@ namespace BrateVo.DotRike.Game.Children
 
 		static bool IsAchieved(DungeonMaster master, AdventureResult result, DungeonAchievementType type)
 		{
-			if (result.ResultType != DungeonResultType.GameClear) return false;
+			if (result.ResultType != DungeonResultType.Clear) return false;
 			switch (type)
 			{
 				case DungeonAchievementType.Clear:
@@ -238,7 +238,7 @@ namespace BrateVo.DotRike.Game.Children
 			RankingStorage.Add(result);
 
 			Sync.TotalDungeonPlayTimeSeconds += result.ElapsedSeconds;
-			if (result.ResultType == DungeonResultType.GameClear) GetOrAddRecord(result.DungeonMasterId).AchievedCount++;
+			if (result.ResultType == DungeonResultType.Clear) GetOrAddRecord(result.DungeonMasterId).AchievedCount++;
 			Sync.DungeonLineupIds = Sync.DungeonLineupIds.With(result.DungeonMasterId);
 			Sync.IsAcquiredBread = false;
 

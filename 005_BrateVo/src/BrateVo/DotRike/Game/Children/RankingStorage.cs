@@ -9,7 +9,7 @@ namespace BrateVo.DotRike.Game.Children
 {
 	/// <summary>
 	/// The results of every finished run, by dungeon, kept in local storage (the Ranking record).
-	/// Within a dungeon they rank by score.
+	/// Within a dungeon they rank by score; in a time attack the clears rank first, by their time.
 	/// </summary>
 	public class RankingStorage
 	{
@@ -28,7 +28,7 @@ namespace BrateVo.DotRike.Game.Children
 		}
 
 		/// <summary>
-		/// The results of each dungeon played, best score first (Rank 1).
+		/// The results of each dungeon played, best first (Rank 1).
 		/// </summary>
 		public IReadOnlyDictionary<int, AdventureResult[]> Ranking => _ranking ?? (_ranking = Load());
 
@@ -90,7 +90,9 @@ namespace BrateVo.DotRike.Game.Children
 
 		void Set(int dungeonMasterId, IEnumerable<AdventureResult> results)
 		{
-			var sorted = results.OrderByDescending(x => x.Score).ThenBy(x => x.Date).ToArray();
+			var sorted = (_game.Masters.GetDungeon(dungeonMasterId)?.IsTimeAttack == true
+				? results.OrderByDescending(x => x.ResultType == DungeonResultType.Clear).ThenBy(x => x.ElapsedSeconds)
+				: results.OrderByDescending(x => x.Score)).ThenBy(x => x.Date).ToArray();
 			for (var i = 0; i < sorted.Length; i++) sorted[i].Rank = i + 1;
 			_ranking[dungeonMasterId] = sorted;
 		}

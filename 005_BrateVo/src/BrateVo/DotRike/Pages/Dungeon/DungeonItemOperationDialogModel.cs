@@ -103,9 +103,7 @@ namespace BrateVo.DotRike.Pages.Dungeon
                 case DungeonItemOperationMode.RedrawBonusAbility: return TermDefinition.DungeonItemOperationDialog.RedrawBonusAbility;
                 default: return TermDefinition.Common.Decide;
             }
-            // Arrows are shot from the bag; other gear is put on or taken off.
-            if (Item.IsArrow)
-                return TermDefinition.Common.Shoot;
+            // Gear (arrows too) is put on or taken off.
             if (Item.Type.CanEquip())
                 return IsEquipped ? TermDefinition.Common.RemoveEquipment : TermDefinition.Common.Equipment;
             switch (Item.Type)
