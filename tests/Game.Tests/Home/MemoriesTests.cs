@@ -66,13 +66,16 @@ namespace Game.Tests.Home
         }
 
         /// <summary>
-        /// A run given up after a fight joins the dungeon's ranking and the history, and the monster
-        /// fought joins the gallery, whose detail then shows it.
+        /// A run given up after a fight (the arrows, the wand and the scroll picked up first) joins
+        /// the dungeon's ranking and the history; the monster fought and every kind of item found
+        /// join their galleries (the arrows the equipment gallery), whose detail then shows them;
+        /// the play record's progress counts the monster galleries as the monster gallery does.
         /// </summary>
         [Fact]
-        public void ARunGivenUpJoinsTheRankingAndTheHistoryAndItsMonsterTheGallery()
+        public void ARunGivenUpJoinsTheRankingAndTheHistoryAndWhatItMetAndFoundTheGalleries()
         {
             var sys = DungeonDriver.EnterFirstFloor();
+            for (var i = 0; i < 4; i++) DungeonDriver.Step(Dir.S);
             var enemy = sys.GetEnemies().First();
             DungeonDriver.WalkTo(enemy.Loc);
             Assert.DoesNotContain(enemy, sys.GetEnemies());
@@ -95,33 +98,6 @@ namespace Game.Tests.Home
             Assert.Contains("はじまりの洞窟の1Fから", Screen());
             Click(TermDefinition.Common.Close);
 
-            Click(TermDefinition.GallerySelectionDialog.EnemyGallery);
-            Assert.Contains("1/3", Screen());
-            Click(enemy.Master.Name);
-            Assert.NotNull(Dialog<EnemyGalleryDetailDialog>());
-            Assert.Contains(enemy.Master.Description, Screen());
-        }
-
-        /// <summary>
-        /// Every kind of item a run found joins its gallery at Home (the arrows the equipment
-        /// gallery, the wand and the scroll the item gallery); the play record's progress counts
-        /// the monster galleries, none of which the run met.
-        /// </summary>
-        [Fact]
-        public void EveryKindOfItemARunFoundJoinsTheGalleries()
-        {
-            DungeonDriver.EnterFirstFloor();
-            for (var i = 0; i < 4; i++) DungeonDriver.Step(Dir.S);
-            Click("_menuButton");
-            Click(TermDefinition.DungeonMenuDialog.GiveUp);
-            Click(TermDefinition.Common.Ok);
-            Click(TermDefinition.Common.Ok);
-            Assert.True(RunUntil(() => Dialog<AdventureResultSelectionDialog>() != null, 60));
-            DungeonDriver.CloseDialogs();
-            Assert.True(RunUntil(() => Find(TermDefinition.MemoriesDialog.Title) != null, 60));
-            DungeonDriver.CloseDialogs();
-
-            Click(TermDefinition.MemoriesDialog.Title);
             Click(TermDefinition.GallerySelectionDialog.ItemGallery);
             Assert.Contains("2/7", Screen());
             Assert.Contains("眠りの杖", Screen());
@@ -131,7 +107,14 @@ namespace Game.Tests.Home
             Assert.Contains("木の矢", Screen());
             Click(TermDefinition.Common.Close);
             Click(TermDefinition.MemoriesDialog.BattleRecord);
-            Assert.Contains(TermDefinition.PlayRecordDialog.GalleryProgressLabel + "\n0/3", Screen());
+            Assert.Contains(TermDefinition.PlayRecordDialog.GalleryProgressLabel + "\n1/3", Screen());
+            Click(TermDefinition.Common.Close);
+
+            Click(TermDefinition.GallerySelectionDialog.EnemyGallery);
+            Assert.Contains("1/3", Screen());
+            Click(enemy.Master.Name);
+            Assert.NotNull(Dialog<EnemyGalleryDetailDialog>());
+            Assert.Contains(enemy.Master.Description, Screen());
         }
 
         /// <summary>
