@@ -301,13 +301,13 @@ namespace UnityEngine
                 var art = FieldComponents(target.GetType(), f.Name, path + "." + f.Name);
                 if (ft == typeof(GameObject))
                 {
-                    // A field that the art gives components holds a prefab: an asset of its own, not a child.
+                    // A field that the art gives components holds a prefab: an asset of its own (filled as one), not a child.
                     var go = art == null ? NewChild(owner, f.Name) : new GameObject(f.Name, false, true);
                     f.SetValue(target, go);
                     go.m_ActiveSelf = !StartsInactive(target.GetType(), f.Name, path + "." + f.Name);
                     if (art == null || depth >= MaxDepth) continue;
                     foreach (var type in art) EngineLoop.AddComponent(go, type, false);
-                    FillObject(go, depth + 1, new HashSet<Type>(chain.Concat(art)), path + "." + f.Name);
+                    FillObject(go, depth + 1, new HashSet<Type>(art), path + "." + f.Name);
                     continue;
                 }
                 if (typeof(Component).IsAssignableFrom(ft))
