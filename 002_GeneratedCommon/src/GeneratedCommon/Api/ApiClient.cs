@@ -191,6 +191,7 @@ namespace GeneratedCommon.Api
             // Headers are made once per call, so every retry carries the same retry key value for
             // the server to recognize repeats.
             var headers = GetHeaders();
+            var globalToken = _cts.Token;
 
             object resObj = null;
             int retried = 0;
@@ -202,7 +203,7 @@ namespace GeneratedCommon.Api
                     resObj = await PostInternal(methodName, relativeUrl, request, typeof(TReq), typeof(TRes), isSecure, headers, ct, progress);
 
                     // throw if globally cancelled
-                    _cts.Token.ThrowIfCancellationRequested();
+                    globalToken.ThrowIfCancellationRequested();
 
                     // throw user cancelled
                     ct.ThrowIfCancellationRequested();
