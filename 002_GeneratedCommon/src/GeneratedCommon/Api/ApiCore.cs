@@ -45,6 +45,7 @@ namespace GeneratedCommon.Api
         {
             TRes res = default(TRes);
             bool isConnected = false;
+            bool lockTaken = false;
             try
             {
                 // notify start
@@ -58,8 +59,14 @@ namespace GeneratedCommon.Api
                         Requesting.OnNext(message);
                 }
 
+                if (isExclusive)
+                {
+                    await _lock.WaitAsync(ct);
+                    lockTaken = true;
+                }
+
                 // request
-                res = (await PostClientAsync<TReq, TRes>(methodName, relativeUrl, arg, isSecure, isExclusive, requesting, ct)).Result;
+                res = (await PostClientAsync<TReq, TRes>(methodName, relativeUrl, arg, isSecure, false, requesting, ct)).Result;
                 // A reply carrying a base URL redirects every later call of this client.
                 UpdateBaseUrl(res);
 
@@ -80,9 +87,8 @@ namespace GeneratedCommon.Api
                     Responded.OnNext(message);
                 }
 
-                // The release runs even when the wait was never taken, so a failure before
-                // acquiring can free a slot another caller holds.
-                if (isExclusive && _lock.CurrentCount == 0)
+                // The release runs only when this call took the slot.
+                if (lockTaken)
                     _lock.Release();
             }
 
