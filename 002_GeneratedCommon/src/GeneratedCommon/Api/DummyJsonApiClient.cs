@@ -17,7 +17,7 @@ namespace GeneratedCommon.Api
     public class DummyJsonApiClient : RecursiveApiClient
     {
         readonly string[] _dummySources;
-        Dictionary<string, DummyRecord> _dummyData;
+        volatile Dictionary<string, DummyRecord> _dummyData;
 
         public DummyJsonApiClient(string json, ApiClientBase inner = null) : base(inner)
         {
@@ -34,11 +34,10 @@ namespace GeneratedCommon.Api
             Type responseType, bool isSecure, Dictionary<string, string> headers, System.Threading.CancellationToken ct,
             IProgress<float> progress)
         {
-            // The dictionary is assigned before the parse finishes, so a second call arriving
-            // during the await can see it partly filled.
+            // The dictionary is assigned only after the parse finishes, so a second call arriving
+            // during the await parses again instead of seeing it partly filled.
             if (_dummyData == null)
             {
-                _dummyData = new Dictionary<string, DummyRecord>();
                 // When several sources hold the same key, the later source wins.
                 await Task.Run(() => AddDummySource(_dummySources)).ConfigureAwait(false);
             }
@@ -53,13 +52,17 @@ namespace GeneratedCommon.Api
 
         void AddDummySource(params string[] jsons)
         {
+            var data = new Dictionary<string, DummyRecord>();
             foreach (var json in jsons)
             {
                 foreach (var pair in ParseMockJson(json))
                 {
-                    _dummyData[pair.Key] = new DummyRecord(pair.Value);
+                    if (pair.Key == null) continue;
+                    data[pair.Key] = new DummyRecord(pair.Value);
                 }
             }
+
+            _dummyData = data;
         }
 
         /// <summary>
@@ -217,7 +220,6 @@ namespace GeneratedCommon.Api
         {
             if (_dummyData == null)
             {
-                _dummyData = new Dictionary<string, DummyRecord>();
                 AddDummySource(_dummySources);
             }
 
