@@ -34,7 +34,20 @@ namespace GeneratedCommon.Api
         {
             var req = CreateRequest(url, headers);
             req.Method = "GET";
-            return await this.SendAsBytesAsync(req).ConfigureAwait(false);
+            byte[] res = null;
+            try
+            {
+                using (ct.Register(() => req.Abort()))
+                {
+                    res = await this.SendAsBytesAsync(req).ConfigureAwait(false);
+                }
+            }
+            catch (Exception ex)
+            {
+                ct.ThrowIfCancellationRequested();
+                HandleException(ex, url);
+            }
+            return res;
         }
 
         public override async Task<byte[]> PostAsync(
@@ -53,15 +66,19 @@ namespace GeneratedCommon.Api
             byte[] res = null;
             try
             {
-                using (var stream = req.GetRequestStream())
+                using (ct.Register(() => req.Abort()))
                 {
-                    stream.Write(content, 0, content.Length);
-                }
+                    using (var stream = req.GetRequestStream())
+                    {
+                        stream.Write(content, 0, content.Length);
+                    }
 
-                res = await SendAsBytesAsync(req).ConfigureAwait(false);
+                    res = await SendAsBytesAsync(req).ConfigureAwait(false);
+                }
             }
             catch (Exception ex)
             {
+                ct.ThrowIfCancellationRequested();
                 // HandleException always throws, so reaching the return below means the send
                 // succeeded.
                 HandleException(ex, url);
@@ -86,6 +103,11 @@ namespace GeneratedCommon.Api
             {
                 foreach (var item in headers)
                 {
+                    if (string.Equals(item.Key, "Content-Type", StringComparison.OrdinalIgnoreCase))
+                    {
+                        req.ContentType = item.Value;
+                        continue;
+                    }
                     req.Headers[item.Key] = item.Value;
                 }
             }
@@ -160,13 +182,15 @@ namespace GeneratedCommon.Api
                 && webEx.Status == WebExceptionStatus.ProtocolError
                 && webEx.Response is HttpWebResponse)
             {
-                var r = (HttpWebResponse)webEx.Response;
-                throw new HttpClientException(
-                    string.Format("想定外の通信エラー status: {0}", r.StatusCode),
-                    url,
-                    HttpClientExceptionType.UnexpectedConnection,
-                    ex,
-                    false);
+                using (var r = (HttpWebResponse)webEx.Response)
+                {
+                    throw new HttpClientException(
+                        string.Format("想定外の通信エラー status: {0}", r.StatusCode),
+                        url,
+                        HttpClientExceptionType.UnexpectedConnection,
+                        ex,
+                        false);
+                }
             }
 
             // Failures with no HTTP response lengthen the next timeout, then are reported as
@@ -186,7 +210,7 @@ namespace GeneratedCommon.Api
             var tcs = new TaskCompletionSource<WebResponse>();
 
             // 非同期で通信リクエスト送信開始
-            req.BeginGetResponse(
+            var pending = req.BeginGetResponse(
                 ar =>
                 {
                     try
@@ -203,6 +227,12 @@ namespace GeneratedCommon.Api
                 },
                 null
             );
+            ThreadPool.RegisterWaitForSingleObject(
+                pending.AsyncWaitHandle,
+                (state, timedOut) => { if (timedOut) req.Abort(); },
+                null,
+                req.Timeout,
+                true);
             return tcs.Task;
         }
     }
