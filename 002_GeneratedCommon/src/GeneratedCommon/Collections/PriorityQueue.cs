@@ -258,7 +258,7 @@ namespace GeneratedCommon.Collections
             {
                 if (first.HasValue)
                 {
-                    if (Compare(first.GetValueOrDefault(), First) != 0)
+                    if (Count != 0 && Compare(first.GetValueOrDefault(), First) != 0)
                     {
                         return Task.CompletedTask;
                     }
