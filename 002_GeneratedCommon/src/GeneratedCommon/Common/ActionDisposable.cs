@@ -20,7 +20,7 @@ namespace GeneratedCommon.Common
 
         public void Dispose()
         {
-            this._dispose();
+            this._dispose?.Invoke();
         }
 
         public static readonly ActionDisposable Null = new ActionDisposable();
