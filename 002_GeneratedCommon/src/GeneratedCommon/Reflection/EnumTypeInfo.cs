@@ -12,9 +12,8 @@ namespace GeneratedCommon.Reflection
 		public override Type Type { get; }
 
 		/// <summary>
-		/// The enum type has no constructor taking an int, so this call fails for any value passed
-		/// in.
+		/// Converts the given integer to a value of the enum type.
 		/// </summary>
-		public object GetValue(int value) => Activator.CreateInstance(Type, value);
+		public object GetValue(int value) => Enum.ToObject(Type, value);
 	}
 }
