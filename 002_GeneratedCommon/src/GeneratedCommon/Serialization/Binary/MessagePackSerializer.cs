@@ -190,9 +190,12 @@ namespace GeneratedCommon.Serialization.Binary
 				MessagePackPacker.Pack(ref _buffer, bitmask);
 
 				// This pass must visit fields in the same order as the mask pass, because the
-				// reader maps bit i to field i.
+				// reader maps bit i to field i. Fields past the 64th have no bit and write nothing.
+				var position = 0;
 				foreach (var info in complex.Fields)
 				{
+					if (position++ >= 64) break;
+
 					if (info.IsNumber && accessor is IRecordNumberAccessor nacc)
 					{
 						var number = nacc.GetNumber(info.Index);
