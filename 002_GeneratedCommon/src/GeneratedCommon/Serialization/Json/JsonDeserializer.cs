@@ -361,7 +361,12 @@ namespace GeneratedCommon.Serialization.Json
 				// moving the cursor, and the number found picks the concrete type. With no
 				// discriminator the whole value is null.
 				int? discriminator = PrefetchDiscriminator();
-				if (!discriminator.HasValue) return null;
+				if (!discriminator.HasValue)
+				{
+					if (nextToken == JsonToken.CURLY_OPEN)
+						EatObject();
+					return null;
+				}
 				info = info.GetType(discriminator.Value);
 			}
 			item = info.GetInstance();
@@ -434,8 +439,7 @@ namespace GeneratedCommon.Serialization.Json
 
 		/// <summary>
 		/// Skips one complete JSON value by counting bracket depth; a scalar leaves count at zero
-		/// and ends after one token. At end of input with open brackets it keeps looping without
-		/// moving.
+		/// and ends after one token. At end of input with open brackets it stops.
 		/// </summary>
 		private void EatObject()
 		{
@@ -446,7 +450,7 @@ namespace GeneratedCommon.Serialization.Json
 				switch (token)
 				{
 					case JsonToken.NONE:
-						break;
+						return;
 					case JsonToken.CURLY_OPEN:
 					case JsonToken.SQUARED_OPEN:
 						Skip();
