@@ -27,7 +27,7 @@ namespace GeneratedCommon.Serialization {
 		/// <summary>
 		/// Copies the whole stream contents into a new array each time it is read.
 		/// </summary>
-		public ArraySegment<byte> Full { get { return new ArraySegment<byte>(_m.ToArray()); } }
+		public ArraySegment<byte> Full { get { _s.Flush(); return new ArraySegment<byte>(_m.ToArray()); } }
 		public void Dispose() {
 			_s.Dispose();
 		}
