@@ -66,11 +66,14 @@ namespace GeneratedCommon.Serialization
 			}
 
 			ISerializer serializer = factory.GetSerializer();
+			byte[] data;
 			using(serializer)
+			{
 				serializer.Serialize(obj);
-			// Copied to a new array after disposal so the returned bytes do not share the
-			// serializer's internal buffer.
-			var data = serializer.Full.ToArray();
+				// Copied to a new array before disposal so the returned bytes do not share the
+				// serializer's internal buffer.
+				data = serializer.Full.ToArray();
+			}
 			if(cached != null)
 			{
 				cached.SerializedData = data;
