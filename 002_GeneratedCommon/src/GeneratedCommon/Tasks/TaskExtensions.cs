@@ -297,7 +297,7 @@ namespace GeneratedCommon.Tasks
             if (t.IsCanceled)
                 tcs.TrySetCanceled();
             else if (t.Exception != null)
-                tcs.TrySetException(t.Exception);
+                tcs.TrySetException(t.Exception.InnerExceptions);
             else
                 tcs.TrySetResult(t.Result);
         });
