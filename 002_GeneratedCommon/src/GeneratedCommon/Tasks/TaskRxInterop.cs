@@ -12,13 +12,13 @@ namespace GeneratedCommon.Tasks
         /// <summary>
         /// Completes with the first element; FirstAsync ends the subscription after that element.
         /// </summary>
-        public static Task<T> ToFirstTask<T>(this IObservable<T> source, CancellationToken ct = default, bool noThrowOnCanceled = false)
+        public static async Task<T> ToFirstTask<T>(this IObservable<T> source, CancellationToken ct = default, bool noThrowOnCanceled = false)
         {
             try
             {
-                return source.FirstAsync().ToTask(ct, noThrowOnCanceled);
+                return await source.FirstAsync().ToTask(ct, noThrowOnCanceled);
             }
-            catch (InvalidOperationException ex) when (ex.Message == "sequence is empty")
+            catch (InvalidOperationException ex) when (ex.Message == "Sequence contains no elements.")
             {
                 throw new TaskCanceledException("An observable created by FirstAsync is disposed before any item is populated in the sequence", ex);
             }
@@ -63,6 +63,9 @@ namespace GeneratedCommon.Tasks
                 {
                     subscription?.Dispose();
                     subscription = null;
+                    if (noThrowOnCanceled) tcs?.TrySetResult(default(T));
+                    else tcs?.TrySetCanceled();
+                    tcs = null;
                 }
                 else
                 {
