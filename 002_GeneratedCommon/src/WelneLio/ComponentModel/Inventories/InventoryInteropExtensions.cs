@@ -209,9 +209,9 @@ namespace WelneLio.ComponentModel.Inventories {
                                 return comparer.Compare(order, sourceToOrderSelector(args.Item)) < 0;
                             }).Count();
 
-                        // Every consecutive entry with an equal key is removed, not just the
-                        // first. For keys [2,4,4,7], removing key 4 leaves [2,7]. The loop stops
-                        // at the first different key or at the end of the list.
+                        // Only the first entry with an equal key is removed. For keys [2,4,4,7],
+                        // removing key 4 leaves [2,4,7]. The loop stops after that removal, at
+                        // the first different key or at the end of the list.
                         var cont = true;
                         while (cont) {
                             if (collection.Count > removeIndex) {
@@ -221,6 +221,7 @@ namespace WelneLio.ComponentModel.Inventories {
                                     cont = false;
                                 } else {
                                     collection.RemoveAt(removeIndex);
+                                    cont = false;
                                 }
                             } else {
                                 break;
@@ -228,22 +229,29 @@ namespace WelneLio.ComponentModel.Inventories {
                         }
                         break;
                     case InventoryItemChangedAction.Update:
-                        // Update inserts a new entry in front of any entries with the same key,
-                        // using the same position rule as Add. No entry is removed here and the
-                        // max cap is not checked.
+                        // Update replaces the first entry with the same key, passing it to
+                        // selector as the old instance. When no such entry exists, a new entry is
+                        // inserted using the same position rule as Add, and the max cap is not
+                        // checked.
                         var updateIndex = collection
                             .TakeWhile(x => {
                                 var order = targetToOrderSelector(x);
                                 return comparer.Compare(order, sourceToOrderSelector(args.Item)) < 0;
                             }).Count();
-                        collection.Insert(updateIndex, selector(args.Item, default));
+                        if (updateIndex < collection.Count && comparer.Compare(targetToOrderSelector(collection[updateIndex]), sourceToOrderSelector(args.Item)) == 0) {
+                            collection[updateIndex] = selector(args.Item, collection[updateIndex]);
+                        } else {
+                            collection.Insert(updateIndex, selector(args.Item, default));
+                        }
                         break;
                     case InventoryItemChangedAction.Reset:
                         collection.Clear();
                         // Reset reads the initialItems captured at bind time, not any item set
                         // carried by the event.
                         initial = initialItems?.OrderBy(sourceToOrderSelector, comparer).Take(max).Select(x => selector(x, default));
-                        collection.AddRange(initial);
+                        if (initial != null) {
+                            collection.AddRange(initial);
+                        }
                         break;
                     default:
                         break;
