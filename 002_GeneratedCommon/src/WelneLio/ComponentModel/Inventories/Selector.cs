@@ -115,15 +115,18 @@ namespace WelneLio.ComponentModel.Inventories
             switch (e.Action)
             {
                 case NotifyCollectionChangedAction.Add:
-                case NotifyCollectionChangedAction.Move:
                     return (added?.Any() ?? false) ? new NotifyCollectionChangedEventArgs(e.Action, added, ai) : null;
+                case NotifyCollectionChangedAction.Move:
+                    return (added?.Any() ?? false) ? new NotifyCollectionChangedEventArgs(e.Action, added, ai, ri) : null;
                 case NotifyCollectionChangedAction.Remove:
                     return (removed?.Any() ?? false) ? new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Remove, removed, ri) : null;
                 case NotifyCollectionChangedAction.Replace:
-                    // Raised when either side has a matching item; one side may then be empty.
+                    // Raised as Replace when both sides match, otherwise as Add or Remove of the matching side.
                     return 
-                        (added?.Any() ?? false) || (removed?.Any() ?? false) ? 
-                            new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Replace, added, removed, ai) : null;
+                        (added?.Any() ?? false) && (removed?.Any() ?? false) ? 
+                            new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Replace, added, removed, ai) :
+                        (added?.Any() ?? false) ? new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, added, ai) :
+                        (removed?.Any() ?? false) ? new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Remove, removed, ri) : null;
                 case NotifyCollectionChangedAction.Reset:
                     // A source Reset is always forwarded, whatever it held.
                     return new NotifyCollectionChangedEventArgs(e.Action, added, ai);
