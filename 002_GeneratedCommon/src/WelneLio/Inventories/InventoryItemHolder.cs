@@ -224,6 +224,14 @@ namespace WelneLio.Inventories
             _cache = _getCurrent();
             _sourceUpdated = sourceUpdated ?? Observable.Empty<T>();
             _removed = removed ?? Observable.Empty<IIdentifiable>();
+            // The removal event carries the last cached value, not the removed identity, and
+            // leaves the cache at its default; it is read once and shared by all subscribers.
+            var removedItems = _removed.Select(x =>
+            {
+                var item = _cache;
+                _cache = default(T);
+                return item;
+            }).Publish().RefCount();
             // A null update stream marks a fixed value, and Changed then never fires, even when a
             // removal stream was given.
             Changed = sourceUpdated != null ? Observable.Create<IInventoryItemChangedArg<T>>(handler =>
@@ -234,12 +242,8 @@ namespace WelneLio.Inventories
                     _cache = x;
                     handler.OnNext(InventoryItemChangedArg.Update(x));
                 }));
-                r.Add(_removed.Subscribe(x =>
+                r.Add(removedItems.Subscribe(item =>
                 {
-                    // The removal event carries the last cached value, not the removed identity,
-                    // and leaves the cache at its default.
-                    var item = _cache;
-                    _cache = default(T);
                     handler.OnNext(InventoryItemChangedArg.Remove(item));
                 }));
                 return r;
