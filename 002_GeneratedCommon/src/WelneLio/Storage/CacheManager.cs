@@ -105,14 +105,15 @@ namespace WelneLio.Storage {
                 _loadTask = LoadInternalAsync(version, _loadTaskCts.Token);
                 _loadedVersion = version;
             }
+            var task = _loadTask;
             Exception repeatException = null;
             try {
-                await _loadTask;
+                await task;
             }
             catch (Exception ex) { // re throw
                 var ex2 = ex;
                 // only re-throw loading info once
-                _loadTask = null; _loadedVersion = null;
+                if (_loadTask == task) { _loadTask = null; _loadedVersion = null; }
                 repeatException = ex2;
             }
             if (repeatException != null) {
