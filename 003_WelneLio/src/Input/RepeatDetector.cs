@@ -87,9 +87,9 @@ namespace WelneLio.Input
             }
 
             int count = 0;
-            // Windows stop before the last two pattern lengths, so the pattern itself and a window
+            // Windows end before the pattern starts, so the pattern itself and a window
             // overlapping it are not counted.
-            for (int i = 0; i < _history.Count - _actionCount * 2; i++)
+            for (int i = 0; i <= _history.Count - _actionCount * 2; i++)
             {
                 if (lastAction.SequenceEqual(History.Skip(i).Take(_actionCount.Value)))
                     count++;

@@ -17,10 +17,10 @@ namespace Game.Tests.UI
         static readonly MethodInfo AddInput = typeof(RepeatDetector).GetMethod("Add", BindingFlags.Instance | BindingFlags.NonPublic);
 
         [Theory]
-        [InlineData("ABABABA", 1, 30, Mode.Press, "AB|BA")]
-        [InlineData("ABABAB", 2, 30, Mode.Press, "")]
+        [InlineData("ABABABA", 1, 30, Mode.Press, "AB|BA|AB|BA")]
+        [InlineData("ABABAB", 2, 30, Mode.Press, "AB")]
         [InlineData("AAAAAA", 1, 30, Mode.Press, "")]
-        [InlineData("ABABAB", 1, 4, Mode.Press, "")]
+        [InlineData("ABABAB", 1, 4, Mode.Press, "AB|BA")]
         [InlineData("ABABAB", 1, 30, Mode.Release, "")]
         public void RepeatDetectorReportsTheLastTapsOnceTheyHaveRecurred(string taps, int threshold, int historyMax, Mode mode, string expected)
         {
