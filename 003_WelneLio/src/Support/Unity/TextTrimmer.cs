@@ -53,9 +53,9 @@ namespace WelneLio.Support.Unity
             sb.Append("..");
             UIText.text = sb.ToString();
 
-            // Drops the character just before the two dots until it fits; a three-character text
-            // of "a.." makes the index zero.
-            while (IsOverflow)
+            // Drops the character just before the two dots until it fits or only the dots remain; a
+            // three-character text of "a.." makes the index zero.
+            while (IsOverflow && sb.Length > 2)
             {
                 sb.Remove(UIText.text.Length - 3, 1);
                 UIText.text = sb.ToString();
