@@ -33,7 +33,7 @@ namespace WelneLio.Support.Unity
 			int val;
 			// Allows thousands separators, so "1,234" reads as 1234; unparsable text is
 			// overwritten with the fallback.
-			if (int.TryParse(input.text, NumberStyles.AllowThousands, null, out val))
+			if (int.TryParse(input.text, NumberStyles.Integer | NumberStyles.AllowThousands, null, out val))
 				return val;
 			input.text = fallbackValue.ToString();
 			return fallbackValue;
