@@ -12,7 +12,7 @@ namespace WelneLio.UI.Controls
         public string Key = DefaultKeys.MoveLayerParentChild;
 
 
-        Dictionary<string, object> IComposite.DataBag { get; }
+        Dictionary<string, object> IComposite.DataBag { get; } = new Dictionary<string, object>();
 
         IEnumerable<IComposite> IComposite.Parents => transform.GetVisualParent();
     }
