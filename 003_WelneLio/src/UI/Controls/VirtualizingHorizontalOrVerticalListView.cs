@@ -21,9 +21,9 @@ namespace WelneLio.UI.Controls
 
         private LayoutElement _layoutElement = null;
         /// <summary>
-        /// The found or added component is not stored, so each access looks it up again.
+        /// The found or added component is stored on first access and reused afterwards.
         /// </summary>
-        public LayoutElement LayoutElement { get { return _layoutElement ?? GetComponent<LayoutElement>() ?? ItemsContainerTransform.gameObject.AddComponent<LayoutElement>(); } }
+        public LayoutElement LayoutElement { get { return _layoutElement ?? (_layoutElement = GetComponent<LayoutElement>() ?? ItemsContainerTransform.GetComponent<LayoutElement>() ?? ItemsContainerTransform.gameObject.AddComponent<LayoutElement>()); } }
 
         #endregion
 
