@@ -52,7 +52,7 @@ namespace WelneLio.UI.Controls
                 if (!base.CanUpdate) return false;
                 // A normalized position outside 0..1 means the scroll rect is overscrolling or
                 // bouncing, so visible items are left alone until it settles.
-                if (ScrollRectNormalized.y < 0 || ScrollRectNormalized.x > 1) return false;
+                if (ScrollRectNormalized.y < 0 || ScrollRectNormalized.y > 1) return false;
                 return true;
             }
         }
