@@ -45,9 +45,10 @@ namespace BrateVo.DotRike
             var lotteryMaster = repository.GetBonusAbilityLottery(itemMaster.Type);
             if (lotteryMaster == null)
                 return null;
-            // Redraws until a different ability or a strictly stronger same ability appears. This
-            // never ends if the table at this rank can't produce one, for example when every
-            // cumulative probability is below the draw.
+            // Redraws until a different ability or a strictly stronger same ability appears. If
+            // the table at this rank can't produce one, null is returned instead.
+            if (!CanRedraw(lotteryMaster, rank, oldAbility))
+                return null;
             while (true)
             {
                 var bonusAbility = lotteryMaster.GetRandomAbility(rank, random);
@@ -58,6 +59,27 @@ namespace BrateVo.DotRike
                     continue;
                 return bonusAbility;
             }
+        }
+
+        /// <summary>
+        /// 指定されたランクの抽選表から、更新対象とは異なるか、より強い能力が抽選され得るかを返します。
+        /// </summary>
+        private static bool CanRedraw(BonusAbilityLotteryMaster lotteryMaster, int rank, Ability oldAbility)
+        {
+            var maxRank = lotteryMaster.LotteryTables.Max(x => x.Rank);
+            var table = lotteryMaster.LotteryTables.FirstOrDefault(x => x.Rank == System.Math.Min(rank, maxRank));
+            if (table == null)
+                return false;
+            var total = 0;
+            foreach (var item in table.Items)
+            {
+                if (total < 10000 && item.Probability > 0
+                    && (item.Ability.Id != oldAbility.Id || item.Ability.Value > oldAbility.Value))
+                    return true;
+                total += item.Probability;
+            }
+
+            return false;
         }
 
         /// <summary>

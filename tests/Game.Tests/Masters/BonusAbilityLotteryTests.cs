@@ -70,5 +70,19 @@ namespace Game.Tests.Masters
 
             Assert.Equal(expected, bonus.Ability.Id);
         }
+
+        /// <summary>
+        /// Where the rank's table holds nothing other than the old ability at its value, or the
+        /// rank has no table, the redraw gives nothing rather than drawing on.
+        /// </summary>
+        [Fact]
+        public async Task ARedrawThatCannotBeatTheOldAbilityGivesNothing()
+        {
+            var masters = await LoadAsync();
+            var weapon = new ItemMaster(1, ItemCategoryType.Weapon, rank: 1);
+
+            Assert.Null(masters.RedrawAbility(2, new Ability(AbilityType.OffenseUp, 2), weapon, new SequenceRandom(0, 0)));
+            Assert.Null(masters.RedrawAbility(0, new Ability(AbilityType.OffenseUp, 1), weapon, new SequenceRandom(0, 0)));
+        }
     }
 }
