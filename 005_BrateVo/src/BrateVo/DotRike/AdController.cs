@@ -415,6 +415,8 @@ namespace BrateVo.DotRike
                     if (totalSeconds < 3)//3秒以内の異常終了を見分ける
                     {
                         _stopWatch.Start();
+                        if (_movieRewardTcs != null)
+                            _movieRewardTcs.TrySetResult(false);
                         break;
                     }
                     if (_movieRewardTcs != null)
