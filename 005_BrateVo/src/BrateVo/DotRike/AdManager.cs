@@ -74,8 +74,9 @@ namespace BrateVo.DotRike
             yield return _loading.LoadingOn(_ => t, CancellationToken.None);
             AudioListener.volume = volume;
             // The result reaches the caller before any follow-up dialog is shown.
-            setResult(t.Result);
-            if (t.Result)
+            bool result = !t.IsFaulted && t.Result;
+            setResult(result);
+            if (result)
             {
                 yield break;
             }
