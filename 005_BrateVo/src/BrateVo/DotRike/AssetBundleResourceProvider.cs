@@ -51,7 +51,7 @@ namespace BrateVo.DotRike
                 return null;
             }
 
-            var r = AssetBundleAssetLoader.LoadAll<object>(fp);
+            var r = AssetBundleAssetLoader.LoadAll<object>(fp).Where(o => type.IsInstanceOfType(o)).ToArray();
             // An empty result is reported as null, the same as a missing path.
             return r.Length == 0 ? null : Task.FromResult((IEnumerable<object>)r);
         }
