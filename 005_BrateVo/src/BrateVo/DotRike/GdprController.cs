@@ -22,7 +22,7 @@ namespace BrateVo.DotRike
             // BE	ベルギー
             // EL	ギリシャ
             // LT	リトアニア
-            "BE", "EL", "LT",
+            "BE", "EL", "GR", "LT",
 
             // PT	ポルトガル
             // BG	ブルガリア
@@ -65,7 +65,7 @@ namespace BrateVo.DotRike
 
             // PL	ポーランド
             // UK	グレートブリテン及び北アイルランド連合王国
-            "PL", "UK",
+            "PL", "UK", "GB",
 
             // 欧州経済領域(EEA)
             // CH	スイス
