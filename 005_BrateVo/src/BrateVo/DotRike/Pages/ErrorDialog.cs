@@ -74,7 +74,8 @@ namespace BrateVo.DotRike.Pages
 
 		private void SetBindingThis(ErrorDialogModel value)
 		{
-			// The title field is never filled from the model here.
+			// The title field is filled from the model here.
+			this._titleText.text = value.Title;
 			this._descriptionText.text = value.Description;
 			this._closeButton.Label = value.CloseBtnLabel;
 
