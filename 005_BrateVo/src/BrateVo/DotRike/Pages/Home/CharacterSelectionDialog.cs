@@ -203,6 +203,10 @@ namespace BrateVo.DotRike.Pages.Home
             {
                 // Uses the currently selected character's id, so the shop opens for the character
                 // on screen rather than the one in use.
+                if (value.BaseAndSelectedContent.Item2 == null)
+                {
+                    return;
+                }
                 Close(HomeViewBase.CharacterSelectionResult.MedalShop(value.SelectedContentModel.Master.Id));
             }, true);
             // The unlock and change buttons share the A button; SetBaseAndSelectedContent shows
@@ -303,7 +307,7 @@ namespace BrateVo.DotRike.Pages.Home
         {
             // The drama actor is rebuilt on each render change, so it follows the selected
             // character.
-            if (ViewModel != null)
+            if (ViewModel != null && ViewModel.BaseAndSelectedContent.Item2 != null)
             {
                 CreateDramaCharacter(ViewModel);
             }
