@@ -161,6 +161,10 @@ namespace BrateVo.DotRike.Pages.Home
 					_trophyButton.UIButton
 				};
 
+				if (_cursorObject == null) {
+					CreateCursor();
+				}
+
 				this.DataContextDisposables.Add(gamePad.ButtonDown(GamePadController.ButtonType.Up, () => CurrentButton, () => {
 					AddCursor(1);
 				}));
@@ -259,6 +263,7 @@ namespace BrateVo.DotRike.Pages.Home
 		{
 			_cursorObject.SetParent(CurrentButton.transform);
 			_cursorObject.anchoredPosition = Vector3.zero;
+			_cursorObject.gameObject.SetActive(true);
 			CurrentButton.Select();
 		}
 
