@@ -84,8 +84,8 @@ namespace BrateVo.DotRike.Pages
         }
         /// <summary>
         /// A null value hides the check icon entirely. When the value is true, every graphic is
-        /// greyed at once and the toggle is set on. Nothing restores the colour when the value is
-        /// false.
+        /// greyed at once and the toggle is set on. Otherwise the colour is restored and the toggle
+        /// is set off.
         /// </summary>
         private void SetIsAcquired(bool? value)
         {
@@ -99,6 +99,16 @@ namespace BrateVo.DotRike.Pages
                 }
 
                 _checkIconToggle.isOn = true;
+            }
+            else
+            {
+                var graphics = _contentGroup.GetComponentsInChildren<Graphic>(true);
+                foreach (var obj in graphics)
+                {
+                    obj.CrossFadeColor(Color.white, 0, true, true);
+                }
+
+                _checkIconToggle.isOn = false;
             }
         }
         /// <summary>
