@@ -116,17 +116,22 @@ namespace BrateVo.DotRike
         protected override void StartInternal()
         {
             base.StartInternal();
-            // OnStart runs before _spriteStudioView is fetched. If a view model is already set,
-            // SetBindingThis sees a null parent here.
-            OnStart();
+            // OnStart runs after _spriteStudioView is fetched, so a view model that is already set
+            // binds with a valid parent.
             _spriteStudioView = this.GetDataBagValue<Transform>("SpriteStudioRenderTextureCameraView");
+            OnStart();
             var tex = Resources.Load<Texture>("RenderTexture/SSCharacter");
             _characterRenderRawImage.texture = tex;
         }
 
         private void SetBindingThis(RenderCharacterViewModel value)
         {
-            // A new character is created on each binding. The previous one is not disposed here.
+            // A new character is created on each binding. The previous one is disposed first.
+            if (_character != null)
+            {
+                _character.Visible = false;
+                _character.Dispose();
+            }
             _character = InGame.SSCharacter.Create(InGame.CharacterType.HomePlayer, value.CharacterImageId, _spriteStudioView);
             _character.UpdatePosition(_spriteStudioView.position);
             _character.UpdateScale(Vector3.one);
