@@ -62,7 +62,8 @@ namespace BrateVo.DotRike
             {
                 _tcs.TrySetCanceled();
             }
-            _tcs = new TaskCompletionSource<object>();
+            var tcs = new TaskCompletionSource<object>();
+            _tcs = tcs;
 
             // 認証のダイアログが出なかった場合はタイムアウトを設けます。
             var timeOut = TaskHelper.DelayFrame(1800);
@@ -72,7 +73,7 @@ namespace BrateVo.DotRike
                 if (success)
                 {
                     ConditionalDebug.Log("Authenticated, checking achievements name=" + Social.localUser.userName + " id=" + Social.localUser.id);
-                    _tcs.TrySetResult(null);
+                    tcs.TrySetResult(null);
                 }
                 else
                 {
@@ -86,7 +87,7 @@ namespace BrateVo.DotRike
                 }
             });
 
-            return Task.WhenAny(timeOut, _tcs.Task).Then(_ => { _tcs.TrySetCanceled(); });
+            return Task.WhenAny(timeOut, tcs.Task).Then(_ => { tcs.TrySetCanceled(); });
         }
         /// <summary>
         /// アカウントをサインアウトさせます
