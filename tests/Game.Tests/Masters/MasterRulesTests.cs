@@ -84,5 +84,14 @@ namespace Game.Tests.Masters
 
             Assert.InRange(remaining, TimeSpan.FromMinutes(expectedMinutes) - TimeSpan.FromSeconds(5), TimeSpan.FromMinutes(expectedMinutes));
         }
+
+        /// <summary>
+        /// A remaining time of a day and a half shows its whole days, then the hours left over.
+        /// </summary>
+        [Fact]
+        public void ATimeOverADayShowsItsWholeDaysAndTheRest()
+        {
+            Assert.Equal("1日12:00:00", TimeSpan.FromHours(36).Format());
+        }
     }
 }

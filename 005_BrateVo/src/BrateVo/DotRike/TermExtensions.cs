@@ -76,9 +76,9 @@ namespace BrateVo.DotRike
             // part. Days are handled here first.
             if (ts.TotalDays >= 1)
             {
-                // TotalDays is a double that carries the fraction, so 1 day 12 hours passes 1.5.
+                // Days is only the whole-day part, so 1 day 12 hours passes 1 day and 12 hours.
                 // How it prints depends on the format string.
-                return string.Format(TermDefinition.Common.DaysTimeSpanFormat, ts.TotalDays, ts.Hours, ts.Minutes, ts.Seconds);
+                return string.Format(TermDefinition.Common.DaysTimeSpanFormat, ts.Days, ts.Hours, ts.Minutes, ts.Seconds);
             }
             else if (ts.TotalHours >= 1)
             {
