@@ -107,6 +107,10 @@ namespace InGame
                 _indices = new int[mapChips.Length * VertexCount];
                 _vertices = new Vector3[mapChips.Length * VertexCount];
                 _uvs = new Vector2[mapChips.Length * VertexCount];
+            } else {
+                System.Array.Clear(_indices, 0, _indices.Length);
+                System.Array.Clear(_vertices, 0, _vertices.Length);
+                System.Array.Clear(_uvs, 0, _uvs.Length);
             }
 
             // Every tile shares the first non-null sprite's texture, so all sprites must come from
