@@ -90,10 +90,10 @@ namespace InGame
             Gold.Value = gold;
             IsSkinDiving = isSkinDiving;
             // The upper limits are fixed here and never change afterwards; taking the max with the
-            // master values means a saved MaxHp or Power above the setting is not clipped back
+            // master values means a saved MaxHp or MaxPower above the setting is not clipped back
             // down.
             _maxHpUpperLimit = Math.Max(hp.MaxHp, settingMaster.PlayerMaxHp);
-            _maxPowerUpperLimit = Math.Max(power, settingMaster.PlayerMaxPower);
+            _maxPowerUpperLimit = Math.Max(maxPower, settingMaster.PlayerMaxPower);
             _sealing = sealing;
 
             _hpNaturalHealingUpdater = new HpNaturalHealingUpdater(hp.MaxHp, settingMaster.PlayerHpNaturalHealing, initialHpNaturalHealingFraction);
