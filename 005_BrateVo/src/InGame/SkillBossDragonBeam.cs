@@ -399,7 +399,7 @@ namespace InGame
                     // pass.
                     locs[i] = locs[i].Forward(front);
                     var e = enemyFinder.Find(locs[i]);
-                    if (e != null)
+                    if (e != null && !targets.Contains(e))
                         targets.Add(e);
                 }
                 beamLength++;
