@@ -37,11 +37,12 @@ namespace InGame
         }
 
         /// <summary>
-        /// _isPoisonGuarded is only ever set to true here, never cleared, so once a draw has
-        /// guarded, this instance keeps treating later uses as guarded.
+        /// _isPoisonGuarded is reset on each call and set to true here when a draw has
+        /// guarded, so only that use is treated as guarded.
         /// </summary>
         public override bool NeedsApplySideEffect(CharacterBase target, RandomBase random)
         {
+            _isPoisonGuarded = false;
             // An already poisoned target gets no side effect, so no message or sound plays.
             if (target.IsStatus(StatusType.Poison))
             {
