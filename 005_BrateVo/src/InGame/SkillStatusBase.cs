@@ -137,6 +137,8 @@ namespace InGame
             bool isSuppressPopupResist,
             MainSystem sys)
         {
+            _isStatusApplied = false;
+
             if (IsInvalidStatusData())
             {
                 yield break;
