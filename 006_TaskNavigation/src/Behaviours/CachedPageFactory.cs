@@ -115,6 +115,7 @@ namespace TaskNavigation.Behaviours
                     // FindPageObject walks up the hierarchy looking for this name, so a prefab
                     // instance must be renamed or it would never be found again.
                     prefab.name = PageObjectName;
+                    AttacheWorldCamera(prefab);
                     return prefab.GetComponentInChildren<T>(true);
                 }
             }
