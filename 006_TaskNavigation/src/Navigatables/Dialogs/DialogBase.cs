@@ -163,7 +163,7 @@ namespace TaskNavigation.Navigatables.Dialogs
 					this._dataContextChanging.OnNext(null);
 					// Without a fade-in, the fade and the data setup run together, and a close
 					// during either one ends the wait early.
-					await Task.WhenAny(this.Closed.ToFirstTask(ct),
+					await await Task.WhenAny(this.Closed.ToFirstTask(ct),
 						Task.WhenAll(this.FadeBackgroundAsync(true), this.SetDataContextAsync(dataContext)));
 
 					DeleteLoadingObject(ct, loading);
