@@ -40,7 +40,7 @@ namespace TaskNavigation.Navigation
             }
 
             var before = CurrentPage;
-            if (before != null)
+            if (before != null && before != _disposedPage)
             {
                 // If RunAsyncInternal threw, transition is still null, so the handlers get a null
                 // group key.
@@ -65,6 +65,7 @@ namespace TaskNavigation.Navigation
 
         private CancellationTokenSource _lastCts;
         private Task _lastNavigation;
+        private PageViewBase _disposedPage;
 
         private Subject<NavigationErrorArg> _error = new Subject<NavigationErrorArg>();
 
@@ -104,8 +105,9 @@ namespace TaskNavigation.Navigation
         {
             // The old page is torn down before the step is queued, with no group key.
             var before = CurrentPage;
-            if (before != null)
+            if (before != null && before != _disposedPage)
             {
+                _disposedPage = before;
                 await DisposePageAsync(before);
             }
 
@@ -145,7 +147,13 @@ namespace TaskNavigation.Navigation
             // Waits for the previous step so that only one page is built at a time.
             if (lastNavigation != null && !lastNavigation.IsCompleted)
             {
-                await lastNavigation;
+                try
+                {
+                    await lastNavigation;
+                }
+                catch (OperationCanceledException)
+                {
+                }
             }
 
             if (MainScene == null) throw new NavigationUnrecoverableException("main scene not found", null);
