@@ -199,9 +199,9 @@ namespace TaskNavigation.Navigatables.Dialogs {
 
             group.ShowDialogAsync<T>(dataContext, null, onClosing, immediateCt, options)
             .ContinueWith(t2 => {
-                // A faulted show is passed on with its AggregateException as is.
+                // A faulted show is passed on with the exceptions its AggregateException holds.
                 if(t2.IsFaulted) {
-                    tcs.TrySetException(t2.Exception);
+                    tcs.TrySetException(t2.Exception.InnerExceptions);
                 }
                 else if(t2.IsCanceled) {
                     tcs.TrySetCanceled();
