@@ -123,8 +123,8 @@ namespace InGame
 			};
 
 
-			var endPos = sys.FindFrontEnemy(player.Loc, effectDir);
-			var dstPosition = calcDestPosition(endPos.DestinationLoc, endPos.Target);
+			var findResult = sys.FindFrontEnemy(player.Loc, effectDir);
+			var dstPosition = calcDestPosition(findResult.DestinationLoc, findResult.Target);
 			// The offsets follow the player's facing while the flight follows effectDir; these may
 			// differ.
 			var line = GetEndPositions(player.Position, dstPosition, player.Dir);
@@ -136,9 +136,9 @@ namespace InGame
 			yield return sys.Parallel(player.RestoreWalkAnimation(16), ShootAnimation(start, end, effectDir));
 			// Damage is applied only after the flight animation finishes, and only when an enemy
 			// was found.
-			if (endPos.Target != null)
+			if (findResult.Target != null)
 			{
-				yield return Hit(player, endPos.Target, procDamage, sys);
+				yield return Hit(player, findResult.Target, procDamage, sys);
 			}
 		}
 	}

@@ -1508,13 +1508,13 @@ namespace InGame
             // 同じ距離なら Row の大きい方を優先
             enemies.Sort((a, b) =>
             {
-                var db = a.Loc.SquareDistance(playerNextLoc);
-                var da = b.Loc.SquareDistance(playerNextLoc);
-                if (db == da)
+                var da = a.Loc.SquareDistance(playerNextLoc);
+                var db = b.Loc.SquareDistance(playerNextLoc);
+                if (da == db)
                 {
                     return b.Row.CompareTo(a.Row);
                 }
-                return db.CompareTo(da);
+                return da.CompareTo(db);
             });
 
             // This is cleared after the sort, because the flags follow the sorted order and not

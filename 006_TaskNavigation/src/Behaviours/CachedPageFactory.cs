@@ -89,17 +89,17 @@ namespace TaskNavigation.Behaviours
             var sceneName = GetSceneName(typeof(T));
 
             // ロード
-            var plsLoadInstantiateUI = LoadFromPrefabOrSceneAsync<T>(sceneName);
+            var loadPageTask = LoadFromPrefabOrSceneAsync<T>(sceneName);
             // The old page is cached or destroyed only after onDestroying succeeds, and this runs
             // alongside the new load so the two overlap.
-            var plsDestroyO = onDestroying()
+            var destroyOldPageTask = onDestroying()
                 .OnSuccess(DestroyOrStoreToCacheOldPage);
 
             // Both must finish before returning, so the caller never sees the new page while the
             // old one is still attached.
-            await Task.WhenAll(plsLoadInstantiateUI, plsDestroyO);
+            await Task.WhenAll(loadPageTask, destroyOldPageTask);
 
-            var pageView = plsLoadInstantiateUI.Result;
+            var pageView = loadPageTask.Result;
             return pageView;
         }
 

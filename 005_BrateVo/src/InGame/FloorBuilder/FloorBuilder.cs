@@ -550,7 +550,7 @@ namespace InGame.FloorBuilder
                 var floor = new Floor(map);
 
                 var placedEnemies = new List<Enemy>();
-                var diceItems = new List<FieldItemContentModel>();
+                var placedFieldItems = new List<FieldItemContentModel>();
                 var placedFieldTraps = new List<FieldTrap>();
                 var candidateRoomCellLocs = floor.CollectRoomCellLocs();
 
@@ -560,7 +560,7 @@ namespace InGame.FloorBuilder
                 if (enemyHouseInfo != null)
                 {
                     placedEnemies.AddRange(enemyHouseInfo.PlacedEnemies);
-                    diceItems.AddRange(enemyHouseInfo.PlacedFieldItems);
+                    placedFieldItems.AddRange(enemyHouseInfo.PlacedFieldItems);
                     placedFieldTraps.AddRange(enemyHouseInfo.PlacedFieldTraps);
                     candidateRoomCellLocs = enemyHouseInfo.OtherLocs;
                 }
@@ -575,10 +575,10 @@ namespace InGame.FloorBuilder
                 var objectCandidateLocs = candidateRoomCellLocs;
                 var placeInfo = Place(enemyCount, itemCount, trapCount, false, enemyCandidateLocs, objectCandidateLocs, playerLoc, map, sys);
                 placedEnemies.AddRange(placeInfo.PlacedEnemies);
-                diceItems.AddRange(placeInfo.PlacedFieldItems);
+                placedFieldItems.AddRange(placeInfo.PlacedFieldItems);
                 placedFieldTraps.AddRange(placeInfo.PlacedFieldTraps);
 
-                return new FloorBuildResult(floor, playerLoc, placedEnemies.ToArray(), diceItems.ToArray(), placedFieldTraps.ToArray(), Enumerable.Empty<FieldTips>().ToArray());
+                return new FloorBuildResult(floor, playerLoc, placedEnemies.ToArray(), placedFieldItems.ToArray(), placedFieldTraps.ToArray(), Enumerable.Empty<FieldTips>().ToArray());
             }
         }
     }

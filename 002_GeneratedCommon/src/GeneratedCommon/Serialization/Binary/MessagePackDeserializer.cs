@@ -218,13 +218,13 @@ namespace GeneratedCommon.Serialization.Binary
 
 				// Bit i set means field i was written, in Fields order; for example, 0b101 means
 				// only fields 0 and 2 follow.
-				var obitMask = (ulong)c;
+				var bitmask = (ulong)c;
 
 				foreach (var info in complex.Fields)
 				{
-					var present = obitMask & 1;
+					var present = bitmask & 1;
 
-					obitMask >>= 1;
+					bitmask >>= 1;
 
 					if (present == 0) continue;
 

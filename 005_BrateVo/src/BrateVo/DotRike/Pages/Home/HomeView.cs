@@ -140,12 +140,12 @@ namespace BrateVo.DotRike.Pages.Home
 			this.DataContextDisposables.Add(_characterChangeButton.Click.Subscribe(() => ChangeCharacterAsync(value, ct).FireAndForget()));
 			this.DataContextDisposables.Add(_character.CharacterButton.Click.Subscribe(() => ChangeCharacterAsync(value, ct).FireAndForget()));
 
-			var iAP = this.GetDataBagValue<AdManager>();
+			var adManager = this.GetDataBagValue<AdManager>();
 			// Any change of HideAdBanner hides the banner, whatever the new value is, and nothing
 			// here shows it again. The banner is shown once per binding and hidden again when the
 			// view is destroyed.
-			this.DataContextDisposables.Add(value.HomeModel.HideAdBanner.Changed.Subscribe(_ => iAP.HideAdBanner()));
-			iAP.ShowAdBanner();
+			this.DataContextDisposables.Add(value.HomeModel.HideAdBanner.Changed.Subscribe(_ => adManager.HideAdBanner()));
+			adManager.ShowAdBanner();
 
 			if (GamePadController.IsConnected) {
 				// The order of this array is the cursor order, with Up and Right stepping forward
