@@ -39,8 +39,8 @@ namespace InGame
         DirectionGuideView _directionGuideView;
         HpNaturalHealingUpdater _hpNaturalHealingUpdater;
         Ability[] _talentAbilities;
-        ThresholdChecker _isAlertHp;
-        ThresholdChecker _isAlertSatiety;
+        ThresholdChecker _hpAlertChecker;
+        ThresholdChecker _satietyAlertChecker;
         SatietyUpdater _satietyUpdater;
 
         int _maxHpUpperLimit;    // 一度設定されたら以後変化しないMaxHp上限値
@@ -113,8 +113,8 @@ namespace InGame
                 AttackBaseValue = expInfo.Item3;
             }
 
-            _isAlertHp = new ThresholdChecker(settingMaster.PlayerHpAlertThreshold);
-            _isAlertSatiety = new ThresholdChecker(settingMaster.PlayerSatietyAlertThreshold);
+            _hpAlertChecker = new ThresholdChecker(settingMaster.PlayerHpAlertThreshold);
+            _satietyAlertChecker = new ThresholdChecker(settingMaster.PlayerSatietyAlertThreshold);
 
             AddDisposable(_equippedDisposable);
 
@@ -291,10 +291,10 @@ namespace InGame
         public int? DoubleSpeedStep { get; set; }
 
         /// <summary>「残り僅か」モードならtrue。</summary>
-        public bool IsAlertHp { get { return _isAlertHp.EqualOrLessThan(Hp, MaxHp); } }
+        public bool IsAlertHp { get { return _hpAlertChecker.EqualOrLessThan(Hp, MaxHp); } }
 
         /// <summary>満腹度が低いならtrue。</summary>
-        public bool IsAlertSatiety { get { return _isAlertSatiety.EqualOrLessThan(Satiety, MaxSatiety); } }
+        public bool IsAlertSatiety { get { return _satietyAlertChecker.EqualOrLessThan(Satiety, MaxSatiety); } }
 
         /// <summary>スキンダイビング状態ならtrue。</summary>
         public bool IsSkinDiving { get; private set; }
@@ -794,8 +794,8 @@ namespace InGame
 
             // DowngradeStrength returning false, for example at the lower limit, is reported as
             // Cancel rather than None.
-            var isDelta = EquippedWeapon.DowngradeStrength(delta, equipmentCorrectionValueLowerLimit);
-            return isDelta ? DowngradingEquipmentResultType.DownStrength : DowngradingEquipmentResultType.Cancel;
+            var isDowngraded = EquippedWeapon.DowngradeStrength(delta, equipmentCorrectionValueLowerLimit);
+            return isDowngraded ? DowngradingEquipmentResultType.DownStrength : DowngradingEquipmentResultType.Cancel;
         }
 
         /// <summary>盾の弱体化 抵抗を含めて、弱体化結果の種類を返す。</summary>
@@ -812,8 +812,8 @@ namespace InGame
             if (resistedValue > 0 && Utils.IsFire(resistedValue, random))
                 return DowngradingEquipmentResultType.Guarded; // 防止に成功したフラグを返す
 
-            var isDelta = EquippedShield.DowngradeStrength(delta, equipmentCorrectionValueLowerLimit);
-            return isDelta ? DowngradingEquipmentResultType.DownStrength : DowngradingEquipmentResultType.Cancel;
+            var isDowngraded = EquippedShield.DowngradeStrength(delta, equipmentCorrectionValueLowerLimit);
+            return isDowngraded ? DowngradingEquipmentResultType.DownStrength : DowngradingEquipmentResultType.Cancel;
         }
 
         /// <summary>ターン開始時に行われる処理</summary>
