@@ -117,8 +117,6 @@ namespace BrateVo.DotRike.Pages
         {
             base.StartInternal();
 
-            OnStart();
-
             this.Play(SoundEffects.SystemOpenDialog);
             _typeLabelText.text = TermDefinition.EnemyGalleryDetailDialog.Type;
             _killedCountLabelText.text = TermDefinition.EnemyGalleryDetailDialog.KilledCounts;
@@ -137,6 +135,8 @@ namespace BrateVo.DotRike.Pages
             { 
                 WelneLio.UI.Controls.AsyncFrameworkElement.Destroy(child.gameObject);
             }
+
+            OnStart();
         }
 
         void SetBindingThis(EnemyGalleryDetailDialogModel value)
