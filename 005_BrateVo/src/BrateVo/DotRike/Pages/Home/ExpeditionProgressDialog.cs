@@ -78,7 +78,6 @@ namespace BrateVo.DotRike.Pages.Home {
 
     protected override void StartInternal() {
       base.StartInternal();
-      this.OnStart();
 
       _descriptionText.text = TermDefinition.ExpeditionProgressDialog.Description;
       _completeButton.Label = TermDefinition.ExpeditionProgressDialog.Complete;
@@ -94,8 +93,10 @@ namespace BrateVo.DotRike.Pages.Home {
       // CreateCharacter places it there.
       _spriteStudioView = this.GetDataBagValue<Transform>("SpriteStudioRenderTextureCameraView");
 
-      // Clears a character left from an earlier bind.
+      // Clears a character left from an earlier bind; OnStart below binds only after it.
       HideCharacter();
+
+      this.OnStart();
     }
 
     #region BINDING
