@@ -74,7 +74,6 @@ namespace BrateVo.DotRike.Pages.Home
         protected override void StartInternal()
         {
             base.StartInternal();
-            this.OnStart();
 
             // The close button starts hidden; SetBindingThis shows it only when closing by hand is
             // allowed.
@@ -88,6 +87,8 @@ namespace BrateVo.DotRike.Pages.Home
             {
                 Close();
             }, true);
+
+            this.OnStart();
         }
 
         void SetBindingThis(CreditTitleDialogModel value)
