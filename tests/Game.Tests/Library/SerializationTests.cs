@@ -68,6 +68,14 @@ namespace Game.Tests.Library
         }
 
         [Fact]
+        public void SampleSerializerKeepsItsLinesInStepOverNulls()
+        {
+            var factory = new SampleSerializerFactory();
+            var back = factory.DeserializeFromBytes<Entry[]>(factory.SerializeToBytes(new[] { new Entry(1, null), null, new Entry(3, "c") }));
+            Assert.Equal(("1:", null, "3:c"), (back[0].ToString(), back[1], back[2].ToString()));
+        }
+
+        [Fact]
         public void JsonReaderSkipsUnknownKeysAndReadsEscapesNullsAndDiscriminatorAnywhere()
         {
             var json = """

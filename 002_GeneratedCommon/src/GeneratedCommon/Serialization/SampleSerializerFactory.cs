@@ -33,9 +33,11 @@ namespace GeneratedCommon.Serialization {
 		}
 
 		public void Serialize(object value) {
-			// A null value writes no line at all.
-			if (value == null)
+			// A null value writes an empty line, which the reader takes for a null.
+			if (value == null) {
+				_s.WriteLine();
 				return;
+			}
 			var type = TypeRepository.Get(value.GetType());
 
 			if (type.IsSimple) {
@@ -77,6 +79,11 @@ namespace GeneratedCommon.Serialization {
 		}
 
 		public object Deserialize(Type t) {
+			// An empty line is a null; a string reads it as an empty string.
+			if (t != typeof(string) && (_s.Peek() == '\r' || _s.Peek() == '\n')) {
+				_s.ReadLine();
+				return null;
+			}
 			// Among primitives, only int, double and string are parsed directly from a line; other
 			// primitives continue into the type repository lookup.
 			if (t.IsPrimitive || t == typeof(string)) {
