@@ -142,14 +142,21 @@ namespace Game.Tests.Library
             Assert.Equal("a/", holder[1].Text);
 
             inventory.Add(new Entry(2, "b"));
-            inventory.Update(new Entry(1, "c"));
+            var updated = new Entry(1, "c");
+            inventory.Update(updated);
             Assert.Equal(("c/", "b/"), (holder[1].Text, holder[2].Text));
-            first.Name = "d";
+            // the container follows the object now held, not the one replaced
+            first.Name = "old";
+            updated.Name = "d";
             Assert.Equal("d/Name", holder[1].Text);
 
+            // the reset keeps id 1 with another object: its container shows and follows that one
             var second = holder[2];
             inventory.Reset(new[] { first, new Entry(3, "x") });
-            Assert.Equal(("1,3", true, "x/"), (holder.Keys, second.Disposed, holder[3].Text));
+            Assert.Equal(("1,3", true, "old/", "x/"), (holder.Keys, second.Disposed, holder[1].Text, holder[3].Text));
+            updated.Name = "stale";
+            first.Name = "d";
+            Assert.Equal("d/Name", holder[1].Text);
             var third = holder[3];
             inventory.Remove<Entry>(3.ToIdentity());
             Assert.Equal(("1", true), (holder.Keys, third.Disposed));

@@ -64,10 +64,14 @@ namespace WelneLio.Inventories.Bindings
                 case InventoryItemChangedAction.Update:
                     // A null property name means the whole item changed; the container must
                     // already be in the holder under this id.
-                    _update(args.Item, null, _itemsHolder[args.Item.Id.AsInt()]);
+                    Refresh(args.Item);
                     break;
                 case InventoryItemChangedAction.Reset:
                     Reset(args.NewItems, args.OldItems.Select(x => x.Id.AsInt()));
+                    // The ids the reset keeps may come with new item objects.
+                    var addedIds = args.NewItems?.Select(x => x.Id.AsInt()).ToList() ?? new List<int>();
+                    foreach (var kept in args.AllItems?.Where(x => !addedIds.Contains(x.Id.AsInt())) ?? Enumerable.Empty<Item>())
+                        Refresh(kept);
                     break;
             }
         }
@@ -89,6 +93,18 @@ namespace WelneLio.Inventories.Bindings
             // Dictionary.Add throws on a duplicate id, so an item added twice without a remove in
             // between fails here.
             _disposers.Add(item.Id.AsInt(), dispose);
+        }
+
+        /// <summary>
+        /// Fills the container held under the item's id again and moves its property handler to
+        /// this item, which may be a new object for the same id.
+        /// </summary>
+        private void Refresh(Item item)
+        {
+            int key = item.Id.AsInt();
+            _update(item, null, _itemsHolder[key]);
+            _disposers[key]?.Invoke();
+            _disposers[key] = SubscribePropertyChanged(item, _itemsHolder[key]);
         }
 
         private Action SubscribePropertyChanged(Item item, ItemContainer container)
