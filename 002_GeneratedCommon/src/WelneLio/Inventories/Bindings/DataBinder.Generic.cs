@@ -69,8 +69,7 @@ namespace WelneLio.Inventories.Bindings
                 case InventoryItemChangedAction.Reset:
                     Reset(args.NewItems, args.OldItems.Select(x => x.Id.AsInt()));
                     // The ids the reset keeps may come with new item objects.
-                    var addedIds = args.NewItems?.Select(x => x.Id.AsInt()).ToList() ?? new List<int>();
-                    foreach (var kept in args.AllItems?.Where(x => !addedIds.Contains(x.Id.AsInt())) ?? Enumerable.Empty<Item>())
+                    foreach (var kept in args.AllItems?.Where(x => args.GetNewItem(x.Id) == null) ?? Enumerable.Empty<Item>())
                         Refresh(kept);
                     break;
             }
